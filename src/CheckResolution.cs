@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CheckResolution : MonoBehaviour {
+	void Start () {
+		print(Screen.width + "x" + Screen.height);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DonotDestroy : MonoBehaviour {
+	void Start () {
+		DontDestroyOnLoad(gameObject);
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// this enum is used for the driver of a car
+/// </summary>
+public enum eCarDriver
+{
+	player = 0,
+	ai,
+	remote,
+	qty
+}

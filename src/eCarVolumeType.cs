@@ -1,0 +1,12 @@
+/// <summary>
+/// enum specifies sound types
+/// </summary>
+public enum eCarVolumeType
+{
+	MotorOn = 0,
+	MotorOff,
+	Rumble,
+	Exhaust,
+	Turbo,
+	qty
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// this enum is used for differentiating throttle Style
+/// </summary>
+public enum eThrottleStyle
+{
+	style_a = 0,
+	style_b,
+	qty
+}
