@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Does Unity's part for the game and no more: sets up the device, boots the objects of the first
+/// scene, builds each loaded scene from its table, runs frames and feeds input from commands.
+/// </summary>
+public class Player
+{
+    public const string DEFAULT_DEVICE = "Sony Ericsson R800i";
+
+    /// <summary>Scene name to the objects that scene holds.</summary>
+    private readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>();
+
+    private static readonly Dictionary<string, int> PAD_BUTTONS = new Dictionary<string, int>
+    {
+        { "A", 96 }, { "B", 97 }, { "X", 99 }, { "Y", 100 }, { "START", 108 }, { "SELECT", 109 },
+        { "L1", 102 }, { "R1", 103 }, { "UP", 19 }, { "DOWN", 20 }, { "LEFT", 21 }, { "RIGHT", 22 }
+    };
+
+    private static readonly Dictionary<string, int> PAD_AXES = new Dictionary<string, int>
+    {
+        { "X", 0 }, { "Y", 1 }, { "LT", 17 }, { "RT", 18 }
+    };
+
+    /// <summary>Starts the game as the device would: a fresh engine, the first scene's objects, then the given scene.</summary>
+    public void Boot(string scene, string deviceModel = DEFAULT_DEVICE, int screenWidth = 800, int screenHeight = 480)
+    {
+        Engine.Reset();
+        Engine.SceneBuilder = BuildScene;
+        MOGAController.SetConnected(false);
+        SystemInfo.deviceModel = deviceModel;
+        Screen.width = screenWidth;
+        Screen.height = screenHeight;
+        RRCore.Instance.Create();
+        Application.LoadLevel(scene);
+        Engine.Frame();
+    }
+
+    private void BuildScene(string name)
+    {
+        Action build;
+        if (m_scenes.TryGetValue(name, out build))
+        {
+            build();
+        }
+        else
+        {
+            Debug.Log("Scene " + name + " loaded empty: no code of this build belongs to it");
+        }
+    }
+
+    public void Frames(int count)
+    {
+        for (int i = 0; i < count && !Engine.QuitRequested; i++)
+        {
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>Runs one command; false once the game should end.</summary>
+    public bool Run(string line)
+    {
+        string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        string rest = line.Trim().Substring(words[0].Length).Trim();
+        switch (words[0])
+        {
+            case "frames":
+                Frames(int.Parse(rest));
+                break;
+            case "wait":
+                Frames((int)Math.Ceiling(float.Parse(rest, CultureInfo.InvariantCulture) / Time.FRAME));
+                break;
+            case "key":
+                Input.SetKey(Key(rest), true);
+                Frames(1);
+                Input.SetKey(Key(rest), false);
+                Frames(1);
+                break;
+            case "hold":
+                Input.SetKey(Key(rest), true);
+                break;
+            case "release":
+                Input.SetKey(Key(rest), false);
+                break;
+            case "type":
+                Input.Type(rest);
+                Frames(1);
+                break;
+            case "pad":
+                Pad(words);
+                break;
+            case "xperia":
+                Configuration().Set("navigationHidden", words[1] == "open" ? 1 : 2);
+                break;
+            case "show":
+                Console.Write(Show());
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("Unknown command: " + line);
+                break;
+        }
+        return !Engine.QuitRequested;
+    }
+
+    /// <summary>The program ends: OnApplicationQuit, and PlayerPrefs are saved.</summary>
+    public void End()
+    {
+        Engine.Quit();
+    }
+
+    private static KeyCode Key(string name)
+    {
+        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+    }
+
+    private static AndroidJavaObject Configuration()
+    {
+        AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        return activity.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
+    }
+
+    /// <summary>pad connect|disconnect, pad press|hold|release BUTTON, pad axis X|Y|LT|RT VALUE.</summary>
+    private void Pad(string[] words)
+    {
+        switch (words[1])
+        {
+            case "connect":
+                MOGAController.SetConnected(true);
+                break;
+            case "disconnect":
+                MOGAController.SetConnected(false);
+                break;
+            case "hold":
+                MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], true);
+                break;
+            case "release":
+                MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], false);
+                break;
+            case "press":
+                // The pad reports a button DOWN, then HOLD, then UP: three frames.
+                MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], true);
+                Frames(2);
+                MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], false);
+                Frames(1);
+                break;
+            case "axis":
+                MOGAController.SetAxis(PAD_AXES[words[2].ToUpperInvariant()], float.Parse(words[3], CultureInfo.InvariantCulture));
+                break;
+            default:
+                Console.WriteLine("Unknown pad command: " + string.Join(" ", words));
+                break;
+        }
+    }
+
+    /// <summary>The screen: every active object, indented under its parent, with its components.</summary>
+    public string Show()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+        {
+            if (go.transform.parent == null)
+            {
+                Show(go, 0, text);
+            }
+        }
+        return text.ToString();
+    }
+
+    private static void Show(GameObject go, int depth, StringBuilder text)
+    {
+        if (!go.activeSelf)
+        {
+            return;
+        }
+        List<string> parts = new List<string>();
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            if (!(c is Transform))
+            {
+                parts.Add(c.GetType().Name);
+            }
+        }
+        text.Append(new string(' ', depth * 2)).Append(go.name);
+        if (parts.Count > 0)
+        {
+            text.Append(" [").Append(string.Join(", ", parts)).Append("]");
+        }
+        text.Append('\n');
+        foreach (Transform child in go.transform)
+        {
+            Show(child.gameObject, depth + 1, text);
+        }
+    }
+}

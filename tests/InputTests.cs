@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class InputTests : PlayerTest
+{
+    private readonly List<string> m_events = new List<string>();
+
+    private RRInput BootAndListen(string device = Player.DEFAULT_DEVICE)
+    {
+        Boot(device: device);
+        RRInput input = RRInput.Instance;
+        input.BindNavigateEvent(nav => m_events.Add(nav.ToString()));
+        input.BindOkEvent(() => m_events.Add("ok"));
+        input.BindCancelEvent(() => m_events.Add("cancel"));
+        input.BindStartEvent(() => m_events.Add("start"));
+        input.BindDeviceBackEvent(() => m_events.Add("back"));
+        input.BindListenToTouch(() => m_events.Add("touch"));
+        // As a screen does (UIBase.OnActivity): told when a controller wakes up.
+        input.BindListenToActivity(everHad => m_events.Add("activity " + everHad));
+        return input;
+    }
+
+    [Fact]
+    public void KeyboardNavigatesConfirmsCancelsAndStartsAndWakesOnFirstKey()
+    {
+        RRInput input = BootAndListen("Android Device");
+        RRControllerKeyboard keyboard = (RRControllerKeyboard)input.GetController(eControllerType.Keyboard);
+        Assert.Null(input.CurrentController);
+
+        // Escape is also the device back key, which the keypad adapter reports on every device.
+        Run("key DownArrow", "key W", "key RightArrow", "key Return", "key Backspace", "key Escape");
+
+        Assert.Equal(new[] { "Down", "activity False", "Up", "Right", "ok", "cancel", "start", "back" }, m_events);
+        Assert.Same(keyboard, input.CurrentController);
+
+        m_events.Clear();
+        keyboard.OnlyNavWithArrows = true;
+        Run("key A", "key LeftArrow");
+        Assert.Equal(new[] { "Left" }, m_events);
+
+        // A click clears the activity, so the next key wakes the keyboard again.
+        m_events.Clear();
+        Input.SetMouseButton(0, true);
+        Run("frames 1");
+        Input.SetMouseButton(0, false);
+        Assert.False(keyboard.HadActivity());
+        Run("key UpArrow");
+        Assert.Equal(new[] { "touch", "Up", "activity False" }, m_events);
+    }
+
+    [Fact]
+    public void MogaPadConnectsStepsButtonsLetsTheStickOverrideTheDpadAndHandsOverOnDisconnect()
+    {
+        RRInput input = BootAndListen();
+        RRControllerBase pad = input.GetController(eControllerType.MogaAndroid);
+
+        Run("pad connect", "frames 1");
+        Assert.Contains("Activating MogaAndroid", Output);
+        Assert.Same(pad, input.CurrentController);
+
+        Run("pad hold A", "frames 1");
+        Assert.True(pad.GetKeyDown(RRInput.eKey.Action0));
+        Run("frames 1");
+        Assert.True(pad.GetKey(RRInput.eKey.Action0));
+        Run("pad release A", "frames 1");
+        Assert.True(pad.GetKeyUp(RRInput.eKey.Action0));
+        Assert.Equal(new[] { "activity False", "ok" }, m_events);
+
+        // The d-pad says left, the stick pushed right past 0.2 wins.
+        Run("pad hold LEFT", "pad axis X 0.5", "frames 2");
+        Assert.True(pad.GetKey(RRInput.eKey.Action11));
+        Assert.False(pad.GetKey(RRInput.eKey.Action10));
+        Assert.Equal(0.5f, input.GetAxis(RRInput.eAxis.Axis1));
+        Run("pad release LEFT", "pad axis X 0.1", "frames 1");
+        Assert.Equal("Right", m_events[m_events.Count - 1]);
+        Assert.Equal(0.1f, input.GetAxis(RRInput.eAxis.Axis1));
+
+        Run("pad disconnect", "frames 1");
+        Assert.Contains("DeActivating MogaAndroid", Output);
+        Assert.Equal(eControllerType.Keyboard, input.CurrentController.Type());
+    }
+
+    [Fact]
+    public void XperiaKeypadWorksOnlyOnItsDeviceWhileOpenExceptTheBackKey()
+    {
+        RRInput input = BootAndListen();
+        RRControllerBase keypad = input.GetController(eControllerType.Xperia);
+        List<string> keypadEvents = new List<string>();
+        keypad.onNavigation += nav => keypadEvents.Add(nav.ToString());
+        keypad.onOk += () => keypadEvents.Add("ok");
+        Assert.Contains("This is SonyEricssonDevice!", Output);
+
+        Run("key Escape");
+        Assert.Contains("back", m_events);
+        Run("key JoystickButton0");
+        Assert.Empty(keypadEvents);
+
+        Run("xperia open", "frames 1");
+        Assert.Contains("Activating Xperia", Output);
+        Assert.Same(keypad, input.CurrentController);
+        Run("key DownArrow", "key JoystickButton0");
+        Assert.Equal(new[] { "Down", "ok" }, keypadEvents);
+
+        Run("xperia close", "frames 1");
+        Assert.Contains("DeActivating Xperia", Output);
+        Assert.Equal(eControllerType.Keyboard, input.CurrentController.Type());
+
+        // Another device: the keypad never opens.
+        BootAndListen("Samsung GT-I9000");
+        Run("xperia open", "frames 1");
+        Assert.False(RRInput.Instance.GetController(eControllerType.Xperia).IsAvailable());
+    }
+
+    [Fact]
+    public void ControllersAreFoundByNameAndAnUnknownOneKeepsTheCurrent()
+    {
+        RRInput input = BootAndListen();
+        Assert.False(RRInput.AnyActiveController());
+        input.SetController(eControllerType.MogaAndroid);
+        input.SetController("Gamepad");
+        Assert.Contains("Controller [Gamepad] not found!", Output);
+        Assert.Equal(eControllerType.MogaAndroid, input.CurrentController.Type());
+        Assert.False(RRInput.IsActive(eControllerType.MogaAndroid));
+
+        Run("key DownArrow");
+        Assert.True(RRInput.AnyActiveController());
+        Assert.True(RRInput.IsActive(eControllerType.Keyboard));
+    }
+}
