@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 
@@ -26,18 +30,90 @@ public class Player
         { "X", 0 }, { "Y", 1 }, { "LT", 17 }, { "RT", 18 }
     };
 
-    /// <summary>Starts the game as the device would: a fresh engine, the first scene's objects, then the given scene.</summary>
+    public Player()
+    {
+        m_scenes[CONST.DUMMY_SCENE] = delegate { };
+    }
+
+    /// <summary>
+    /// Starts the game as the device would: a new process (the engine's and the game's statics
+    /// start over), the first scene's objects, then the given scene through the loader.
+    /// </summary>
     public void Boot(string scene, string deviceModel = DEFAULT_DEVICE, int screenWidth = 800, int screenHeight = 480)
     {
-        Engine.Reset();
+        NewProcess();
         Engine.SceneBuilder = BuildScene;
-        MOGAController.SetConnected(false);
         SystemInfo.deviceModel = deviceModel;
         Screen.width = screenWidth;
         Screen.height = screenHeight;
+
         RRCore.Instance.Create();
-        Application.LoadLevel(scene);
+        GameManager.Instance.Initialize();
+        GameObject globals = new GameObject(RRCore.RR_GLOBAL_OBJECTS_NAME);
+        globals.AddComponent<DonotDestroy>();
+        globals.AddComponent<LevelLoading>();
+        globals.AddComponent<AsyncLoader>();
         Engine.Frame();
+
+        LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName(scene));
+        for (int i = 0; i < 10 && Application.loadedLevelName != scene; i++)
+        {
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>Each static field of the engine stand-ins and of the game, as a process starts with it.</summary>
+    private static Dictionary<FieldInfo, object> s_firstValues;
+
+    /// <summary>Static fields of the engine stand-ins and of the game take their first values again.</summary>
+    private static void NewProcess()
+    {
+        if (s_firstValues == null)
+        {
+            s_firstValues = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(Engine).Assembly.GetTypes().Concat(typeof(GameManager).Assembly.GetTypes()))
+            {
+                if (type.IsGenericTypeDefinition)
+                {
+                    continue;
+                }
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                    {
+                        s_firstValues[field] = Copy(field.GetValue(null));
+                    }
+                }
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> first in s_firstValues)
+        {
+            first.Key.SetValue(null, Copy(first.Value));
+        }
+        Engine.Reset();
+    }
+
+    /// <summary>A copy of an array or collection, so changes to one do not reach the other.</summary>
+    private static object Copy(object value)
+    {
+        if (value is Array)
+        {
+            return ((Array)value).Clone();
+        }
+        if (value != null && value.GetType().IsGenericType && value is IEnumerable && !(value is Delegate))
+        {
+            Type definition = value.GetType().GetGenericTypeDefinition();
+            if (definition == typeof(List<>) || definition == typeof(HashSet<>))
+            {
+                return Activator.CreateInstance(value.GetType(), value);
+            }
+            if (definition == typeof(Dictionary<,>))
+            {
+                return value.GetType().GetConstructor(new Type[] { typeof(IDictionary<,>).MakeGenericType(value.GetType().GetGenericArguments()) }).Invoke(new object[] { value });
+            }
+        }
+        return value;
     }
 
     private void BuildScene(string name)

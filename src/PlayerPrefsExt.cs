@@ -15,6 +15,16 @@ public static class PlayerPrefsExt
 		PlayerPrefs.SetInt(key, value);
 	}
 
+	public static string GetString(string key, string defaultValue)
+	{
+		return PlayerPrefs.GetString(key, defaultValue);
+	}
+
+	public static void SetString(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+	}
+
 	public static void Save()
 	{
 		PlayerPrefs.Save();

@@ -9,8 +9,8 @@ public class MOGAController
 {
     private static bool s_connected;
     private static bool s_analog;
-    private static readonly HashSet<int> s_pressed = new HashSet<int>();
-    private static readonly Dictionary<int, float> s_axes = new Dictionary<int, float>();
+    private static HashSet<int> s_pressed = new HashSet<int>();
+    private static Dictionary<int, float> s_axes = new Dictionary<int, float>();
 
     private readonly AndroidJavaObject m_controller;
     private bool m_running;

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
+        internal bool m_asset;
 
         public GameObject() : this("New Game Object")
         {
@@ -22,6 +23,15 @@ namespace UnityEngine
             t.m_gameObject = this;
             m_components.Add(t);
             Engine.s_objects.Add(this);
+        }
+
+        /// <summary>An object of a loaded view (prefab): outside the scene, it never runs.</summary>
+        internal static GameObject Asset(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.m_asset = true;
+            Engine.s_objects.Remove(go);
+            return go;
         }
 
         public GameObject(string name, params Type[] components) : this(name)
@@ -41,7 +51,7 @@ namespace UnityEngine
             get
             {
                 Transform parent = transform.parent;
-                return m_activeSelf && !m_destroyed && (parent == null || parent.gameObject.activeInHierarchy);
+                return m_activeSelf && !m_destroyed && !m_asset && (parent == null || parent.gameObject.activeInHierarchy);
             }
         }
 

@@ -45,6 +45,19 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
+        /// <summary>Copies an object (a view's template or a scene object) with its children into the scene.</summary>
+        public static Object Instantiate(Object original)
+        {
+            if (!Alive(original))
+            {
+                throw new System.ArgumentException("The Object you want to instantiate is null.");
+            }
+            System.Collections.Generic.Dictionary<Object, Object> map = new System.Collections.Generic.Dictionary<Object, Object>();
+            GameObject copy = View.Copy(original is Component ? ((Component)original).gameObject : (GameObject)original, map);
+            copy.name += "(Clone)";
+            return map[original];
+        }
+
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj);

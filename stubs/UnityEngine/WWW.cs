@@ -18,6 +18,9 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
+        /// <summary>The answer read as an asset bundle, whose main asset is the view it holds.</summary>
+        public AssetBundle assetBundle { get { return bytes == null ? null : new AssetBundle(text); } }
+
         public WWW(string url)
         {
             this.url = url;

@@ -1,0 +1,107 @@
+using UnityEngine;
+
+/// <summary>
+/// The build's constants, and the values every screen reads that follow the device: the screen
+/// ratios, the resolution text of the UI prefabs, the device class and the run count.
+/// </summary>
+public static class CONST
+{
+	/// <summary>
+	/// This build is the free (lite) edition; only a purchased upgrade, kept in
+	/// GAME_SETTINGS.AppType, makes it full.
+	/// </summary>
+	public static eAppType APP_TYPE = eAppType.lite;
+	public const string APP_VERSION_TYPE = "lite";
+
+	public const string KEY_PREV_SCENE = "prev_scene";
+	public const string KEY_CURRENT_SCENE = "current_scene";
+	public const string KEY_GAME_PROGRESS = "game_progress";
+	private const string KEY_APP_RUN_COUNT = "app_run_count";
+
+	public const string DUMMY_SCENE = "dummy_loader";
+
+	public const eUIResourceLoader UI_LOADER_TYPE = eUIResourceLoader.ResourcesDirectory;
+	public const string UI_PREFAB_BASE_RESOURCES_PATH = "Prefabs/UI/";
+	public const string UI_PREFAB_BASE_LOCAL_PATH = "Bundles/UI/";
+	public const string UI_PREFAB_BASE_STREAMING_PATH = "file://Bundles/UI/";
+
+	/// <summary>
+	/// The screen the UI prefabs are laid out for; the ratios scale them to the device's screen.
+	/// </summary>
+	private const float LAYOUT_WIDTH = 800f;
+	private const float LAYOUT_HEIGHT = 480f;
+
+	public static float WIDTH_RATIO = 1f;
+	public static float HEIGHT_RATIO = 1f;
+
+	private static int m_appRunCount = 0;
+
+	static CONST()
+	{
+		RefreshScreenRatio();
+	}
+
+	/// <summary>
+	/// Counted once a start, when first read, and saved at once.
+	/// </summary>
+	public static int APP_RUN_COUNT
+	{
+		get
+		{
+			if (m_appRunCount == 0)
+			{
+				m_appRunCount = PlayerPrefsExt.GetInt(KEY_APP_RUN_COUNT, 0) + 1;
+				PlayerPrefsExt.SetInt(KEY_APP_RUN_COUNT, m_appRunCount);
+				PlayerPrefsExt.Save();
+			}
+			return m_appRunCount;
+		}
+	}
+
+	/// <summary>
+	/// Narrow screens are the slow Android class, wide ones the large class.
+	/// </summary>
+	public static eDeviceClass DEVICE_CLASS
+	{
+		get
+		{
+			if (Screen.width < 800)
+			{
+				return eDeviceClass.AndroidSlowDevice;
+			}
+			return Screen.width >= 1280 ? eDeviceClass.AndroidMediLargeDevice : eDeviceClass.AndroidMediDevice;
+		}
+	}
+
+	public static void RefreshScreenRatio()
+	{
+		WIDTH_RATIO = Screen.width / LAYOUT_WIDTH;
+		HEIGHT_RATIO = Screen.height / LAYOUT_HEIGHT;
+	}
+
+	/// <summary>
+	/// The size of the layout that UI prefab names carry: for the screen, the Android phone layout
+	/// up to 1280 pixels wide and the tablet layout from there; or the layout of the given UI type.
+	/// </summary>
+	public static string GetResolutionText(UIType uiType = UIType.UIInvalid)
+	{
+		if (uiType == UIType.UIInvalid)
+		{
+			uiType = Screen.width < 1280 ? UIType.UIAndroidClassic : UIType.UIAndroidTablet;
+		}
+		switch (uiType)
+		{
+			case UIType.UIRetina:
+				return "960x640";
+			case UIType.UIAndroidTablet:
+				return "1280x800";
+			default:
+				return "800x480";
+		}
+	}
+
+	public static string GetPrefabNameComplete(UIType uiType, string prefabName)
+	{
+		return UI_PREFAB_BASE_RESOURCES_PATH + prefabName + "_" + GetResolutionText(uiType) + GAME_SETTINGS.PrefabLanguageSuffix;
+	}
+}
