@@ -49,10 +49,13 @@ public class Player
 
         RRCore.Instance.Create();
         GameManager.Instance.Initialize();
+        new GameObject("UIManager").AddComponent<UIManager>();
         GameObject globals = new GameObject(RRCore.RR_GLOBAL_OBJECTS_NAME);
         globals.AddComponent<DonotDestroy>();
         globals.AddComponent<LevelLoading>();
         globals.AddComponent<AsyncLoader>();
+        globals.AddComponent<UISoundController>();
+        globals.AddComponent<PopUpController>();
         Engine.Frame();
 
         LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName(scene));
@@ -118,6 +121,7 @@ public class Player
 
     private void BuildScene(string name)
     {
+        new GameObject("UIManager").AddComponent<UIManager>();
         Action build;
         if (m_scenes.TryGetValue(name, out build))
         {
@@ -167,7 +171,7 @@ public class Player
                 Input.SetKey(Key(rest), false);
                 break;
             case "type":
-                Input.Type(rest);
+                Input.Type(rest.Replace("\\b", "\b").Replace("\\n", "\n"));
                 Frames(1);
                 break;
             case "pad":
@@ -175,6 +179,17 @@ public class Player
                 break;
             case "xperia":
                 Configuration().Set("navigationHidden", words[1] == "open" ? 1 : 2);
+                break;
+            case "tap":
+                Tap(words[1], words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0f);
+                break;
+            case "keyboard":
+                if (TouchScreenKeyboard.open == null)
+                {
+                    Console.WriteLine("No keyboard is open");
+                }
+                TouchScreenKeyboard.Finish(rest);
+                Frames(1);
                 break;
             case "show":
                 Console.Write(Show());
@@ -238,7 +253,46 @@ public class Player
         }
     }
 
-    /// <summary>The screen: every active object, indented under its parent, with its components.</summary>
+    /// <summary>
+    /// A touch on the control at that path (the end of its path is enough): the finger is down for
+    /// a frame, then lifts and the control is pressed (a slider takes the value given).
+    /// </summary>
+    public void Tap(string path, float value)
+    {
+        AutoSpriteControlBase control = null;
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase)))
+        {
+            if (control == null && ("/" + PathOf(((Component)o).gameObject)).EndsWith("/" + path))
+            {
+                control = (AutoSpriteControlBase)o;
+            }
+        }
+        if (control == null)
+        {
+            Console.WriteLine("tap: no control at " + path);
+            return;
+        }
+        Vector3 at = control.GetCenterPoint();
+        Input.SetTouches(new Touch { position = new Vector2(at.x, at.y) });
+        Frames(1);
+        Input.SetTouches();
+        if (!control.Press(value))
+        {
+            Console.WriteLine("tap: " + path + " takes no touch now");
+        }
+        Frames(1);
+    }
+
+    private static string PathOf(GameObject go)
+    {
+        Transform parent = go.transform.parent;
+        return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;
+    }
+
+    /// <summary>
+    /// The screen: every active object, indented under its parent, with the game's components on it
+    /// and what the UI shows: texts, toggle states, focus, slider values, hidden and disabled flags.
+    /// </summary>
     public string Show()
     {
         StringBuilder text = new StringBuilder();
@@ -261,7 +315,7 @@ public class Player
         List<string> parts = new List<string>();
         foreach (Component c in go.GetComponents<Component>())
         {
-            if (!(c is Transform))
+            if (c.GetType().Assembly == typeof(GameManager).Assembly)
             {
                 parts.Add(c.GetType().Name);
             }
@@ -271,10 +325,56 @@ public class Player
         {
             text.Append(" [").Append(string.Join(", ", parts)).Append("]");
         }
-        text.Append('\n');
+        text.Append(Describe(go)).Append('\n');
         foreach (Transform child in go.transform)
         {
             Show(child.gameObject, depth + 1, text);
         }
+    }
+
+    private static string Describe(GameObject go)
+    {
+        StringBuilder text = new StringBuilder();
+        SpriteText label = go.GetComponent<SpriteText>();
+        TextMesh mesh = go.GetComponent<TextMesh>();
+        if (go.GetComponent<RRTextController>() != null || (label == null && mesh != null))
+        {
+            text.Append(" \"").Append(mesh.text.Replace("\n", "\\n")).Append('"');
+        }
+        else if (label != null)
+        {
+            text.Append(" \"").Append(label.Text.Replace("\n", "\\n")).Append('"');
+        }
+        UIButton button = go.GetComponent<UIButton>();
+        if (button != null && button.controlState != UIButton.CONTROL_STATE.NORMAL)
+        {
+            text.Append(' ').Append(button.controlState);
+        }
+        UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
+        if (toggle != null)
+        {
+            text.Append(' ').Append(toggle.StateName);
+        }
+        UISlider slider = go.GetComponent<UISlider>();
+        if (slider != null)
+        {
+            text.Append(" value=").Append(slider.Value.ToString("0.##", CultureInfo.InvariantCulture));
+        }
+        UIToggleExtension hover = go.GetComponent<UIToggleExtension>();
+        if (hover != null && hover.isHovered)
+        {
+            text.Append(" hover");
+        }
+        AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();
+        if (control != null && !control.controlIsEnabled)
+        {
+            text.Append(" disabled");
+        }
+        SpriteRoot sprite = go.GetComponent<SpriteRoot>();
+        if ((sprite != null && sprite.IsHidden()) || (label != null && label.hidden))
+        {
+            text.Append(" hidden");
+        }
+        return text.ToString();
     }
 }

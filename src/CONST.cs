@@ -80,14 +80,22 @@ public static class CONST
 	}
 
 	/// <summary>
-	/// The size of the layout that UI prefab names carry: for the screen, the Android phone layout
-	/// up to 1280 pixels wide and the tablet layout from there; or the layout of the given UI type.
+	/// The UI layout of the screen: the Android phone layout up to 1280 pixels wide, the tablet
+	/// layout from there.
+	/// </summary>
+	public static UIType GAME_UI
+	{
+		get { return Screen.width < 1280 ? UIType.UIAndroidClassic : UIType.UIAndroidTablet; }
+	}
+
+	/// <summary>
+	/// The size of the layout that UI prefab names carry: the screen's layout, or the given one.
 	/// </summary>
 	public static string GetResolutionText(UIType uiType = UIType.UIInvalid)
 	{
 		if (uiType == UIType.UIInvalid)
 		{
-			uiType = Screen.width < 1280 ? UIType.UIAndroidClassic : UIType.UIAndroidTablet;
+			uiType = GAME_UI;
 		}
 		switch (uiType)
 		{

@@ -4,6 +4,9 @@
 public static class GAME_SETTINGS
 {
 	private const string KEY_APP_TYPE = "settings_app_type";
+	private const string KEY_LANGUAGE = "settings_language";
+	private const string KEY_MUSIC_VOLUME = "settings_music_volume";
+	private const string KEY_SOUND_FX_VOLUME = "settings_sound_fx_volume";
 
 	/// <summary>
 	/// Set full only by the purchase of the upgrade bundle.
@@ -12,6 +15,24 @@ public static class GAME_SETTINGS
 	{
 		get { return (eAppType)PlayerPrefsExt.GetInt(KEY_APP_TYPE, (int)eAppType.lite); }
 		set { PlayerPrefsExt.SetInt(KEY_APP_TYPE, (int)value); }
+	}
+
+	public static LanguageCode Language
+	{
+		get { return (LanguageCode)PlayerPrefsExt.GetInt(KEY_LANGUAGE, (int)LanguageCode.EN); }
+		set { PlayerPrefsExt.SetInt(KEY_LANGUAGE, (int)value); }
+	}
+
+	public static float MusicVolume
+	{
+		get { return PlayerPrefsExt.GetFloat(KEY_MUSIC_VOLUME, 1f); }
+		set { PlayerPrefsExt.SetFloat(KEY_MUSIC_VOLUME, value); }
+	}
+
+	public static float SoundFxVolume
+	{
+		get { return PlayerPrefsExt.GetFloat(KEY_SOUND_FX_VOLUME, 1f); }
+		set { PlayerPrefsExt.SetFloat(KEY_SOUND_FX_VOLUME, value); }
 	}
 
 	/// <summary>
@@ -25,5 +46,29 @@ public static class GAME_SETTINGS
 	public static string IngamePrefabLanguageSuffix
 	{
 		get { return string.Empty; }
+	}
+
+	/// <summary>
+	/// The Asian scripts are drawn smaller, lower and with more space between lines than the latin
+	/// ones the labels are laid out for: the drop, in first-character heights, and the two ratios.
+	/// </summary>
+	private static bool IsAsianLanguage
+	{
+		get { return Language == LanguageCode.JA || Language == LanguageCode.KO || Language == LanguageCode.ZH; }
+	}
+
+	public static float GetLanguageOffset()
+	{
+		return IsAsianLanguage ? 0.1f : 0f;
+	}
+
+	public static float GetLanguageCharacterSizeRatio()
+	{
+		return IsAsianLanguage ? 0.9f : 1f;
+	}
+
+	public static float GetLanguageLineSpacing()
+	{
+		return IsAsianLanguage ? 1.2f : 1f;
 	}
 }

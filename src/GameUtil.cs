@@ -8,6 +8,18 @@ public static class GameUtil
 	private const string KEY_LICENSE = "license_state";
 	private const string KEY_LICENSE_CACHE_TIME = "license_cache_time";
 
+	public static bool ContainsOnlyASCIICharacter(string text)
+	{
+		foreach (char c in text)
+		{
+			if (c > 127)
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
 	/// <summary>
 	/// Records in the licence cache that the licence check passed.
 	/// </summary>

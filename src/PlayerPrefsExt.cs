@@ -15,6 +15,16 @@ public static class PlayerPrefsExt
 		PlayerPrefs.SetInt(key, value);
 	}
 
+	public static float GetFloat(string key, float defaultValue)
+	{
+		return PlayerPrefs.GetFloat(key, defaultValue);
+	}
+
+	public static void SetFloat(string key, float value)
+	{
+		PlayerPrefs.SetFloat(key, value);
+	}
+
 	public static string GetString(string key, string defaultValue)
 	{
 		return PlayerPrefs.GetString(key, defaultValue);

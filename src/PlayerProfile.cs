@@ -33,6 +33,33 @@ public class PlayerProfile
 	}
 
 	/// <summary>
+	/// The upgrade stages won beyond the first of each upgrade: 3 for each of the 12 upgrades.
+	/// </summary>
+	public int GetTotalUpgradeCount()
+	{
+		int count = 0;
+		for (eUpgrade upgrade = 0; upgrade < eUpgrade.qty; upgrade++)
+		{
+			for (eUpgradeStage stage = eUpgradeStage.Stage2; stage <= eUpgradeStage.Stage4; stage++)
+			{
+				if (!UNLOCKING.IsLocked(upgrade, stage))
+				{
+					count++;
+				}
+			}
+		}
+		return count;
+	}
+
+	/// <summary>
+	/// How much of the game is done, in percent.
+	/// </summary>
+	public int Progress
+	{
+		get { return GetTotalUpgradeCount() * 100 / ((int)eUpgrade.qty * 3); }
+	}
+
+	/// <summary>
 	/// A new account: no name and no money yet.
 	/// </summary>
 	public void SetFreshAccount()

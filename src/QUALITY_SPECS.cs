@@ -1,8 +1,23 @@
+using UnityEngine;
+
 /// <summary>
 /// What the device class allows: tracks come in a low-resolution, a normal and a large variant.
 /// </summary>
 public static class QUALITY_SPECS
 {
+	/// <summary>
+	/// The glow copy behind the texts is left out on slow devices.
+	/// </summary>
+	public static bool HasIngameGlow()
+	{
+		return CONST.DEVICE_CLASS != eDeviceClass.AndroidSlowDevice;
+	}
+
+	public static FilterMode GetFontFilterMode()
+	{
+		return CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ? FilterMode.Point : FilterMode.Bilinear;
+	}
+
 	public static string GetTrackQualitySuffix()
 	{
 		switch (CONST.DEVICE_CLASS)

@@ -909,7 +909,7 @@ public class RRGameSettingsController : UIBase
 			PopupType type = PopUpController.INSTANCE.currentPopUp;
 			switch(type)
 			{
-				case PopupType.INFO_POPUP:
+				case PopupType.InfoPopup:
 					PopUpController.INSTANCE.OnDone();
 					break;
 				default:

@@ -567,7 +567,7 @@ public class RRRaceResultController : UIBase
 		}
 		else if ( PopUpController.INSTANCE.IsPopupActive(false) )
 		{
-			if ( PopUpController.INSTANCE.currentPopUp == PopupType.Yesno )
+			if ( PopUpController.INSTANCE.currentPopUp == PopupType.QueryPopUp )
 			{
 				PopUpController.INSTANCE.OnCancel();
 			}

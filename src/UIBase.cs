@@ -56,7 +56,7 @@ public abstract class UIBase : MonoBehaviour
         RRCore.Instance.onScreenResize += OnScreenResize;
         switch (CONST.UI_LOADER_TYPE)
         {
-            case eUIResourceLoader.RESOURCES:
+            case eUIResourceLoader.ResourcesDirectory:
             {
                 CreateFromResources();
                 break;
@@ -320,9 +320,9 @@ public abstract class UIBase : MonoBehaviour
     /// <summary>
     /// Each direction array is tried in order by GetNavigationObject; the first usable entry wins.
     /// </summary>
-    public void AddNavButton(GameObject ownerB, GameObject[] leftB, GameObject[] rightB, GameObject[] upB, GameObject[] downB, string func, NavigationAction action = NavigationAction.HighLightItem, NavigationAction dSction = NavigationAction.HighLightItem)
+    public void AddNavButton(GameObject ownerB, GameObject[] enabledNav, GameObject[] disabledNav, GameObject[] logicNav, GameObject[] physicNav, string callback, NavigationAction onLogicSelect = NavigationAction.HighLightItem, NavigationAction onLogicUnSelect = NavigationAction.HighLightItem)
     {
-        UIButtonNavigation newNavButton = new UIButtonNavigation(ownerB, leftB, rightB, upB, downB, func, action, dSction);
+        UIButtonNavigation newNavButton = new UIButtonNavigation(ownerB, enabledNav, disabledNav, logicNav, physicNav, callback, onLogicSelect, onLogicUnSelect);
         navButtonList.Add(newNavButton);
     }
     

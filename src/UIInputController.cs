@@ -64,7 +64,7 @@ public class UIInputController : UIBase
             // Only the RESOURCES loader type builds the prefab here.
             switch (loader)
             {
-                case eUIResourceLoader.RESOURCES:
+                case eUIResourceLoader.ResourcesDirectory:
                     CreateFromResources();
                     break;
             }

@@ -12,6 +12,18 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
+        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            return m_gameObject.GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        {
+            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
 
         public T GetComponent<T>() where T : Component
         {

@@ -42,7 +42,18 @@ namespace UnityEngine
             }
         }
 
+        public string tag = "Untagged";
+        public int layer;
+
         public Transform transform { get { return (Transform)m_components[0]; } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+
+        /// <summary>The old name of activeInHierarchy.</summary>
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_activeSelf; } }
 
@@ -95,6 +106,21 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : Component
         {
             return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
+        }
+
+        /// <summary>This object's and its descendants' components of that type, depth first.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        {
+            List<T> found = new List<T>();
+            if (includeInactive || activeInHierarchy || m_asset)
+            {
+                found.AddRange(GetComponents<T>());
+                foreach (Transform child in transform.m_children)
+                {
+                    found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+                }
+            }
+            return found.ToArray();
         }
 
         public static GameObject Find(string name)

@@ -49,7 +49,7 @@ namespace UnityEngine
         public static string inputString { get; private set; }
         public static Vector3 mousePosition { get; set; }
 
-        public static bool anyKey { get { return s_now.Count > 0 || s_mouseNow[0] || s_mouseNow[1] || s_mouseNow[2]; } }
+        public static bool anyKey { get { return s_now.Count > 0 || inputString.Length > 0 || s_mouseNow[0] || s_mouseNow[1] || s_mouseNow[2]; } }
         public static int touchCount { get { return s_touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 

@@ -66,6 +66,9 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; }
 
+        /// <summary>Always the game running, never the editor.</summary>
+        public static bool isPlaying { get { return true; } }
+
         /// <summary>Loads the scene at the end of this frame through the host's scene table.</summary>
         public static void LoadLevel(string name)
         {

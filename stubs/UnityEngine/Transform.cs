@@ -13,6 +13,10 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Vector3 localEulerAngles;
+        public Quaternion localRotation;
+
+        public Vector3 right { get { return Vector3.right; } }
+        public Vector3 up { get { return Vector3.up; } }
 
         public Transform parent
         {

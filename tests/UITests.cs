@@ -1,0 +1,204 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class UITests : PlayerTest
+{
+    private Receiver m_screen;
+
+    private UIInputController BootWithDialog()
+    {
+        Boot();
+        m_screen = new GameObject("SCREEN").AddComponent<Receiver>();
+        UIInputController dialog = new GameObject("INPUT_CONTROLLER").AddComponent<UIInputController>();
+        dialog.scriptToInvoke = m_screen;
+        dialog.confirmMethod = "OnName";
+        dialog.cancelMethod = "OnNo";
+        dialog.titleText = "Name";
+        dialog.descText = "Enter your name";
+        dialog.defaultText = "Player";
+        dialog.characterLimit = 5;
+        Run("frames 1");
+        return dialog;
+    }
+
+    [Fact]
+    public void PadFocusesTheFirstButtonMovesAlongTheGraphAndSelectsAndATouchDropsTheFocus()
+    {
+        UIInputController dialog = BootWithDialog();
+        dialog.ShowInputHandler("Cancel", "OK");
+        Run("frames 1");
+        UIButton confirm = GameObject.Find("UIConfirmBtn").GetComponent<UIButton>();
+        UIButton cancel = GameObject.Find("UICancelBtn").GetComponent<UIButton>();
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, confirm.controlState);
+
+        Run("key DownArrow");
+        Assert.Equal(UIButton.CONTROL_STATE.OVER, confirm.controlState);
+        Run("key LeftArrow");
+        Assert.Equal(UIButton.CONTROL_STATE.OVER, cancel.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, confirm.controlState);
+        Run("key RightArrow");
+        Input.SetTouches(new Touch());
+        Run("frames 1");
+        Input.SetTouches();
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, confirm.controlState);
+
+        Run("key RightArrow", "key LeftArrow", "key Return");
+        Assert.Equal(new[] { "no" }, m_screen.calls);
+        Assert.False(dialog.IsActive());
+    }
+
+    [Fact]
+    public void PopupsAnswerTheirCallersQueueUpAndCloseOnBack()
+    {
+        Boot();
+        Receiver screen = new GameObject("SCREEN").AddComponent<Receiver>();
+        PopUpController popup = PopUpController.INSTANCE;
+
+        popup.ShowYesNoPopup("Question", "Sure?", screen, "OnYes", "OnNo", 0, false, true);
+        Assert.Equal(PopupType.QueryPopUp, popup.currentPopUp);
+        Assert.Contains("UITextTitle \"Question\"", player.Show());
+        Run("tap UIYesBtn");
+        popup.ShowYesNoPopup("Question", "Sure?", screen, "OnYes", "OnNo");
+        Run("tap UINoBtn");
+        popup.ShowConfirmPopup("Leave", "Open the page?", screen, "OnYes");
+        Run("tap UINoBtn");
+        popup.ShowConfirmPopup("Leave", "Open the page?", screen, "OnYes", null, null);
+        Run("tap UIYesBtn");
+        Assert.Equal(new[] { "yes", "no", "yes" }, screen.calls);
+        Assert.False(popup.IsPopupActive());
+
+        screen.calls.Clear();
+        popup.AddQueuedInfoPopup("Unlocked", "First");
+        popup.AddQueuedInfoPopup("Unlocked", "Second");
+        Assert.True(popup.IsPopupActive());
+        Assert.False(popup.IsPopupActive(false));
+        popup.ShowQueuedPopup(screen, "OnQueued");
+        Assert.Contains("\"First\"", player.Show());
+        Run("tap UIOkBtn");
+        Assert.Contains("\"Second\"", player.Show());
+        Assert.True(popup.HasQueue());
+        popup.OnQueuedDone();
+        Assert.Equal(new[] { "queued" }, screen.calls);
+        Assert.False(popup.HasQueue());
+
+        popup.ShowYesNoPopup("Question", "Sure?", screen, "OnYes", "OnNo");
+        popup.OnBack();
+        popup.ShowInfoPopup("Info", "Done", screen, "OnYes", false);
+        popup.OnBack();
+        Assert.Equal(new[] { "queued", "no", "yes" }, screen.calls);
+        Assert.Equal(PopupType.NoPopUp, popup.currentPopUp);
+    }
+
+    [Fact]
+    public void TextControllerWrapsOnWordsAtItsWidthOrCutsTheBeginning()
+    {
+        Boot();
+        string message = "Drift through every corner of the canyon to earn the gold medal and unlock the next track";
+        PopUpController.INSTANCE.ShowInfoPopup("Tip", message, null, null, false);
+        Run("frames 1");
+        GameObject body = GameObject.Find("UITextBody");
+        string[] lines = body.GetComponent<TextMesh>().text.Split('\n');
+        Assert.True(lines.Length > 1);
+        foreach (string line in lines)
+        {
+            Assert.True(line.Length * 20 * TextMesh.GLYPH_WIDTH <= 440, line);
+        }
+        // A line ends with the space before the word that went on to the next line.
+        Assert.Equal(message, string.Join(" ", Array.ConvertAll(lines, line => line.TrimEnd())));
+
+        body.GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.cutbeginning;
+        body.GetComponent<SpriteText>().Text = "0123456789012345678901234567890123456789ABCDE";
+        Assert.Equal("9012345678901234567890123456789ABCDE", body.GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void AlignComponentsFollowTheTextOfTheirLabels()
+    {
+        Boot();
+        SpriteText reference = Label("REF", "AB", 100f);
+        GameObject after = Inactive("AFTER");
+        after.AddComponent<SpriteText>();
+        after.AddComponent<AlignAfterLabel>().m_refLabelGO = reference.gameObject;
+        GameObject button = Inactive("BUTTON");
+        button.AddComponent<UIButton>().width = 50f;
+        button.AddComponent<AlignButtonWithLabel>().m_refLabelGO = reference.gameObject;
+        after.SetActive(true);
+        button.SetActive(true);
+        Assert.Equal(100f + 24f, after.transform.position.x);
+        Assert.Equal(100f + 50f + 12f, button.transform.position.x);
+        reference.Text = "ABCD";
+        Assert.Equal(100f + 48f, after.transform.position.x);
+        Assert.Equal(100f + 50f + 24f, button.transform.position.x);
+
+        SpriteText left = Label("LEFT", "AAA", 0f);
+        SpriteText right = Label("RIGHT", "BB", 0f);
+        GameObject middle = Inactive("MIDDLE");
+        middle.transform.position = new Vector3(400f, 0f, 0f);
+        AlignAroundGO around = middle.AddComponent<AlignAroundGO>();
+        around.m_useOffset = false;
+        around.m_lhsObject = left.gameObject;
+        around.m_rhsObject = right.gameObject;
+        middle.SetActive(true);
+        Run("frames 1");
+        Assert.Equal(400f - 30f, left.transform.position.x);
+        Assert.Equal(400f + 30f, right.transform.position.x);
+        right.Text = "BBBB";
+        Assert.Equal(400f - 42f, left.transform.position.x);
+        Assert.Equal(SpriteText.Anchor_Pos.Upper_Right, right.anchor);
+    }
+
+    private static GameObject Inactive(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    private static SpriteText Label(string name, string text, float x)
+    {
+        SpriteText label = new GameObject(name).AddComponent<SpriteText>();
+        label.Text = text;
+        label.transform.position = new Vector3(x, 0f, 0f);
+        return label;
+    }
+
+    [Fact]
+    public void InputDialogShowsItsTextsTakesTheKeyboardsTextAndAnswersConfirmOrCancel()
+    {
+        UIInputController dialog = BootWithDialog();
+        Assert.False(dialog.IsActive());
+        dialog.ShowInputHandler("Cancel", "OK");
+        Run("frames 2");
+        string screen = player.Show();
+        Assert.Contains("UITextTitle \"NAME\"", screen);
+        Assert.Contains("UITextDesc \"ENTER YOUR NAME\"", screen);
+        Assert.Contains("UITextInput \"PLAYER\"", screen);
+        Assert.Contains("Keyboard open: Player", Output);
+
+        Run("keyboard Maverick");
+        Assert.Contains("UITextInput \"MAVER\"", player.Show());
+        Run("tap UIConfirmBtn");
+        Assert.Equal(new[] { "name Maver" }, m_screen.calls);
+        Assert.False(dialog.IsActive());
+
+        dialog.ShowInputHandler("Cancel", "OK");
+        Run("tap UICancelBtn");
+        Assert.Equal(new[] { "name Maver", "no" }, m_screen.calls);
+        Assert.False(dialog.IsActive());
+    }
+
+    [Fact]
+    public void KeyboardControllerTypesUpperCaseWithACursorErasesAndKeepsItsLimit()
+    {
+        Boot();
+        GameObject go = new GameObject("NAME");
+        SpriteText label = go.AddComponent<SpriteText>();
+        KeyboardController keyboard = go.AddComponent<KeyboardController>();
+        keyboard.Open("", label, 3);
+        Run("type a", "type b", "type \\b", "type c", "type d", "type e");
+        Assert.Equal("ACD", label.Text);
+        Run("frames 80");
+        Assert.Equal("ACD|", label.Text);
+    }
+}
