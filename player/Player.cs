@@ -33,6 +33,13 @@ public class Player
     public Player()
     {
         m_scenes[CONST.DUMMY_SCENE] = delegate { };
+        Menu<RRMainMenuController>("main_menu");
+    }
+
+    /// <summary>A menu scene: one object with the screen's controller.</summary>
+    private void Menu<T>(string scene) where T : UIBase
+    {
+        m_scenes[scene] = delegate { new GameObject(typeof(T).Name).AddComponent<T>(); };
     }
 
     /// <summary>
@@ -56,6 +63,8 @@ public class Player
         globals.AddComponent<AsyncLoader>();
         globals.AddComponent<UISoundController>();
         globals.AddComponent<PopUpController>();
+        globals.AddComponent<PluginsController>();
+        globals.AddComponent<IAPController>();
         Engine.Frame();
 
         LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName(scene));
@@ -177,6 +186,17 @@ public class Player
             case "pad":
                 Pad(words);
                 break;
+            case "alert":
+                if (!EtceteraAndroid.AnswerAlert(rest))
+                {
+                    Console.WriteLine("No alert is open");
+                }
+                Frames(1);
+                break;
+            case "focus":
+                Activity().Set("hasWindowFocus", words[1] == "on");
+                Frames(1);
+                break;
             case "xperia":
                 Configuration().Set("navigationHidden", words[1] == "open" ? 1 : 2);
                 break;
@@ -214,10 +234,14 @@ public class Player
         return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
     }
 
+    private static AndroidJavaObject Activity()
+    {
+        return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+    }
+
     private static AndroidJavaObject Configuration()
     {
-        AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        return activity.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
+        return Activity().Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
     }
 
     /// <summary>pad connect|disconnect, pad press|hold|release BUTTON, pad axis X|Y|LT|RT VALUE.</summary>

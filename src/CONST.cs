@@ -7,6 +7,53 @@ using UnityEngine;
 public static class CONST
 {
 	/// <summary>
+	/// The store a build is made for. Google and GooglePlay are one store under two names.
+	/// </summary>
+	public enum AndroidTarget
+	{
+		GooglePlay = 0,
+		Google = GooglePlay,
+		Amazon
+	}
+
+	public const AndroidTarget ANDROID_TARGET = AndroidTarget.Google;
+	public const bool ENABLE_LVL_CHECK = true;
+
+	/// <summary>
+	/// The run count on which the player is asked once to rate the game.
+	/// </summary>
+	public const int SHOW_POP_UP_AFTER = 5;
+
+	/// <summary>
+	/// Set once the store reports that billing works on this device.
+	/// </summary>
+	public static bool IAB_SUPPORTED = false;
+	public const bool IAB_RESTORE_ENABLE = true;
+	public const string KEY_IAP_RESTORED = "iap_restored";
+
+	public const string RRPanelURL = "https://www.example.com/more-games";
+
+	/// <summary>
+	/// The game's server. A setting (GAME_SERVER_URL) names it; it is this machine unless set.
+	/// </summary>
+	public static string SERVER_URL
+	{
+		get
+		{
+			string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			return string.IsNullOrEmpty(url) ? "http://localhost:8765" : url;
+		}
+	}
+
+	/// <summary>
+	/// The scene the upgrade screen returns to.
+	/// </summary>
+	public static string NEXT_LOADING = string.Empty;
+
+	public static eCarType CAR_TYPE = eCarType.car_tomahawk_600gt;
+	public static bool AI_HAS_COSTUME = false;
+
+	/// <summary>
 	/// This build is the free (lite) edition; only a purchased upgrade, kept in
 	/// GAME_SETTINGS.AppType, makes it full.
 	/// </summary>
@@ -33,6 +80,11 @@ public static class CONST
 
 	public static float WIDTH_RATIO = 1f;
 	public static float HEIGHT_RATIO = 1f;
+
+	/// <summary>
+	/// The screen's shape against the layout's: above 1 on a wider screen.
+	/// </summary>
+	public static float DELTA_RATIO = 1f;
 
 	private static int m_appRunCount = 0;
 
@@ -77,6 +129,7 @@ public static class CONST
 	{
 		WIDTH_RATIO = Screen.width / LAYOUT_WIDTH;
 		HEIGHT_RATIO = Screen.height / LAYOUT_HEIGHT;
+		DELTA_RATIO = WIDTH_RATIO / HEIGHT_RATIO;
 	}
 
 	/// <summary>

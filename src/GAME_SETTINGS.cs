@@ -7,6 +7,9 @@ public static class GAME_SETTINGS
 	private const string KEY_LANGUAGE = "settings_language";
 	private const string KEY_MUSIC_VOLUME = "settings_music_volume";
 	private const string KEY_SOUND_FX_VOLUME = "settings_sound_fx_volume";
+	private const string KEY_SHOW_TUTORIAL = "settings_show_tutorial";
+	private const string KEY_LB_DEFAULT_INDEX = "settings_lb_default_index";
+	private const string KEY_TOURNAMENT_STAGE = "settings_tournament_stage";
 
 	/// <summary>
 	/// Set full only by the purchase of the upgrade bundle.
@@ -33,6 +36,30 @@ public static class GAME_SETTINGS
 	{
 		get { return PlayerPrefsExt.GetFloat(KEY_SOUND_FX_VOLUME, 1f); }
 		set { PlayerPrefsExt.SetFloat(KEY_SOUND_FX_VOLUME, value); }
+	}
+
+	/// <summary>
+	/// 1 once the tutorial was offered.
+	/// </summary>
+	public static int ShowTutorial
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_SHOW_TUTORIAL, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_SHOW_TUTORIAL, value); }
+	}
+
+	/// <summary>
+	/// The leaderboard the leaderboards screen opens on.
+	/// </summary>
+	public static int LBDefaultIndex
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_LB_DEFAULT_INDEX, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_LB_DEFAULT_INDEX, value); }
+	}
+
+	public static eTournamentStage TOURNAMENT_STAGE
+	{
+		get { return (eTournamentStage)PlayerPrefsExt.GetInt(KEY_TOURNAMENT_STAGE, (int)eTournamentStage.none); }
+		set { PlayerPrefsExt.SetInt(KEY_TOURNAMENT_STAGE, (int)value); }
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Helpers shared by the screens: the licence cache among them.
@@ -7,6 +8,31 @@ public static class GameUtil
 {
 	private const string KEY_LICENSE = "license_state";
 	private const string KEY_LICENSE_CACHE_TIME = "license_cache_time";
+
+	/// <summary>
+	/// A licence check is trusted for this long before the next one.
+	/// </summary>
+	private static readonly TimeSpan LICENSE_CACHE_TIME = TimeSpan.FromDays(7);
+
+	/// <summary>
+	/// The first object of that name among the parent's descendants, depth first.
+	/// </summary>
+	public static GameObject FindChildByName(GameObject parent, string name)
+	{
+		foreach (Transform child in parent.transform)
+		{
+			if (child.name == name)
+			{
+				return child.gameObject;
+			}
+			GameObject found = FindChildByName(child.gameObject, name);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
 
 	public static bool ContainsOnlyASCIICharacter(string text)
 	{
@@ -25,7 +51,37 @@ public static class GameUtil
 	/// </summary>
 	public static void MarkGreen()
 	{
-		PlayerPrefsExt.SetString(KEY_LICENSE, "licensed");
+		PlayerPrefsExt.SetString(KEY_LICENSE, eLicenseState.licensed.ToString());
+	}
+
+	/// <summary>
+	/// Records in the licence cache that the licence check failed.
+	/// </summary>
+	public static void MarkLocked()
+	{
+		PlayerPrefsExt.SetString(KEY_LICENSE, eLicenseState.nonLicensed.ToString());
+	}
+
+	/// <summary>
+	/// The licence state the cache holds: notInitialize before any check was recorded.
+	/// </summary>
+	public static eLicenseState CacheLicense()
+	{
+		string state = PlayerPrefsExt.GetString(KEY_LICENSE, eLicenseState.notInitialize.ToString());
+		return (eLicenseState)Enum.Parse(typeof(eLicenseState), state);
+	}
+
+	/// <summary>
+	/// True when no check was stamped yet, or the last one is older than the cache time.
+	/// </summary>
+	public static bool IsCacheExpire()
+	{
+		long ticks;
+		if (!long.TryParse(PlayerPrefsExt.GetString(KEY_LICENSE_CACHE_TIME, string.Empty), out ticks))
+		{
+			return true;
+		}
+		return DateTime.UtcNow - new DateTime(ticks, DateTimeKind.Utc) > LICENSE_CACHE_TIME;
 	}
 
 	/// <summary>

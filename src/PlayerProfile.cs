@@ -8,6 +8,7 @@ public class PlayerProfile
 {
 	private const string KEY_NAME = "profile_name";
 	private const string KEY_MONEY = "profile_money";
+	private const string KEY_CURRENT_CAR = "profile_current_car";
 
 	private string m_name = string.Empty;
 	private int m_money = 0;
@@ -30,6 +31,19 @@ public class PlayerProfile
 			m_money = value;
 			PlayerPrefsExt.SetInt(KEY_MONEY, value);
 		}
+	}
+
+	/// <summary>
+	/// True once the player owns a car, chosen on the car selection screen.
+	/// </summary>
+	public bool GetHasCar()
+	{
+		return GetCurrentCar() != eCarType.car_current;
+	}
+
+	public eCarType GetCurrentCar()
+	{
+		return (eCarType)PlayerPrefsExt.GetInt(KEY_CURRENT_CAR, (int)eCarType.car_current);
 	}
 
 	/// <summary>

@@ -126,11 +126,15 @@ public class PopUpController : UIBase
 		return IsPopupActive(false);
 	}
 
+	/// <summary>
+	/// The answer waits until the screen below has seen the same key, so the key that closes the
+	/// popup does not also press the screen's button.
+	/// </summary>
 	void OnItemSelect()
 	{
 		if (CanUseCaurrentNav && CanBeActiveNav())
 		{
-			SendMessage(currentNav.callBack);
+			Invoke(currentNav.callBack, 0f);
 		}
 	}
 

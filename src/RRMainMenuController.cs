@@ -269,7 +269,7 @@ public class RRMainMenuController : UIBase
         		Transform roadHighRes = prefabGO.transform.FindChild("UILowresback");
 		// Low-end device classes fall back to the flat background, but only when the prefab
 		// actually has one. Otherwise they keep the 3D scene.
-		if (CONST.DEVICE_CLASS == eDeviceClass.Accepted || CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ||
+		if (CONST.DEVICE_CLASS == eDeviceClass.SlowDevice || CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ||
 		    CONST.DEVICE_CLASS == eDeviceClass.WP8LowDevice) {
 			if (roadHighRes != null) {
 				m_3dCarEnabled = false;

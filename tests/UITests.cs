@@ -4,11 +4,14 @@ using Xunit;
 
 public class UITests : PlayerTest
 {
+    /// <summary>A scene with no screen of its own, so only the parts under test are on it.</summary>
+    private const string EMPTY_SCENE = "select_vehicle";
+
     private Receiver m_screen;
 
     private UIInputController BootWithDialog()
     {
-        Boot();
+        Boot(EMPTY_SCENE);
         m_screen = new GameObject("SCREEN").AddComponent<Receiver>();
         UIInputController dialog = new GameObject("INPUT_CONTROLLER").AddComponent<UIInputController>();
         dialog.scriptToInvoke = m_screen;
@@ -51,7 +54,7 @@ public class UITests : PlayerTest
     [Fact]
     public void PopupsAnswerTheirCallersQueueUpAndCloseOnBack()
     {
-        Boot();
+        Boot(EMPTY_SCENE);
         Receiver screen = new GameObject("SCREEN").AddComponent<Receiver>();
         PopUpController popup = PopUpController.INSTANCE;
 
@@ -93,7 +96,7 @@ public class UITests : PlayerTest
     [Fact]
     public void TextControllerWrapsOnWordsAtItsWidthOrCutsTheBeginning()
     {
-        Boot();
+        Boot(EMPTY_SCENE);
         string message = "Drift through every corner of the canyon to earn the gold medal and unlock the next track";
         PopUpController.INSTANCE.ShowInfoPopup("Tip", message, null, null, false);
         Run("frames 1");
@@ -115,7 +118,7 @@ public class UITests : PlayerTest
     [Fact]
     public void AlignComponentsFollowTheTextOfTheirLabels()
     {
-        Boot();
+        Boot(EMPTY_SCENE);
         SpriteText reference = Label("REF", "AB", 100f);
         GameObject after = Inactive("AFTER");
         after.AddComponent<SpriteText>();
@@ -191,7 +194,7 @@ public class UITests : PlayerTest
     [Fact]
     public void KeyboardControllerTypesUpperCaseWithACursorErasesAndKeepsItsLimit()
     {
-        Boot();
+        Boot(EMPTY_SCENE);
         GameObject go = new GameObject("NAME");
         SpriteText label = go.AddComponent<SpriteText>();
         KeyboardController keyboard = go.AddComponent<KeyboardController>();

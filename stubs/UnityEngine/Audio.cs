@@ -14,6 +14,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
+        public float pitch = 1f;
+        public float dopplerLevel = 1f;
         public bool loop;
         public bool mute;
 

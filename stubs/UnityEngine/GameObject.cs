@@ -47,6 +47,7 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)m_components[0]; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
 
         /// <summary>The old name of activeInHierarchy.</summary>
         public bool active

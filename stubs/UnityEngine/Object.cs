@@ -78,7 +78,10 @@ namespace UnityEngine
                     found.AddRange(go.GetComponents(type));
                 }
             }
-            return found.ToArray();
+            // Typed as asked, so the caller may cast it to an array of that type, as in Unity.
+            Object[] typed = (Object[])System.Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
 
         public static void DontDestroyOnLoad(Object target)

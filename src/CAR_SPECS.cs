@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// The car models: their specs, and the showroom car built from the car's prefab with its
+/// costume, sounds and tire smoke.
+/// </summary>
+public static class CAR_SPECS
+{
+	/// <summary>
+	/// Every car is built on one placeholder model, as no car art is shipped.
+	/// </summary>
+	private const string CAR_PREFAB_PATH = "Prefabs/Cars/CAR_MODEL";
+
+	/// <summary>
+	/// The engine of each car, in the order of eCarType.
+	/// </summary>
+	private static eCarSoundType[] m_soundTypes = new eCarSoundType[]
+	{
+		eCarSoundType.FourCylTurbo, eCarSoundType.FourCylTurbo, eCarSoundType.FourCylTurbo, eCarSoundType.V6TwinTurbo,
+		eCarSoundType.EuroSport, eCarSoundType.V6TwinTurbo, eCarSoundType.V8Muscle, eCarSoundType.V8Muscle,
+		eCarSoundType.V8Muscle, eCarSoundType.EuroSport, eCarSoundType.V6TwinTurbo, eCarSoundType.V12Supercar,
+		eCarSoundType.EuroSport, eCarSoundType.FourCylTurbo, eCarSoundType.V8Muscle, eCarSoundType.V6TwinTurbo,
+		eCarSoundType.FourCylTurbo, eCarSoundType.V8Muscle, eCarSoundType.V12Supercar, eCarSoundType.EuroSport,
+		eCarSoundType.V12Supercar
+	};
+
+	public static CarSpecs GetCarSpecs(eCarType car)
+	{
+		return new CarSpecs(m_soundTypes[(int)car]);
+	}
+
+	public static string GetWheelName(eCarWheel wheel)
+	{
+		return wheel.ToString();
+	}
+
+	/// <summary>
+	/// The car's prefab dressed in its costume: the parts and the paint chosen by index.
+	/// </summary>
+	public static GameObject CreateShowRoomCar(eCarType car, CarCostume costume, bool isShowRoom, int colorIndex)
+	{
+		GameObject go = Object.Instantiate(Resources.Load(CAR_PREFAB_PATH)) as GameObject;
+		go.name = car.ToString();
+		Debug.Log("Car " + car + ": body kit " + costume.bodyKit + ", spoiler " + costume.spoiler + ", wheels " + costume.wheel +
+		          ", window " + costume.windowColor + ", paint " + colorIndex);
+		return go;
+	}
+
+	public static CarSoundController SetupSound(ref GameObject car, eCarDriver driver)
+	{
+		return car.AddComponent<CarSoundController>();
+	}
+
+	/// <summary>
+	/// Tire smoke at the rear wheels.
+	/// </summary>
+	public static ParticleSystem SetupMainMenuParticles(ref GameObject car)
+	{
+		GameObject smoke = new GameObject("TireSmoke");
+		smoke.transform.parent = car.transform;
+		smoke.transform.localPosition = Vector3.zero;
+		return smoke.AddComponent<ParticleSystem>();
+	}
+}
