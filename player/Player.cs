@@ -34,6 +34,9 @@ public class Player
     {
         m_scenes[CONST.DUMMY_SCENE] = delegate { };
         Menu<RRMainMenuController>("main_menu");
+        Menu<RRGameSettingsController>("game_options");
+        Menu<RRExtraController>("extra");
+        Menu<RRShopController>("shop");
     }
 
     /// <summary>A menu scene: one object with the screen's controller.</summary>
@@ -65,6 +68,7 @@ public class Player
         globals.AddComponent<PopUpController>();
         globals.AddComponent<PluginsController>();
         globals.AddComponent<IAPController>();
+        globals.AddComponent<ServerManager>();
         Engine.Frame();
 
         LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName(scene));

@@ -24,6 +24,24 @@ public static class CAR_SPECS
 		eCarSoundType.V12Supercar
 	};
 
+	private const string KEY_CAR_UNLOCKED = "car_unlocked_";
+
+	/// <summary>
+	/// The cars the game's progress counts: all of them.
+	/// </summary>
+	public static int GetProgressTotal()
+	{
+		return (int)eCarType.car_qty;
+	}
+
+	/// <summary>
+	/// The first car is open from the start.
+	/// </summary>
+	public static bool IsCarLocked(int carIndex)
+	{
+		return carIndex > 0 && PlayerPrefsExt.GetInt(KEY_CAR_UNLOCKED + carIndex, 0) == 0;
+	}
+
 	public static CarSpecs GetCarSpecs(eCarType car)
 	{
 		return new CarSpecs(m_soundTypes[(int)car]);

@@ -50,6 +50,14 @@ public static class CONST
 	/// </summary>
 	public static string NEXT_LOADING = string.Empty;
 
+	/// <summary>
+	/// The scene the tutorial returns to; it is the tutorial's own record of it.
+	/// </summary>
+	public static string TUTORIAL_LOADED_BY
+	{
+		get { return TutorialController.LOADED_FROM; }
+	}
+
 	public static eCarType CAR_TYPE = eCarType.car_tomahawk_600gt;
 	public static bool AI_HAS_COSTUME = false;
 

@@ -10,6 +10,20 @@ public static class GAME_SETTINGS
 	private const string KEY_SHOW_TUTORIAL = "settings_show_tutorial";
 	private const string KEY_LB_DEFAULT_INDEX = "settings_lb_default_index";
 	private const string KEY_TOURNAMENT_STAGE = "settings_tournament_stage";
+	private const string KEY_CAMERA_MODE = "settings_camera_mode";
+	private const string KEY_GAME_DIFFICULTY = "settings_game_difficulty";
+	private const string KEY_SENSITIVITY = "settings_sensitivity";
+	private const string KEY_STABILITY = "settings_stability";
+	private const string KEY_STEERING_TYPE = "settings_steering_type";
+	private const string KEY_UNIT_TYPE = "settings_unit_type";
+	private const string KEY_LB_AUTO_MODE = "settings_lb_auto_mode";
+	private const string KEY_LB_DEFAULT_MODE = "settings_lb_default_mode";
+	private const string KEY_ENGINE_FX = "settings_engine_fx";
+	private const string KEY_BOV_SOUND = "settings_bov_sound";
+	private const string KEY_CROWD_SOUND = "settings_crowd_sound";
+	private const string KEY_COMMENTARY_SOUND = "settings_commentary_sound";
+	private const string KEY_SHOW_SETTINGS_TIP = "settings_show_settings_tip";
+	private const string KEY_RESET_UI_LAYOUT = "settings_reset_ui_layout";
 
 	/// <summary>
 	/// Set full only by the purchase of the upgrade bundle.
@@ -36,6 +50,116 @@ public static class GAME_SETTINGS
 	{
 		get { return PlayerPrefsExt.GetFloat(KEY_SOUND_FX_VOLUME, 1f); }
 		set { PlayerPrefsExt.SetFloat(KEY_SOUND_FX_VOLUME, value); }
+	}
+
+	public static eCameraMode CameraMode
+	{
+		get { return (eCameraMode)PlayerPrefsExt.GetInt(KEY_CAMERA_MODE, (int)eCameraMode.Normal); }
+		set { PlayerPrefsExt.SetInt(KEY_CAMERA_MODE, (int)value); }
+	}
+
+	public static eGameDifficulty GameDifficulty
+	{
+		get { return (eGameDifficulty)PlayerPrefsExt.GetInt(KEY_GAME_DIFFICULTY, (int)eGameDifficulty.medium); }
+		set { PlayerPrefsExt.SetInt(KEY_GAME_DIFFICULTY, (int)value); }
+	}
+
+	public static eSensitivitySettings SensitivitySettings
+	{
+		get { return (eSensitivitySettings)PlayerPrefsExt.GetInt(KEY_SENSITIVITY, (int)eSensitivitySettings.medium); }
+		set { PlayerPrefsExt.SetInt(KEY_SENSITIVITY, (int)value); }
+	}
+
+	public static eActiveState StabilityState
+	{
+		get { return (eActiveState)PlayerPrefsExt.GetInt(KEY_STABILITY, (int)eActiveState.enabled); }
+		set { PlayerPrefsExt.SetInt(KEY_STABILITY, (int)value); }
+	}
+
+	public static eSteeringType SteeringType
+	{
+		get { return (eSteeringType)PlayerPrefsExt.GetInt(KEY_STEERING_TYPE, (int)eSteeringType.accelerometer); }
+		set { PlayerPrefsExt.SetInt(KEY_STEERING_TYPE, (int)value); }
+	}
+
+	/// <summary>
+	/// The speed unit; until the player picks one, the unit of the language.
+	/// </summary>
+	public static eSpeedUnit UnitType
+	{
+		get { return (eSpeedUnit)PlayerPrefsExt.GetInt(KEY_UNIT_TYPE, (int)GetUnitTypeLanguage()); }
+		set { PlayerPrefsExt.SetInt(KEY_UNIT_TYPE, (int)value); }
+	}
+
+	/// <summary>
+	/// English speakers count in miles, the other languages in kilometres.
+	/// </summary>
+	public static eSpeedUnit GetUnitTypeLanguage()
+	{
+		return Language == LanguageCode.EN ? eSpeedUnit.mph : eSpeedUnit.kph;
+	}
+
+	/// <summary>
+	/// Whether a score is sent to the leaderboard without asking.
+	/// </summary>
+	public static eActiveState LBAutoMode
+	{
+		get { return (eActiveState)PlayerPrefsExt.GetInt(KEY_LB_AUTO_MODE, (int)eActiveState.enabled); }
+		set { PlayerPrefsExt.SetInt(KEY_LB_AUTO_MODE, (int)value); }
+	}
+
+	public static eLBType LBDefaultMode
+	{
+		get { return (eLBType)PlayerPrefsExt.GetInt(KEY_LB_DEFAULT_MODE, (int)eLBType.online); }
+		set { PlayerPrefsExt.SetInt(KEY_LB_DEFAULT_MODE, (int)value); }
+	}
+
+	public static float EngineFxValue
+	{
+		get { return PlayerPrefsExt.GetFloat(KEY_ENGINE_FX, 1f); }
+		set { PlayerPrefsExt.SetFloat(KEY_ENGINE_FX, value); }
+	}
+
+	/// <summary>
+	/// The blow-off valve's sound.
+	/// </summary>
+	public static eActiveState BOVSound
+	{
+		get { return (eActiveState)PlayerPrefsExt.GetInt(KEY_BOV_SOUND, (int)eActiveState.enabled); }
+		set { PlayerPrefsExt.SetInt(KEY_BOV_SOUND, (int)value); }
+	}
+
+	/// <summary>
+	/// The crowd's sound.
+	/// </summary>
+	public static eActiveState CrowSound
+	{
+		get { return (eActiveState)PlayerPrefsExt.GetInt(KEY_CROWD_SOUND, (int)eActiveState.enabled); }
+		set { PlayerPrefsExt.SetInt(KEY_CROWD_SOUND, (int)value); }
+	}
+
+	public static eActiveState CommentrySound
+	{
+		get { return (eActiveState)PlayerPrefsExt.GetInt(KEY_COMMENTARY_SOUND, (int)eActiveState.enabled); }
+		set { PlayerPrefsExt.SetInt(KEY_COMMENTARY_SOUND, (int)value); }
+	}
+
+	/// <summary>
+	/// 1 once the options screen showed its tip.
+	/// </summary>
+	public static int ShowSettingsTip
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_SHOW_SETTINGS_TIP, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_SHOW_SETTINGS_TIP, value); }
+	}
+
+	/// <summary>
+	/// 1 asks the race HUD to put its controls back in their default places.
+	/// </summary>
+	public static int ResetUILayout
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_RESET_UI_LAYOUT, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_RESET_UI_LAYOUT, value); }
 	}
 
 	/// <summary>

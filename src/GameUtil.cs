@@ -8,6 +8,7 @@ public static class GameUtil
 {
 	private const string KEY_LICENSE = "license_state";
 	private const string KEY_LICENSE_CACHE_TIME = "license_cache_time";
+	private const string KEY_UUID = "device_uuid";
 
 	/// <summary>
 	/// A licence check is trusted for this long before the next one.
@@ -32,6 +33,49 @@ public static class GameUtil
 			}
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// The name kept to what a name may hold (letters, digits, spaces and - _ .), trimmed.
+	/// </summary>
+	public static string ValidateName(string name)
+	{
+		System.Text.StringBuilder kept = new System.Text.StringBuilder();
+		foreach (char c in name)
+		{
+			if (c < 128 && (char.IsLetterOrDigit(c) || c == ' ' || c == '-' || c == '_' || c == '.'))
+			{
+				kept.Append(c);
+			}
+		}
+		return kept.ToString().Trim();
+	}
+
+	public static bool IsValidEmail(string email)
+	{
+		return System.Text.RegularExpressions.Regex.IsMatch(email, @"^[A-Za-z0-9._%+-]+@[A-Za-z0-9.-]+\.[A-Za-z]{2,}$");
+	}
+
+	/// <summary>
+	/// This install's own id, made on first use and kept.
+	/// </summary>
+	public static string GetUUID()
+	{
+		string uuid = PlayerPrefsExt.GetString(KEY_UUID, string.Empty);
+		if (uuid == string.Empty)
+		{
+			uuid = Guid.NewGuid().ToString("N");
+			PlayerPrefsExt.SetString(KEY_UUID, uuid);
+		}
+		return uuid;
+	}
+
+	/// <summary>
+	/// The rectangle of a UI shape of that size around its centre.
+	/// </summary>
+	public static Rect CreateRectAroundUIShape(Vector3 center, float width, float height)
+	{
+		return new Rect(center.x - width / 2f, center.y - height / 2f, width, height);
 	}
 
 	public static bool ContainsOnlyASCIICharacter(string text)

@@ -9,6 +9,9 @@ public class PlayerProfile
 	private const string KEY_NAME = "profile_name";
 	private const string KEY_MONEY = "profile_money";
 	private const string KEY_CURRENT_CAR = "profile_current_car";
+	private const string KEY_EMAIL = "profile_email";
+	private const string KEY_FB_EMAIL = "profile_fb_email";
+	private const int MAX_NAME_LENGTH = 12;
 
 	private string m_name = string.Empty;
 	private int m_money = 0;
@@ -30,6 +33,88 @@ public class PlayerProfile
 		{
 			m_money = value;
 			PlayerPrefsExt.SetInt(KEY_MONEY, value);
+		}
+	}
+
+	public string Email
+	{
+		get { return PlayerPrefsExt.GetString(KEY_EMAIL, string.Empty); }
+		set { PlayerPrefsExt.SetString(KEY_EMAIL, value); }
+	}
+
+	/// <summary>
+	/// The e-mail address of the player's Facebook account, once the server took it.
+	/// </summary>
+	public string FBemail
+	{
+		get { return PlayerPrefsExt.GetString(KEY_FB_EMAIL, string.Empty); }
+		set { PlayerPrefsExt.SetString(KEY_FB_EMAIL, value); }
+	}
+
+	/// <summary>
+	/// Letters, digits, spaces and - _ . only, 1 to 12 of them.
+	/// </summary>
+	public static bool IsValidPlayerName(string name)
+	{
+		if (string.IsNullOrEmpty(name) || name.Trim().Length == 0 || name.Length > MAX_NAME_LENGTH)
+		{
+			return false;
+		}
+		return GameUtil.ValidateName(name) == name.Trim();
+	}
+
+	public long CareerTotal
+	{
+		get { return SCORE.CareerTotal; }
+	}
+
+	public int EventWon
+	{
+		get { return SCORE.EventWon; }
+	}
+
+	public int TotalAchievement
+	{
+		get
+		{
+			int count = 0;
+			for (eTrack track = 0; track < eTrack.qty; track++)
+			{
+				count += ACHIEVEMENT.GetAchievementCount(track);
+			}
+			return count;
+		}
+	}
+
+	/// <summary>
+	/// The tracks unlocked beyond the first.
+	/// </summary>
+	public int TotalUnlockedTrack
+	{
+		get
+		{
+			int count = 0;
+			for (int i = 1; i < TRACKS.GetProgressTotal(); i++)
+			{
+				count += TRACKS.IsTrackLocked(i) ? 0 : 1;
+			}
+			return count;
+		}
+	}
+
+	/// <summary>
+	/// The cars unlocked beyond the first.
+	/// </summary>
+	public int TotalUnlockedCar
+	{
+		get
+		{
+			int count = 0;
+			for (int i = 1; i < CAR_SPECS.GetProgressTotal(); i++)
+			{
+				count += CAR_SPECS.IsCarLocked(i) ? 0 : 1;
+			}
+			return count;
 		}
 	}
 
@@ -66,11 +151,17 @@ public class PlayerProfile
 	}
 
 	/// <summary>
-	/// How much of the game is done, in percent.
+	/// How much of the game is done, in percent: the achievements (five a track), the tracks and
+	/// cars unlocked beyond the first, and the upgrade stages won.
 	/// </summary>
 	public int Progress
 	{
-		get { return GetTotalUpgradeCount() * 100 / ((int)eUpgrade.qty * 3); }
+		get
+		{
+			int done = TotalAchievement + TotalUnlockedTrack + TotalUnlockedCar + GetTotalUpgradeCount();
+			int total = TRACKS.GetProgressTotal() * 5 + (TRACKS.GetProgressTotal() - 1) + (CAR_SPECS.GetProgressTotal() - 1) + (int)eUpgrade.qty * 3;
+			return done * 100 / total;
+		}
 	}
 
 	/// <summary>

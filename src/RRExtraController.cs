@@ -908,6 +908,7 @@ public class RRExtraController : UIBase
     private void SwitchToCreditOptions()
     {
         m_creditGO.SetActive(true);
+        InitCredits();
         m_partnerGO.SetActive(false);
         m_soundFXGO.SetActive(false);
     }

@@ -62,6 +62,7 @@ public class RRShopController : UIBase
     IAPController.purchaseItemDoneEvent += purchaseDone;
     AmazonIAPManager.purchaseFailedEvent += purchaseFailedEvent;
     AmazonIAPManager.purchaseSuccessfulEvent += purchaseSuccessfulEvent;
+    GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
 
     RRInput.Instance.BindNavigateEvent(new RRControllerBase.RRControllerNavEvent(OnChangeNavigation));
     RRInput.Instance.BindOkEvent(new RRControllerBase.RRControllerEvent(OnItemSelect));
@@ -77,6 +78,7 @@ public class RRShopController : UIBase
     IAPController.purchaseItemDoneEvent -= purchaseDone;
     AmazonIAPManager.purchaseFailedEvent -= purchaseFailedEvent;
     AmazonIAPManager.purchaseSuccessfulEvent -= purchaseSuccessfulEvent;
+    GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
 
     RRInput.Instance.UnbindNavigateEvent(new RRControllerBase.RRControllerNavEvent(OnChangeNavigation));
     RRInput.Instance.UnbindOkEvent(new RRControllerBase.RRControllerEvent(OnItemSelect));

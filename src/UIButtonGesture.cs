@@ -26,9 +26,15 @@ public class UIButtonGesture : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A state already in the list is not added again.
+	/// </summary>
 	public void AddState(string stateText)
 	{
-		m_states.Add(stateText);
+		if (!m_states.Contains(stateText))
+		{
+			m_states.Add(stateText);
+		}
 	}
 
 	public void SetCurrentIndex(int index)

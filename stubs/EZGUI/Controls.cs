@@ -31,6 +31,16 @@ public abstract class AutoSpriteControlBase : SpriteRoot
     protected virtual void OnPress(float value)
     {
     }
+
+    /// <summary>A control hides the text labels on its children with it.</summary>
+    public override void Hide(bool tf)
+    {
+        base.Hide(tf);
+        foreach (SpriteText label in GetComponentsInChildren<SpriteText>(true))
+        {
+            label.Hide(tf);
+        }
+    }
 }
 
 public class UIButton : AutoSpriteControlBase

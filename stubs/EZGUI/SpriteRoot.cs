@@ -25,7 +25,7 @@ public abstract class SpriteRoot : MonoBehaviour
 
     public Camera RenderCamera { get; set; }
 
-    public void Hide(bool tf)
+    public virtual void Hide(bool tf)
     {
         hidden = tf;
     }

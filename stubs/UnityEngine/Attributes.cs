@@ -16,8 +16,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
+        internal readonly Type m_required;
+
         public RequireComponent(Type requiredComponent)
         {
+            m_required = requiredComponent;
         }
     }
 }

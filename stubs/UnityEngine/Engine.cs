@@ -39,6 +39,7 @@ namespace UnityEngine
             s_pendingLevel = null;
             QuitRequested = false;
             Application.loadedLevelName = "";
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Time.Reset();
             Input.Reset();
             AndroidJavaClass.Reset();
@@ -150,8 +151,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Adds the component, after the ones its RequireComponent attributes ask for, as Unity does.</summary>
         internal static Component AddComponent(GameObject go, Type type)
         {
+            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (go.GetComponent(require.m_required) == null)
+                {
+                    AddComponent(go, require.m_required);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = go;
             go.m_components.Add(c);

@@ -112,6 +112,16 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            return Contains(new Vector2(point.x, point.y));
+        }
     }
 
     public struct Mathf
@@ -144,6 +154,25 @@ namespace UnityEngine
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
+        }
+
+        /// <summary>Eases current toward target as a critically damped spring taking about smoothTime.</summary>
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+        {
+            smoothTime = Math.Max(0.0001f, smoothTime);
+            float omega = 2f / smoothTime;
+            float x = omega * Time.deltaTime;
+            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+            float change = current - target;
+            float temp = (currentVelocity + omega * change) * Time.deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            float output = target + (change + temp) * exp;
+            if ((target - current > 0f) == (output > target))
+            {
+                currentVelocity = 0f;
+                return target;
+            }
+            return output;
         }
 
         public static int RoundToInt(float f)

@@ -188,6 +188,7 @@ namespace UnityEngine
     {
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         /// <summary>Width of one character, in units of characterSize.</summary>

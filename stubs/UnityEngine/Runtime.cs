@@ -66,6 +66,9 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; }
 
+        /// <summary>What the host or a test says the network is; reachable unless set.</summary>
+        public static NetworkReachability internetReachability { get; set; }
+
         /// <summary>Always the game running, never the editor.</summary>
         public static bool isPlaying { get { return true; } }
 
@@ -85,6 +88,13 @@ namespace UnityEngine
             Console.WriteLine("Application.Quit");
             Engine.QuitRequested = true;
         }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
     }
 
     public class Debug

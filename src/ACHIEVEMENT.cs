@@ -1,0 +1,12 @@
+/// <summary>
+/// The achievements done on each track, five at most. Kept in PlayerPrefs.
+/// </summary>
+public static class ACHIEVEMENT
+{
+	private const string KEY_ACHIEVEMENT = "achievement_";
+
+	public static int GetAchievementCount(eTrack track)
+	{
+		return PlayerPrefsExt.GetInt(KEY_ACHIEVEMENT + track, 0);
+	}
+}
