@@ -37,6 +37,7 @@ public class Player
         Menu<RRGameSettingsController>("game_options");
         Menu<RRExtraController>("extra");
         Menu<RRShopController>("shop");
+        Menu<RRRaceResultController>("race_results");
     }
 
     /// <summary>A menu scene: one object with the screen's controller.</summary>
@@ -215,6 +216,9 @@ public class Player
                 TouchScreenKeyboard.Finish(rest);
                 Frames(1);
                 break;
+            case "race":
+                Race(words);
+                break;
             case "show":
                 Console.Write(Show());
                 break;
@@ -279,6 +283,68 @@ public class Player
                 Console.WriteLine("Unknown pad command: " + string.Join(" ", words));
                 break;
         }
+    }
+
+    /// <summary>
+    /// The race stand-in: `race KEY=VALUE ...` ends a race as the track scene would. mode
+    /// (career, practice, tournament, multiplayer) and track (an eTrack name) say which race;
+    /// the other keys are the fields of SESSION.RECORD and SESSION.STAT by name (any case);
+    /// valid (default true) and timeup (default false) set SESSION.VALID and IS_TIME_UP, and
+    /// opponent names the remote player of a multiplayer race. TOTAL_SCORE, when not given, is
+    /// the result plus the time bonus less the damage penalty. race_results then loads through
+    /// the loader.
+    /// </summary>
+    private void Race(string[] words)
+    {
+        object record = new sRecords();
+        object stat = new sStat();
+        bool totalGiven = false;
+        SESSION.VALID = true;
+        SESSION.IS_TIME_UP = false;
+        foreach (string word in words.Skip(1))
+        {
+            string key = word.Substring(0, word.IndexOf('='));
+            string value = word.Substring(word.IndexOf('=') + 1);
+            switch (key.ToLowerInvariant())
+            {
+                case "mode":
+                    GameManager.Instance.PlayMode = (ePlayMode)Enum.Parse(typeof(ePlayMode), "playmode_" + value);
+                    break;
+                case "track":
+                    CONST.TRACK_TYPE = (eTrack)Enum.Parse(typeof(eTrack), value);
+                    break;
+                case "valid":
+                    SESSION.VALID = bool.Parse(value);
+                    break;
+                case "timeup":
+                    SESSION.IS_TIME_UP = bool.Parse(value);
+                    break;
+                case "opponent":
+                    ConnectionManager.INSTANCE.m_remoteUserData = new Hashtable { { "name", value } };
+                    break;
+                default:
+                    FieldInfo field = typeof(sRecords).GetField(key.ToUpperInvariant());
+                    object target = field != null ? record : stat;
+                    field = field ?? typeof(sStat).GetField(key.ToUpperInvariant());
+                    if (field == null)
+                    {
+                        Console.WriteLine("race: no field " + key);
+                        continue;
+                    }
+                    field.SetValue(target, Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
+                    totalGiven |= field.Name == "TOTAL_SCORE";
+                    break;
+            }
+        }
+        sRecords result = (sRecords)record;
+        if (!totalGiven)
+        {
+            result.TOTAL_SCORE = result.RACE_RESULT + result.TIME_BONUS - Math.Abs(result.DMG_PENALTY);
+        }
+        SESSION.RECORD = result;
+        SESSION.STAT = (sStat)stat;
+        GameManager.Instance.GameState = eGameState.gamestate_race_results;
+        LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("race_results"));
     }
 
     /// <summary>

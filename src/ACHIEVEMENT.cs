@@ -9,4 +9,15 @@ public static class ACHIEVEMENT
 	{
 		return PlayerPrefsExt.GetInt(KEY_ACHIEVEMENT + track, 0);
 	}
+
+	/// <summary>
+	/// Achievements done stay done: a race with fewer does not lower the count.
+	/// </summary>
+	public static void UpdateAchievement(eTrack track, int achievement)
+	{
+		if (achievement > GetAchievementCount(track))
+		{
+			PlayerPrefsExt.SetInt(KEY_ACHIEVEMENT + track, achievement);
+		}
+	}
 }

@@ -42,6 +42,11 @@ public static class CAR_SPECS
 		return carIndex > 0 && PlayerPrefsExt.GetInt(KEY_CAR_UNLOCKED + carIndex, 0) == 0;
 	}
 
+	public static void UnlockCar(int carIndex)
+	{
+		PlayerPrefsExt.SetInt(KEY_CAR_UNLOCKED + carIndex, 1);
+	}
+
 	public static CarSpecs GetCarSpecs(eCarType car)
 	{
 		return new CarSpecs(m_soundTypes[(int)car]);

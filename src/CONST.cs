@@ -58,6 +58,27 @@ public static class CONST
 		get { return TutorialController.LOADED_FROM; }
 	}
 
+	/// <summary>
+	/// The track of the race being played.
+	/// </summary>
+	public static eTrack TRACK_TYPE = eTrack.canyon1;
+
+	/// <summary>
+	/// The total scores a career race needs for each cup.
+	/// </summary>
+	public const long BRONZE_CUP_PTS = 50000;
+	public const long SILVER_CUP_PTS = 100000;
+	public const long GOLDEN_CUP_PTS = 200000;
+
+	/// <summary>
+	/// The store page that shared posts link to, and the Facebook link's name and picture.
+	/// </summary>
+	public const string EmailAppURL = KEYS.STORE_GOOGLEPLAY_URL;
+	public const string FacebookAppURL = KEYS.STORE_GOOGLEPLAY_URL;
+	public const string TwitterAppURL = KEYS.STORE_GOOGLEPLAY_URL;
+	public const string FB_URL_NAME = "Get the game";
+	public const string FB_IMAGE_URL = "https://www.example.com/images/icon.png";
+
 	public static eCarType CAR_TYPE = eCarType.car_tomahawk_600gt;
 	public static bool AI_HAS_COSTUME = false;
 

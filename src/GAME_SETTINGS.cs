@@ -24,6 +24,18 @@ public static class GAME_SETTINGS
 	private const string KEY_COMMENTARY_SOUND = "settings_commentary_sound";
 	private const string KEY_SHOW_SETTINGS_TIP = "settings_show_settings_tip";
 	private const string KEY_RESET_UI_LAYOUT = "settings_reset_ui_layout";
+	private const string KEY_CONGRATS_SCREEN = "settings_congrats_screen";
+	private const string KEY_SHARE_POST_REWARD = "settings_share_post_reward";
+
+	/// <summary>
+	/// The most cash that sharing results can earn in all.
+	/// </summary>
+	public const int MAX_SCORE_REWARD_AMOUNT = 500;
+
+	/// <summary>
+	/// Scales the cash a race may credit at most.
+	/// </summary>
+	public const int MONEY_FACTOR = 1;
 
 	/// <summary>
 	/// Set full only by the purchase of the upgrade bundle.
@@ -160,6 +172,24 @@ public static class GAME_SETTINGS
 	{
 		get { return PlayerPrefsExt.GetInt(KEY_RESET_UI_LAYOUT, 0); }
 		set { PlayerPrefsExt.SetInt(KEY_RESET_UI_LAYOUT, value); }
+	}
+
+	/// <summary>
+	/// 1 once the congratulations screen was shown.
+	/// </summary>
+	public static int CongratsScreen
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_CONGRATS_SCREEN, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_CONGRATS_SCREEN, value); }
+	}
+
+	/// <summary>
+	/// The cash earned so far by sharing results.
+	/// </summary>
+	public static int SharePostReward
+	{
+		get { return PlayerPrefsExt.GetInt(KEY_SHARE_POST_REWARD, 0); }
+		set { PlayerPrefsExt.SetInt(KEY_SHARE_POST_REWARD, value); }
 	}
 
 	/// <summary>

@@ -78,6 +78,24 @@ public static class GameUtil
 		return new Rect(center.x - width / 2f, center.y - height / 2f, width, height);
 	}
 
+	/// <summary>
+	/// Minutes and seconds, "m:ss", with hundredths ("m:ss.ff") when asked.
+	/// </summary>
+	public static string getFormattedTime(float time, bool withHundredths)
+	{
+		TimeSpan span = TimeSpan.FromSeconds(Math.Max(0f, time));
+		string text = (int)span.TotalMinutes + ":" + span.Seconds.ToString("00");
+		return withHundredths ? text + "." + (span.Milliseconds / 10).ToString("00") : text;
+	}
+
+	/// <summary>
+	/// A speed the race measures in km/h, given in mph for the screens that show miles.
+	/// </summary>
+	public static float MileToKm(float speed)
+	{
+		return (float)Math.Round(speed * 0.621371f);
+	}
+
 	public static bool ContainsOnlyASCIICharacter(string text)
 	{
 		foreach (char c in text)

@@ -12,6 +12,7 @@ public class PlayerProfile
 	private const string KEY_EMAIL = "profile_email";
 	private const string KEY_FB_EMAIL = "profile_fb_email";
 	private const int MAX_NAME_LENGTH = 12;
+	private const string KEY_UNLOCK_ALL = "profile_unlock_all_";
 
 	private string m_name = string.Empty;
 	private int m_money = 0;
@@ -61,6 +62,23 @@ public class PlayerProfile
 			return false;
 		}
 		return GameUtil.ValidateName(name) == name.Trim();
+	}
+
+	/// <summary>
+	/// True once the player gave a name of their own.
+	/// </summary>
+	public bool IsUpdatedName
+	{
+		get { return IsValidPlayerName(Name); }
+	}
+
+	/// <summary>
+	/// The upgrades of that category bought at once with "unlock all", one bit each; 63 is all of
+	/// them.
+	/// </summary>
+	public int GetUnlockAllCount(eUpgradeCategory category)
+	{
+		return PlayerPrefsExt.GetInt(KEY_UNLOCK_ALL + category, 0);
 	}
 
 	public long CareerTotal

@@ -13,6 +13,14 @@ public static class QUALITY_SPECS
 		return CONST.DEVICE_CLASS != eDeviceClass.AndroidSlowDevice;
 	}
 
+	/// <summary>
+	/// Race videos (Kamcord) are not recorded on this build's devices.
+	/// </summary>
+	public static bool HasKamcord()
+	{
+		return false;
+	}
+
 	public static FilterMode GetFontFilterMode()
 	{
 		return CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ? FilterMode.Point : FilterMode.Bilinear;

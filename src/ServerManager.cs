@@ -17,6 +17,11 @@ public class ServerManager : MonoBehaviour
 		INSTANCE = this;
 	}
 
+	public void UpdateLeaderBoard(string data, ServerCallback callback)
+	{
+		StartCoroutine(Send("leaderboard", data, callback));
+	}
+
 	public void UpdateEmail(string data, ServerCallback callback)
 	{
 		StartCoroutine(Send("email", data, callback));
