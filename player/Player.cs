@@ -38,6 +38,41 @@ public class Player
         Menu<RRExtraController>("extra");
         Menu<RRShopController>("shop");
         Menu<RRRaceResultController>("race_results");
+        foreach (string suffix in new string[] { "", "_lowres", "_large" })
+        {
+            for (int number = 1; number <= (int)eTrack.qty; number++)
+            {
+                eTrack track = (eTrack)(number - 1);
+                m_scenes["track_" + number + suffix] = delegate { Track(track, false); };
+            }
+            m_scenes["tutorial" + suffix] = delegate { Track(eTrack.canyon1, true); };
+        }
+    }
+
+    /// <summary>
+    /// A track scene: the track's corners (locator_nw, locator_se), the race's GameController, the
+    /// player's car, the AI's car in a tournament or the remote player's in multiplayer, the race
+    /// camera and the HUD. The track is set as the course selection would (CONST.TRACK_TYPE).
+    /// </summary>
+    private static void Track(eTrack track, bool tutorial)
+    {
+        CONST.TRACK_TYPE = track;
+        new GameObject("locator_nw").transform.position = new Vector3(500f, 0f, -500f);
+        new GameObject("locator_se").transform.position = new Vector3(-500f, 0f, 500f);
+        GameObject race = new GameObject("GameController");
+        race.AddComponent<GameController>();
+        if (tutorial)
+        {
+            race.AddComponent<TutorialController>();
+        }
+        new GameObject("PlayerCar").AddComponent<carController>();
+        if (GameManager.Instance.PlayMode == ePlayMode.playmode_tournament || GameManager.Instance.PlayMode == ePlayMode.playmode_multiplayer)
+        {
+            carBase opponent = new GameObject("OpponentCar").AddComponent<carBase>();
+            opponent.m_driver = GameManager.Instance.PlayMode == ePlayMode.playmode_multiplayer ? eCarDriver.remote : eCarDriver.ai;
+        }
+        new GameObject("MainCamera").AddComponent<CameraFollow>();
+        new GameObject("HUD").AddComponent<HUDController>();
     }
 
     /// <summary>A menu scene: one object with the screen's controller.</summary>
@@ -270,11 +305,12 @@ public class Player
                 MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], false);
                 break;
             case "press":
-                // The pad reports a button DOWN, then HOLD, then UP: three frames.
+                // The pad reports a button DOWN, then HOLD, then UP, and rests a frame before the
+                // next press can be seen.
                 MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], true);
                 Frames(2);
                 MOGAController.SetKey(PAD_BUTTONS[words[2].ToUpperInvariant()], false);
-                Frames(1);
+                Frames(2);
                 break;
             case "axis":
                 MOGAController.SetAxis(PAD_AXES[words[2].ToUpperInvariant()], float.Parse(words[3], CultureInfo.InvariantCulture));
@@ -296,6 +332,11 @@ public class Player
     /// </summary>
     private void Race(string[] words)
     {
+        if (words.Length > 1 && words[1].StartsWith("car="))
+        {
+            Drive(words);
+            return;
+        }
         object record = new sRecords();
         object stat = new sStat();
         bool totalGiven = false;
@@ -345,6 +386,42 @@ public class Player
         SESSION.STAT = (sStat)stat;
         GameManager.Instance.GameState = eGameState.gamestate_race_results;
         LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("race_results"));
+    }
+
+    /// <summary>
+    /// The race's physics stand-in on a track: `race car=player|opponent x=X z=Z heading=DEGREES
+    /// speed=S slide=DEGREES` places a car facing the heading and moving at the speed, its velocity
+    /// turned from the heading by the slide angle; fields of SESSION.RECORD and STAT by name go to
+    /// the race's running result (GameController.m_record, m_stat).
+    /// </summary>
+    private static void Drive(string[] words)
+    {
+        GameController game = GameController.GetInstance();
+        carBase car = words[1] == "car=player" ? game.GetPlayer() : game.GetAI() ?? game.GetRemoteCar();
+        Dictionary<string, float> values = new Dictionary<string, float> { { "heading", car.transform.eulerAngles.y }, { "speed", 0f }, { "slide", 0f } };
+        object record = game.m_record;
+        object stat = game.m_stat;
+        foreach (string word in words.Skip(2))
+        {
+            string key = word.Substring(0, word.IndexOf('=')).ToLowerInvariant();
+            string value = word.Substring(word.IndexOf('=') + 1);
+            FieldInfo field = typeof(sRecords).GetField(key.ToUpperInvariant()) ?? typeof(sStat).GetField(key.ToUpperInvariant());
+            if (field != null)
+            {
+                field.SetValue(field.DeclaringType == typeof(sRecords) ? record : stat, Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
+            }
+            else
+            {
+                values[key] = float.Parse(value, CultureInfo.InvariantCulture);
+            }
+        }
+        game.m_record = (sRecords)record;
+        game.m_stat = (sStat)stat;
+        Vector3 at = car.transform.position;
+        car.transform.position = new Vector3(values.ContainsKey("x") ? values["x"] : at.x, at.y, values.ContainsKey("z") ? values["z"] : at.z);
+        car.transform.eulerAngles = new Vector3(0f, values["heading"], 0f);
+        float course = (values["heading"] + values["slide"]) * (float)Math.PI / 180f;
+        car.rigidbody.velocity = new Vector3((float)Math.Sin(course), 0f, (float)Math.Cos(course)) * values["speed"];
     }
 
     /// <summary>

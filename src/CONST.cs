@@ -79,6 +79,40 @@ public static class CONST
 	public const string FB_URL_NAME = "Get the game";
 	public const string FB_IMAGE_URL = "https://www.example.com/images/icon.png";
 
+	/// <summary>
+	/// How far the tilt of the device turns the wheels.
+	/// </summary>
+	public const float TILT_FACTOR = 2f;
+
+	/// <summary>
+	/// How far behind and how high above the car the race camera sits, for its mode.
+	/// </summary>
+	public static float CAMERA_DISTANCE = 6f;
+	public static float CAMERA_HEIGHT = 2f;
+
+	public static void InitCameraProperty(eCameraMode mode)
+	{
+		switch (mode)
+		{
+			case eCameraMode.Low:
+				CAMERA_DISTANCE = 4f;
+				CAMERA_HEIGHT = 1f;
+				break;
+			case eCameraMode.Hood:
+				CAMERA_DISTANCE = 0f;
+				CAMERA_HEIGHT = 1.2f;
+				break;
+			case eCameraMode.High:
+				CAMERA_DISTANCE = 8f;
+				CAMERA_HEIGHT = 4f;
+				break;
+			default:
+				CAMERA_DISTANCE = 6f;
+				CAMERA_HEIGHT = 2f;
+				break;
+		}
+	}
+
 	public static eCarType CAR_TYPE = eCarType.car_tomahawk_600gt;
 	public static bool AI_HAS_COSTUME = false;
 

@@ -25,6 +25,10 @@ public static class GAME_SETTINGS
 	private const string KEY_SHOW_SETTINGS_TIP = "settings_show_settings_tip";
 	private const string KEY_RESET_UI_LAYOUT = "settings_reset_ui_layout";
 	private const string KEY_CONGRATS_SCREEN = "settings_congrats_screen";
+	private const string KEY_CONTROL_TYPE = "settings_control_type";
+	private const string KEY_HUD_LAYOUT = "settings_hud_layout";
+	private const string KEY_HUD_OPACITY = "settings_hud_opacity";
+	private const string KEY_THROTTLE_STYLE = "settings_throttle_style";
 	private const string KEY_SHARE_POST_REWARD = "settings_share_post_reward";
 
 	/// <summary>
@@ -172,6 +176,36 @@ public static class GAME_SETTINGS
 	{
 		get { return PlayerPrefsExt.GetInt(KEY_RESET_UI_LAYOUT, 0); }
 		set { PlayerPrefsExt.SetInt(KEY_RESET_UI_LAYOUT, value); }
+	}
+
+	/// <summary>
+	/// Throttle bar or pedals on the race HUD.
+	/// </summary>
+	public static eControlType ControlType
+	{
+		get { return (eControlType)PlayerPrefsExt.GetInt(KEY_CONTROL_TYPE, (int)eControlType.throttle); }
+		set { PlayerPrefsExt.SetInt(KEY_CONTROL_TYPE, (int)value); }
+	}
+
+	/// <summary>
+	/// The side of the race HUD the driving controls sit on.
+	/// </summary>
+	public static eHUDLayout HUDLayout
+	{
+		get { return (eHUDLayout)PlayerPrefsExt.GetInt(KEY_HUD_LAYOUT, (int)eHUDLayout.layout_right); }
+		set { PlayerPrefsExt.SetInt(KEY_HUD_LAYOUT, (int)value); }
+	}
+
+	public static eOpacitySettings HUDOpcacity
+	{
+		get { return (eOpacitySettings)PlayerPrefsExt.GetInt(KEY_HUD_OPACITY, (int)eOpacitySettings.high); }
+		set { PlayerPrefsExt.SetInt(KEY_HUD_OPACITY, (int)value); }
+	}
+
+	public static eThrottleStyle ThrottleStyle
+	{
+		get { return (eThrottleStyle)PlayerPrefsExt.GetInt(KEY_THROTTLE_STYLE, (int)eThrottleStyle.style_a); }
+		set { PlayerPrefsExt.SetInt(KEY_THROTTLE_STYLE, (int)value); }
 	}
 
 	/// <summary>

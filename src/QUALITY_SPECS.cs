@@ -21,6 +21,19 @@ public static class QUALITY_SPECS
 		return false;
 	}
 
+	/// <summary>
+	/// Slow devices move the race's map every other frame, from the half-size map pictures.
+	/// </summary>
+	public static int GetCurrentMaskMapFrameSkip()
+	{
+		return CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ? 2 : 1;
+	}
+
+	public static bool HasMaskMapFullSize()
+	{
+		return CONST.DEVICE_CLASS != eDeviceClass.AndroidSlowDevice;
+	}
+
 	public static FilterMode GetFontFilterMode()
 	{
 		return CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ? FilterMode.Point : FilterMode.Bilinear;

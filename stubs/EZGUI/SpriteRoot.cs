@@ -22,12 +22,18 @@ public abstract class SpriteRoot : MonoBehaviour
     public float height;
     public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
     public bool hidden;
+    public Color color = Color.white;
 
     public Camera RenderCamera { get; set; }
 
     public virtual void Hide(bool tf)
     {
         hidden = tf;
+    }
+
+    public void SetColor(Color c)
+    {
+        color = c;
     }
 
     public bool IsHidden()

@@ -95,6 +95,12 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>The physics body of a moving object: only the velocity that the host or a test gives it.</summary>
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+    }
+
     public class MeshCollider : Collider
     {
     }

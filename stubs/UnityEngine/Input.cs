@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Input, AndroidInput, KeyCode and Touch (engine): the host or a test sets
 // which keys, mouse buttons and touches are down; each frame compares them with the frame before
 // to tell what went down or up.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +29,9 @@ namespace UnityEngine
         JoystickButton0,
         JoystickButton1,
         JoystickButton2,
-        JoystickButton3
+        JoystickButton3,
+        JoystickButton8,
+        JoystickButton9
     }
 
     public struct Touch
@@ -67,6 +70,27 @@ namespace UnityEngine
         {
             return !s_now.Contains(key) && s_before.Contains(key);
         }
+
+        /// <summary>A key by its Unity name, such as "escape" or "joystick button 8".</summary>
+        public static bool GetKeyUp(string name)
+        {
+            return GetKeyUp((KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true));
+        }
+
+        /// <summary>The virtual axis: "Horizontal" follows the left and right arrows (or A and D).</summary>
+        public static float GetAxis(string axisName)
+        {
+            if (axisName != "Horizontal")
+            {
+                return 0f;
+            }
+            return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
+        }
+
+        /// <summary>The device's tilt, which the host or a test sets.</summary>
+        public static Vector3 acceleration { get; set; }
+
+        public static Gyroscope gyro { get; private set; }
 
         public static bool GetMouseButton(int button)
         {
@@ -125,6 +149,8 @@ namespace UnityEngine
             s_touches = new Touch[0];
             s_typed = "";
             inputString = "";
+            acceleration = Vector3.zero;
+            gyro = new Gyroscope();
             AndroidInput.Reset();
         }
 
@@ -137,6 +163,13 @@ namespace UnityEngine
             inputString = s_typed;
             s_typed = "";
         }
+    }
+
+    /// <summary>The gyroscope's gravity reading, which the host or a test sets.</summary>
+    public class Gyroscope
+    {
+        public bool enabled { get; set; }
+        public Vector3 gravity { get; set; }
     }
 
     /// <summary>The second touch surface of some Android devices (the Xperia Play's touch pads).</summary>

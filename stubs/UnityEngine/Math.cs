@@ -42,6 +42,27 @@ namespace UnityEngine
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
+        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+
+        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+
+        public static float Dot(Vector3 lhs, Vector3 rhs)
+        {
+            return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
+        }
+
+        /// <summary>The angle between two directions, in degrees (0 when either is zero).</summary>
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            float lengths = from.magnitude * to.magnitude;
+            if (lengths < 1e-6f)
+            {
+                return 0f;
+            }
+            return (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / lengths, -1f, 1f)) * 180.0 / Math.PI);
+        }
+
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
@@ -134,6 +155,11 @@ namespace UnityEngine
         public static int Abs(int value)
         {
             return Math.Abs(value);
+        }
+
+        public static float Sin(float f)
+        {
+            return (float)Math.Sin(f);
         }
 
         public static float Max(float a, float b)

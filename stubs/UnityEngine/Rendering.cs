@@ -112,6 +112,21 @@ namespace UnityEngine
             m_values[propertyName] = color;
         }
 
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            m_values[propertyName] = texture;
+        }
+
+        public void SetTextureOffset(string propertyName, Vector2 offset)
+        {
+            m_values[propertyName + "_Offset"] = offset;
+        }
+
+        public void SetTextureScale(string propertyName, Vector2 scale)
+        {
+            m_values[propertyName + "_Scale"] = scale;
+        }
+
         public float GetFloat(string propertyName)
         {
             object value;

@@ -50,6 +50,7 @@ namespace UnityEngine
     public class SystemInfo
     {
         public static string deviceModel { get; set; }
+        public static bool supportsGyroscope { get; set; }
 
         static SystemInfo()
         {
@@ -68,6 +69,8 @@ namespace UnityEngine
 
         /// <summary>What the host or a test says the network is; reachable unless set.</summary>
         public static NetworkReachability internetReachability { get; set; }
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         /// <summary>Always the game running, never the editor.</summary>
         public static bool isPlaying { get { return true; } }
@@ -88,6 +91,14 @@ namespace UnityEngine
             Console.WriteLine("Application.Quit");
             Engine.QuitRequested = true;
         }
+    }
+
+    public enum RuntimePlatform
+    {
+        WindowsEditor,
+        WindowsPlayer,
+        WindowsWebPlayer,
+        Android
     }
 
     public enum NetworkReachability

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform (engine): parent and children, lookup by path, and a plain
 // placement rule: position = parent position + local position; scale and angles are stored.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,6 +17,16 @@ namespace UnityEngine
         public Quaternion localRotation;
 
         public Vector3 right { get { return Vector3.right; } }
+
+        /// <summary>The direction the object faces on the ground: turned by its (and its parents') y angle.</summary>
+        public Vector3 forward
+        {
+            get
+            {
+                float yaw = eulerAngles.y * (float)Math.PI / 180f;
+                return new Vector3((float)Math.Sin(yaw), 0f, (float)Math.Cos(yaw));
+            }
+        }
         public Vector3 up { get { return Vector3.up; } }
 
         public Transform parent
@@ -49,8 +60,8 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return localEulerAngles; }
-            set { localEulerAngles = value; }
+            get { return m_parent == null ? localEulerAngles : m_parent.eulerAngles + localEulerAngles; }
+            set { localEulerAngles = m_parent == null ? value : value - m_parent.eulerAngles; }
         }
 
         public int childCount { get { return m_children.Count; } }
