@@ -173,7 +173,7 @@ namespace UnityEngine
                 }
                 return m_material;
             }
-            set { m_material = value; }
+            set { sharedMaterial = value; m_material = null; }
         }
 
         public Material[] materials
