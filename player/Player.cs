@@ -462,7 +462,8 @@ public class Player
 
     /// <summary>
     /// The screen: every active object, indented under its parent, with the game's components on it
-    /// and what the UI shows: texts, toggle states, focus, slider values, hidden and disabled flags.
+    /// and what the UI shows: texts, toggle states, focus, slider values, hidden and disabled flags,
+    /// and where sprites and 3D texts are.
     /// </summary>
     public string Show()
     {
@@ -545,6 +546,11 @@ public class Player
         if ((sprite != null && sprite.IsHidden()) || (label != null && label.hidden))
         {
             text.Append(" hidden");
+        }
+        if (sprite != null || mesh != null)
+        {
+            Vector3 at = go.transform.position;
+            text.Append(" at (").Append(at.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ").Append(at.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
         }
         return text.ToString();
     }
