@@ -236,8 +236,7 @@ public class PopUpController : UIBase
 			return;
 		}
 		Popup answered = m_current;
-		Close();
-		Answer(answered.target, answered.yesMethod);
+		Close(answered.target, answered.yesMethod);
 	}
 
 	/// <summary>
@@ -250,11 +249,7 @@ public class PopUpController : UIBase
 			return;
 		}
 		Popup answered = m_current;
-		Close();
-		if (answered.type == PopupType.QueryPopUp)
-		{
-			Answer(answered.target, answered.noMethod);
-		}
+		Close(answered.target, answered.type == PopupType.QueryPopUp ? answered.noMethod : null);
 	}
 
 	/// <summary>
@@ -322,13 +317,15 @@ public class PopUpController : UIBase
 		Answer(m_queueTarget, m_queueMethod);
 	}
 
-	private void Close()
+	// The answer runs before onPopupDone (skipped if it opened another popup): screens restore focus after it.
+	private void Close(MonoBehaviour target = null, string method = null)
 	{
 		ItemDeselect();
 		prefabGO.SetActive(false);
 		m_current = null;
 		currentPopUp = PopupType.NoPopUp;
-		if (onPopupDone != null)
+		Answer(target, method);
+		if (onPopupDone != null && m_current == null)
 		{
 			onPopupDone();
 		}

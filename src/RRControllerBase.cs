@@ -89,12 +89,12 @@ public abstract class RRControllerBase
 
 	protected void OnNavigationChange(RRInput.eInputNavigation nav)
 	{
-		if (nav == m_lastNavigation && Time.time - m_lastNavigationTime < NAVIGATION_REPEAT_DELAY)
+		if (nav == m_lastNavigation && Time.realtimeSinceStartup - m_lastNavigationTime < NAVIGATION_REPEAT_DELAY)
 		{
 			return;
 		}
 		m_lastNavigation = nav;
-		m_lastNavigationTime = Time.time;
+		m_lastNavigationTime = Time.realtimeSinceStartup;
 		if (onNavigation != null)
 		{
 			onNavigation(nav);

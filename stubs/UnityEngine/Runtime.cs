@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float timeScale { get; set; }
         public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return frameCount * FRAME; } }
 
         static Time()
         {
