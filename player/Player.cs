@@ -90,6 +90,13 @@ public class Player
         NewProcess();
         Engine.SceneBuilder = BuildScene;
         SystemInfo.deviceModel = deviceModel;
+        if (deviceModel == DEFAULT_DEVICE)
+        {
+            // The Xperia Play's touch pad; other models have none.
+            AndroidInput.secondaryTouchEnabled = true;
+            AndroidInput.secondaryTouchWidth = 966;
+            AndroidInput.secondaryTouchHeight = 360;
+        }
         Screen.width = screenWidth;
         Screen.height = screenHeight;
 
@@ -240,6 +247,25 @@ public class Player
             case "xperia":
                 Configuration().Set("navigationHidden", words[1] == "open" ? 1 : 2);
                 break;
+            case "touchpad":
+                List<Touch> fingers = new List<Touch>();
+                for (int i = 1; i + 1 < words.Length; i += 2)
+                {
+                    fingers.Add(new Touch { fingerId = fingers.Count, position = new Vector2(Number(words[i]), Number(words[i + 1])) });
+                }
+                AndroidInput.SetSecondaryTouches(fingers.ToArray());
+                break;
+            case "tilt":
+                Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
+                if (SystemInfo.supportsGyroscope)
+                {
+                    Input.gyro.gravity = Input.acceleration;
+                }
+                break;
+            case "screen":
+                Screen.width = int.Parse(words[1]);
+                Screen.height = int.Parse(words[2]);
+                break;
             case "tap":
                 Tap(words[1], words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0f);
                 break;
@@ -270,6 +296,11 @@ public class Player
     public void End()
     {
         Engine.Quit();
+    }
+
+    private static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
     private static KeyCode Key(string name)
@@ -398,6 +429,11 @@ public class Player
     {
         GameController game = GameController.GetInstance();
         carBase car = words[1] == "car=player" ? game.GetPlayer() : game.GetAI() ?? game.GetRemoteCar();
+        if (car == null)
+        {
+            Console.WriteLine("race: no such car on this track: " + words[1].Substring(4));
+            return;
+        }
         Dictionary<string, float> values = new Dictionary<string, float> { { "heading", car.transform.eulerAngles.y }, { "speed", 0f }, { "slide", 0f } };
         object record = game.m_record;
         object stat = game.m_stat;
@@ -525,12 +561,12 @@ public class Player
         UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
         if (toggle != null)
         {
-            text.Append(' ').Append(toggle.StateName);
+            text.Append(' ').Append(toggle.states[toggle.shownState]);
         }
         UISlider slider = go.GetComponent<UISlider>();
         if (slider != null)
         {
-            text.Append(" value=").Append(slider.Value.ToString("0.##", CultureInfo.InvariantCulture));
+            text.Append(" value=").Append(Format(slider.Value));
         }
         UIToggleExtension hover = go.GetComponent<UIToggleExtension>();
         if (hover != null && hover.isHovered)
@@ -550,8 +586,23 @@ public class Player
         if (sprite != null || mesh != null)
         {
             Vector3 at = go.transform.position;
-            text.Append(" at (").Append(at.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ").Append(at.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
+            text.Append(" at (").Append(Format(at.x)).Append(", ").Append(Format(at.y)).Append(')');
+        }
+        Vector3 scale = go.transform.localScale;
+        if (scale != Vector3.one)
+        {
+            text.Append(" scale (").Append(Format(scale.x)).Append(", ").Append(Format(scale.y)).Append(", ").Append(Format(scale.z)).Append(')');
+        }
+        carController car = go.GetComponent<carController>();
+        if (car != null)
+        {
+            text.Append(" steer ").Append(Format(car.SteerInput)).Append(" ebrake ").Append(car.EBrake);
         }
         return text.ToString();
+    }
+
+    private static string Format(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 }

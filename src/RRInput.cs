@@ -101,9 +101,9 @@ public class RRInput : MonoBehaviour
         // Controllers are added once here; every Bind/Unbind helper below only reaches controllers
         // already in this list, so a controller added later misses earlier bindings.
         INSTANCE = this;
-        m_arControllers.Add(new RRControllerKeyboard());
         m_arControllers.Add(new RRControllerMogaAndroid());
         m_arControllers.Add(new RRControllerXperia());
+        m_arControllers.Add(new RRControllerKeyboard());
 	}
 
 	void Update()

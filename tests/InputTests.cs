@@ -31,7 +31,7 @@ public class InputTests : PlayerTest
         // Escape is also the device back key, which the keypad adapter reports on every device.
         Run("key DownArrow", "key W", "key RightArrow", "key Return", "key Backspace", "key Escape");
 
-        Assert.Equal(new[] { "Down", "activity False", "Up", "Right", "ok", "cancel", "start", "back" }, m_events);
+        Assert.Equal(new[] { "Down", "activity False", "Up", "Right", "ok", "cancel", "back", "start" }, m_events);
         Assert.Same(keyboard, input.CurrentController);
 
         m_events.Clear();
@@ -76,9 +76,10 @@ public class InputTests : PlayerTest
         Assert.Equal("Right", m_events[m_events.Count - 1]);
         Assert.Equal(0.1f, input.GetAxis(RRInput.eAxis.Axis1));
 
-        Run("pad disconnect", "frames 1");
+        // With the keypad open, the pad hands over to it rather than to the keyboard.
+        Run("pad disconnect", "xperia open", "frames 1", "pad connect", "frames 1", "pad disconnect", "frames 1");
         Assert.Contains("DeActivating MogaAndroid", Output);
-        Assert.Equal(eControllerType.Keyboard, input.CurrentController.Type());
+        Assert.Equal(eControllerType.Xperia, input.CurrentController.Type());
     }
 
     [Fact]

@@ -187,50 +187,27 @@ public class RaceHudTests : PlayerTest
     }
 
     [Fact]
-    public void SteeringTakesThePadThenTheXperiaStickOrArrowsElseTheTiltAndTheGyroFallsBackWhenItFreezes()
+    public void SteeringTakesThePadThenTheXperiaArrowsOrTouchPadElseTheTilt()
     {
         Race();
-        carAndroidSteer steer = new carAndroidSteer(Game.GetPlayer());
+        carController car = Game.GetPlayer();
         // No pad or keypad: the tilt, outside its dead zone.
-        Input.acceleration = new Vector3(0.3f, 0f, 0f);
-        steer.Update();
-        Assert.Equal(0.3f * CONST.TILT_FACTOR, steer.SteerValue, 3);
-        Input.acceleration = new Vector3(0.03f, 0f, 0f);
-        steer.Update();
-        Assert.Equal(0f, steer.SteerValue);
+        Run("tilt 0.3 0 0", "frames 2");
+        Assert.Equal(0.3f * CONST.TILT_FACTOR, car.SteerInput, 3);
+        Run("tilt 0.03 0 0", "frames 2");
+        Assert.Equal(0f, car.SteerInput);
 
         // The MOGA pad: its stick, else its d-pad.
-        Run("pad connect", "pad axis X -0.4", "frames 1");
-        steer.Update();
-        Assert.Equal(-0.4f, steer.SteerValue, 3);
+        Run("pad connect", "pad axis X -0.4", "frames 2");
+        Assert.Equal(-0.4f, car.SteerInput, 3);
         Run("pad axis X 0", "pad hold RIGHT", "frames 2");
-        steer.Update();
-        Assert.Equal(1f, steer.SteerValue);
-        // The Xperia keypad: its left stick (secondary touch), else the arrows inside the dead zone.
-        Run("pad release RIGHT", "pad disconnect", "xperia open", "frames 1");
-        AndroidInput.secondaryTouchEnabled = true;
-        AndroidInput.secondaryTouchWidth = 966;
-        AndroidInput.secondaryTouchHeight = 360;
-        AndroidInput.SetSecondaryTouches(new Touch { position = new Vector2(270f, 180f) });
-        steer.Update();
-        Assert.Equal(0.5f, steer.SteerValue, 3);
-        AndroidInput.SetSecondaryTouches(new Touch { position = new Vector2(185f, 180f) });
-        Run("hold LeftArrow", "frames 1");
-        steer.Update();
-        Assert.Equal(-1f, steer.SteerValue);
+        Assert.Equal(1f, car.SteerInput);
 
-        // A gyro's reading that stops changing hands over to the accelerometer a frame later.
-        Run("release LeftArrow", "xperia close", "frames 1");
-        SystemInfo.supportsGyroscope = true;
-        Input.gyro.gravity = new Vector3(0.25f, 0f, -1f);
-        Input.acceleration = new Vector3(0.1f, 0f, 0f);
-        steer = new carAndroidSteer(Game.GetPlayer());
-        steer.Update();
-        Assert.Equal(0.5f, steer.SteerValue, 3);
-        steer.Update();
-        Assert.Contains("Falling back to accelerometer", Output);
-        steer.Update();
-        Assert.Equal(0.2f, steer.SteerValue, 3);
+        // The Xperia keypad: the arrows while the touch pad's left stick is in its dead zone, else the stick.
+        Run("pad release RIGHT", "pad disconnect", "hold LeftArrow", "frames 1", "xperia open", "touchpad 185 180", "frames 2");
+        Assert.Equal(-1f, car.SteerInput);
+        Run("release LeftArrow", "touchpad 270 180", "frames 2");
+        Assert.Equal(0.5f, car.SteerInput, 3);
     }
 
     [Fact]

@@ -70,11 +70,10 @@ public class UIStateToggleBtn : AutoSpriteControlBase
     public string[] states = { "OFF", "ON" };
     public int stateNum;
 
-    public string StateName { get { return states[stateNum]; } }
-
     public void SetToggleState(int s)
     {
         stateNum = s;
+        shownState = s;
     }
 
     public void SetToggleState(string stateName)
@@ -83,6 +82,7 @@ public class UIStateToggleBtn : AutoSpriteControlBase
         if (index >= 0)
         {
             stateNum = index;
+            shownState = index;
         }
     }
 
@@ -97,6 +97,7 @@ public class UIStateToggleBtn : AutoSpriteControlBase
     protected override void OnPress(float value)
     {
         stateNum = (stateNum + 1) % states.Length;
+        shownState = stateNum;
     }
 }
 

@@ -22,9 +22,11 @@ namespace UnityEngine
                 if (s_values == null)
                 {
                     s_values = new Dictionary<string, object>();
-                    if (!string.IsNullOrEmpty(FilePath) && File.Exists(FilePath))
+                    // An empty file (as a new temporary file is) holds no saved prefs.
+                    string saved = !string.IsNullOrEmpty(FilePath) && File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
+                    if (saved.Trim().Length > 0)
                     {
-                        foreach (KeyValuePair<string, string[]> e in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath)))
+                        foreach (KeyValuePair<string, string[]> e in JsonSerializer.Deserialize<Dictionary<string, string[]>>(saved))
                         {
                             s_values[e.Key] = e.Value[0] == "int" ? int.Parse(e.Value[1]) : e.Value[0] == "float" ? (object)float.Parse(e.Value[1], CultureInfo.InvariantCulture) : e.Value[1];
                         }
