@@ -3,7 +3,7 @@
 /// </summary>
 public static class ACHIEVEMENT
 {
-	private const string KEY_ACHIEVEMENT = "achievement_";
+	public const string KEY_ACHIEVEMENT = "achievement_";
 
 	public static int GetAchievementCount(eTrack track)
 	{

@@ -194,12 +194,20 @@ public class PlayerProfile
 	}
 
 	/// <summary>
-	/// Back to a new account, with every upgrade and costume as on a fresh install.
+	/// Back to a new account, with every upgrade, costume, track record and event won as on a fresh
+	/// install.
 	/// </summary>
 	public void Reset()
 	{
 		UNLOCKING.SetFreshProfile();
 		CAR_CUSTOMIZATION.SetFreshProfile();
+		for (eTrack track = 0; track < eTrack.qty; track++)
+		{
+			PlayerPrefsExt.SetInt(eScoreKey.medal + "_" + track, (int)eMedal.none);
+			PlayerPrefsExt.SetString(eScoreKey.highscore + "_" + track, "0");
+			PlayerPrefsExt.SetInt(ACHIEVEMENT.KEY_ACHIEVEMENT + track, 0);
+		}
+		SCORE.EventWon = 0;
 		SetFreshAccount();
 	}
 

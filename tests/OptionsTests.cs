@@ -147,12 +147,18 @@ public class OptionsTests : PlayerTest
 
         GameManager.Instance.Player.Name = "Rocky";
         GameManager.Instance.Player.Money = 5000;
+        SCORE.SetBestScoreByTrack(eTrack.canyon1, 205000);
+        SCORE.EventWon = 1;
+        ACHIEVEMENT.UpdateAchievement(eTrack.canyon1, 5);
         Run("tap UIResetBtn");
         Assert.Equal(5000, GameManager.Instance.Player.Money);
         Run("tap UIYesBtn");
         Assert.Equal(string.Empty, GameManager.Instance.Player.Name);
-        Assert.Equal(0, GameManager.Instance.Player.Money);
-        Assert.Contains("UITextCashValue \"0\"", player.Show());
+        string screen = player.Show();
+        foreach (string row in new[] { "UITextCashValue \"0\"", "\"0 pts\"", "\"$0\"", "VALUE \"0\"", "\"0/60\"", "\"0%\"" })
+        {
+            Assert.Contains(row, screen);
+        }
 
         Run("tap UIRestoreBtn");
         Assert.Contains("queryInventorySucceededEvent", Output);
