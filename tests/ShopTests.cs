@@ -89,7 +89,7 @@ public class ShopTests : PlayerTest
             Run("tap " + PACKAGES[2]);
             Assert.Equal(70000 * bought, GameManager.Instance.Player.Money);
             Assert.Equal(bought, Count("consumePurchaseSucceededEvent: bundle_cash_3"));
-            Assert.Contains("\"" + string.Format(Language.Get("text_amount_added"), "$70,000") + "\"", player.Show());
+            Assert.Contains("\"$70,000 added to your cash.\"", player.Show());
             Assert.Equal(0, PlayerPrefsExt.GetInt(KEYS.BUNDLE3, 0));
             Assert.Equal((70000 * (bought - 1)).ToString("N0"), Cash());
             Run("wait 1.1");
