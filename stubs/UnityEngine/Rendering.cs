@@ -74,6 +74,8 @@ namespace UnityEngine
 
     public class Shader : Object
     {
+        /// <summary>The shader of a material the engine makes when none is given.</summary>
+        internal static readonly Shader Default = new Shader { name = "Diffuse" };
     }
 
     public class Material : Object
@@ -169,7 +171,7 @@ namespace UnityEngine
             {
                 if (m_material == null)
                 {
-                    m_material = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
+                    m_material = sharedMaterial != null ? new Material(sharedMaterial) : new Material(Shader.Default);
                 }
                 return m_material;
             }
