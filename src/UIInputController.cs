@@ -61,7 +61,7 @@ public class UIInputController : UIBase
         {
             eUIResourceLoader loader = CONST.UI_LOADER_TYPE;
 
-            // Only the RESOURCES loader type builds the prefab here.
+            // Only the ResourcesDirectory loader type builds the prefab here.
             switch (loader)
             {
                 case eUIResourceLoader.ResourcesDirectory:
