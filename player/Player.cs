@@ -547,7 +547,7 @@ public class Player
         {
             text.Append(" hidden");
         }
-        if (sprite != null || mesh != null)
+        if (sprite != null || mesh != null || label != null)
         {
             Vector3 at = go.transform.position;
             text.Append(" at (").Append(at.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ").Append(at.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');

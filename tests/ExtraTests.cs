@@ -19,7 +19,7 @@ public class ExtraTests : PlayerTest
     private void AssertTab(int tab, string titleKey)
     {
         string screen = player.Show();
-        Assert.Contains("UITitleText \"" + Language.Get(titleKey) + "\"", screen);
+        Assert.Contains("UITitleText [RRTextController] \"" + Language.Get(titleKey) + "\"", screen);
         for (int i = 0; i < TABS.Length; i++)
         {
             Assert.Equal(i == tab, screen.Contains(TABS[i]));

@@ -173,7 +173,7 @@ public class OptionsTests : PlayerTest
         Assert.Equal(LanguageCode.FR, GAME_SETTINGS.Language);
         Assert.Equal(eSpeedUnit.kph, GAME_SETTINGS.UnitType);
         string screen = player.Show();
-        Assert.Contains("UITitleText \"Langue\"", screen);
+        Assert.Contains("UITitleText [RRTextLanguageOffset, AutoFont] \"Langue\" at (0, 197)", screen);
         Assert.Contains("Text \"RETOUR\"", screen);
         Assert.Contains("FR [UIToggleExtension, UIButtonExtention] ON hover", screen);
         Assert.Contains("EN [UIToggleExtension, UIButtonExtention] OFF", screen);

@@ -118,52 +118,20 @@ public class UITests : PlayerTest
     [Fact]
     public void AlignComponentsFollowTheTextOfTheirLabels()
     {
-        Boot(EMPTY_SCENE);
-        SpriteText reference = Label("REF", "AB", 100f);
-        GameObject after = Inactive("AFTER");
-        after.AddComponent<SpriteText>();
-        after.AddComponent<AlignAfterLabel>().m_refLabelGO = reference.gameObject;
-        GameObject button = Inactive("BUTTON");
-        button.AddComponent<UIButton>().width = 50f;
-        button.AddComponent<AlignButtonWithLabel>().m_refLabelGO = reference.gameObject;
-        after.SetActive(true);
-        button.SetActive(true);
-        Assert.Equal(100f + 24f, after.transform.position.x);
-        Assert.Equal(100f + 50f + 12f, button.transform.position.x);
-        reference.Text = "ABCD";
-        Assert.Equal(100f + 48f, after.transform.position.x);
-        Assert.Equal(100f + 50f + 24f, button.transform.position.x);
+        Boot("game_options");
+        Run("frames 2", "tap UIOkBtn", "tap UIGameProfilesBtn");
+        Assert.Contains("VALUE [AlignAfterLabel] \"0%\" at (194.8, -63)", player.Show());
+        Run("tap UILanguageBtn", "tap FR", "frames 5", "tap UIGameProfilesBtn");
+        Assert.Contains("VALUE [AlignAfterLabel] \"0%\" at (175.6, -63)", player.Show());
+        Run("race mode=career track=canyon1 race_result=180000", "wait 6");
+        Assert.Contains("UICloseBtn [AlignButtonWithLabel] at (146, 120)", player.Show());
 
-        SpriteText left = Label("LEFT", "AAA", 0f);
-        SpriteText right = Label("RIGHT", "BB", 0f);
-        GameObject middle = Inactive("MIDDLE");
-        middle.transform.position = new Vector3(400f, 0f, 0f);
-        AlignAroundGO around = middle.AddComponent<AlignAroundGO>();
-        around.m_useOffset = false;
-        around.m_lhsObject = left.gameObject;
-        around.m_rhsObject = right.gameObject;
-        middle.SetActive(true);
-        Run("frames 1");
-        Assert.Equal(400f - 30f, left.transform.position.x);
-        Assert.Equal(400f + 30f, right.transform.position.x);
-        right.Text = "BBBB";
-        Assert.Equal(400f - 42f, left.transform.position.x);
-        Assert.Equal(SpriteText.Anchor_Pos.Upper_Right, right.anchor);
-    }
-
-    private static GameObject Inactive(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    private static SpriteText Label(string name, string text, float x)
-    {
-        SpriteText label = new GameObject(name).AddComponent<SpriteText>();
-        label.Text = text;
-        label.transform.position = new Vector3(x, 0f, 0f);
-        return label;
+        Boot("shop");
+        Run("frames 2");
+        Assert.Contains("UITextCashValue \"0\" at (26, 210)", player.Show());
+        GameObject.Find("UITextNameValue").GetComponent<SpriteText>().Text = "ACE";
+        Assert.Contains("UITextNameValue \"ACE\" at (-44, 210)", player.Show());
+        Assert.Contains("UITextCashValue \"0\" at (44, 210)", player.Show());
     }
 
     [Fact]
