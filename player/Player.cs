@@ -583,7 +583,7 @@ public class Player
         {
             text.Append(" hidden");
         }
-        if (sprite != null || mesh != null)
+        if (sprite != null || mesh != null || label != null)
         {
             Vector3 at = go.transform.position;
             text.Append(" at (").Append(Format(at.x)).Append(", ").Append(Format(at.y)).Append(')');
