@@ -30,6 +30,12 @@ public class Player
         { "X", 0 }, { "Y", 1 }, { "LT", 17 }, { "RT", 18 }
     };
 
+    /// <summary>The device's input, which an open native alert takes from the game.</summary>
+    private static readonly string[] ALERT_HELD =
+    {
+        "tap", "key", "hold", "release", "type", "touchpad", "pad press", "pad hold", "pad release", "pad axis"
+    };
+
     public Player()
     {
         m_scenes[CONST.DUMMY_SCENE] = delegate { };
@@ -206,6 +212,12 @@ public class Player
             return true;
         }
         string rest = line.Trim().Substring(words[0].Length).Trim();
+        if (EtceteraAndroid.IsAlertOpen && Array.IndexOf(ALERT_HELD, words[0] == "pad" && words.Length > 1 ? "pad " + words[1] : words[0]) >= 0)
+        {
+            // A native alert is modal: the screen and the keys are its own until it is answered.
+            Console.WriteLine("The open alert holds the input: " + line.Trim());
+            return true;
+        }
         switch (words[0])
         {
             case "frames":

@@ -6,9 +6,10 @@ public class InputTests : PlayerTest
 {
     private readonly List<string> m_events = new List<string>();
 
+    /// <summary>A scene with no screen (behind the main menu's licence check), and every event of RRInput.</summary>
     private RRInput BootAndListen(string device = Player.DEFAULT_DEVICE)
     {
-        Boot(device: device);
+        Boot("select_vehicle", device);
         RRInput input = RRInput.Instance;
         input.BindNavigateEvent(nav => m_events.Add(nav.ToString()));
         input.BindOkEvent(() => m_events.Add("ok"));

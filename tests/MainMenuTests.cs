@@ -17,6 +17,24 @@ public class MainMenuTests : PlayerTest
         Run("frames 2");
     }
 
+    /// <summary>
+    /// No input reaches the menu under the refused licence's alert: the menu's handler is called
+    /// by name, as its key's event would call it.
+    /// </summary>
+    private void Call(string handler, object argument = null)
+    {
+        GameObject.Find("RRMainMenuController").SendMessage(handler, argument);
+        Run("frames 1");
+    }
+
+    /// <summary>What a tap on the button calls: its method, by name.</summary>
+    private void Press(string button)
+    {
+        UIButton control = GameObject.Find(button).GetComponent<UIButton>();
+        control.scriptWithMethodToInvoke.SendMessage(control.methodToInvoke);
+        Run("frames 1");
+    }
+
     private int Count(string text)
     {
         return Regex.Matches(Output, Regex.Escape(text)).Count;
@@ -26,7 +44,7 @@ public class MainMenuTests : PlayerTest
     public void CareerRevsTheShowroomCarAndLoadsCarSelectionWhenTheAnimationEnds()
     {
         OpenMenu();
-        Run("tap UICareerBtn");
+        Press("UICareerBtn");
         Assert.Equal(ePlayMode.playmode_career, GameManager.Instance.PlayMode);
         AudioSource engine = GameObject.Find("car_tomahawk_600gt").GetComponent<AudioSource>();
         ParticleSystem smoke = GameObject.Find("TireSmoke").GetComponent<ParticleSystem>();
@@ -42,33 +60,33 @@ public class MainMenuTests : PlayerTest
     }
 
     [Fact]
-    public void PadReachesTournamentWhichResetsTheStageAndAKeySkipsTheWait()
+    public void KeysReachTournamentWhichResetsTheStage()
     {
         OpenMenu();
         GAME_SETTINGS.TOURNAMENT_STAGE = eTournamentStage.final;
         SESSION.STAT.TIMES_LOST = 3;
-        Run("key DownArrow");
+        Call("OnActivity", false); // the first key wakes a controller
         Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UICareerBtn").GetComponent<UIButton>().controlState);
-        Run("key DownArrow");
+        Call("OnChangeNavigation", RRInput.eInputNavigation.Down);
         Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UITournamentBtn").GetComponent<UIButton>().controlState);
-        Run("key Return");
+        Call("OnItemSelect");
         Assert.Equal(ePlayMode.playmode_tournament, GameManager.Instance.PlayMode);
         Assert.Equal(eTournamentStage.quater_final, GAME_SETTINGS.TOURNAMENT_STAGE);
         Assert.Equal(0, SESSION.STAT.TIMES_LOST);
-        Run("key Space", "frames 2");
-        Assert.Equal("select_vehicle", Application.loadedLevelName);
     }
 
     [Fact]
     public void LiteMultiplayerLeadsToTheUpgradeScreenAndLeaderboardsOpenPastTheLastTrack()
     {
         OpenMenu();
-        Run("tap UIMultiplayerBtn", "frames 3");
+        Press("UIMultiplayerBtn");
+        Run("frames 3");
         Assert.Equal("upgrade", Application.loadedLevelName);
         Assert.Equal("main_menu", CONST.NEXT_LOADING);
 
         OpenMenu();
-        Run("tap UILeaderboardsBtn", "frames 3");
+        Press("UILeaderboardsBtn");
+        Run("frames 3");
         Assert.Equal("leaderboards", Application.loadedLevelName);
         Assert.Equal(TRACKS.GetNbTracks() + 1, GAME_SETTINGS.LBDefaultIndex);
         Assert.Contains("Ads: show main banner", Output);
@@ -78,15 +96,15 @@ public class MainMenuTests : PlayerTest
     public void MoreOpensThePanelAfterItsConfirmAndTheBackKeyOpensOrClosesTheExitPopup()
     {
         OpenMenu();
-        Run("tap UIMoreRRBtn");
+        Press("UIMoreRRBtn");
         Assert.Equal(PopupType.RoadRage_ConfirmPopup, PopUpController.INSTANCE.currentPopUp);
-        Run("tap UIYesBtn");
+        Press("UIYesBtn");
         Assert.Contains("Application.OpenURL: " + CONST.RRPanelURL, Output);
 
-        Run("key Escape");
+        Call("OnExitGame"); // the back key
         Assert.True(PopUpController.INSTANCE.IsPopupActive());
         Assert.Contains("\"" + Language.Get("text_do_you_want") + "\"", player.Show());
-        Run("key Escape");
+        Call("OnExitGame");
         Assert.False(PopUpController.INSTANCE.IsPopupActive());
     }
 
@@ -95,20 +113,24 @@ public class MainMenuTests : PlayerTest
     {
         OpenMenu();
         int asked = Count("sign-in is not available");
-        Run("tap UIGameCenterBtn");
+        Press("UIGameCenterBtn");
         Assert.Equal(asked + 1, Count("sign-in is not available"));
         PlayGameServices.SetSignedIn(true);
-        Run("tap UIGameCenterBtn");
+        Press("UIGameCenterBtn");
         Assert.Contains("PlayGameServices: show achievements", Output);
     }
 
     [Fact]
-    public void TheRefusedLicenceLocksTheGameAndItsAlertSendsToTheStoreAndQuits()
+    public void TheRefusedLicenceLocksTheGameAndItsAlertHoldsTheInputThenSendsToTheStoreAndQuits()
     {
         OpenMenu();
         Assert.Contains("It's NOT_LICENSED Version!", Output);
         Assert.Equal(eLicenseState.nonLicensed, GameUtil.CacheLicense());
         Assert.True(EtceteraAndroid.IsAlertOpen);
+        Run("tap UICareerBtn", "wait 6");
+        Assert.Contains("The open alert holds the input: tap UICareerBtn", Output);
+        Assert.Equal("main_menu", Application.loadedLevelName);
+        Assert.NotEqual(ePlayMode.playmode_career, GameManager.Instance.PlayMode);
         Run("alert OK");
         Assert.Contains("Application.OpenURL: " + KEYS.STORE_GOOGLEPLAY_URL, Output);
         Assert.True(Engine.QuitRequested);
@@ -130,7 +152,7 @@ public class MainMenuTests : PlayerTest
             GAME_SETTINGS.ShowTutorial = 0;
             PlayerPrefs.Save();
             OpenMenu(false);
-            Run("tap UIYesBtn", "frames 1");
+            Press("UIYesBtn");
             Assert.Equal(ePlayMode.playmode_tutorial, GameManager.Instance.PlayMode);
             Assert.Equal("tutorial" + QUALITY_SPECS.GetTrackQualitySuffix(), Application.loadedLevelName);
         }
@@ -145,13 +167,11 @@ public class MainMenuTests : PlayerTest
     public void BuyingTheUpgradeBundleMakesTheBuildFullAndRelabelsMultiplayer()
     {
         OpenMenu();
-        Run("key DownArrow", "key DownArrow");
         GoogleIAB.AllowNextPurchase();
         GoogleIAB.purchaseProduct(KEYS.BUNDLE9);
         Assert.Equal(eAppType.full, CONST.APP_TYPE);
         Assert.Equal(eAppType.full, GAME_SETTINGS.AppType);
         Assert.Contains("Text \"MULTIPLAYER\"", player.Show());
-        Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UICareerBtn").GetComponent<UIButton>().controlState);
     }
 
     [Fact]

@@ -12,10 +12,10 @@ public class RaceResultTests : PlayerTest
     /// <summary>A career race below the bronze cup: no popup before the score is submitted.</summary>
     private const string NO_MEDAL = "mode=career track=canyon1 race_result=20000";
 
-    /// <summary>The main menu as a returning player sees it, then the player's name.</summary>
+    /// <summary>Car selection (behind the main menu's licence check) for a returning player, then the player's name.</summary>
     private void Start(string name = "Ace")
     {
-        Boot("main_menu");
+        Boot("select_vehicle");
         GAME_SETTINGS.ShowTutorial = 1;
         Run("frames 2");
         GameManager.Instance.Player.Name = name;
@@ -275,8 +275,6 @@ public class RaceResultTests : PlayerTest
         Assert.Equal("select_course", Leave("UIRightArrowBtn"));
         Race(NO_MEDAL);
         Assert.Equal("select_vehicle", Leave("UICarSelectBtn"));
-        Race(NO_MEDAL);
-        Assert.Equal("main_menu", Leave("UIMainMenuBtn"));
         Race(NO_MEDAL.Replace("canyon1", "japan1"));
         Assert.Equal("leaderboards", Leave("UILBBtn"));
         Assert.Equal(TRACKS.GetTrackOrderIndex(eTrack.japan1), GAME_SETTINGS.LBDefaultIndex);
@@ -297,6 +295,9 @@ public class RaceResultTests : PlayerTest
         Assert.Equal("congratulations", Leave("UIRightArrowBtn"));
         Race(NO_MEDAL);
         Assert.Equal("select_course", Leave("UIRightArrowBtn"));
+        // Last: the main menu's licence alert holds the input from then on.
+        Race(NO_MEDAL);
+        Assert.Equal("main_menu", Leave("UIMainMenuBtn"));
     }
 
     [Fact]

@@ -16,13 +16,11 @@ public class ShopTests : PlayerTest
     private int m_restored;
     private int m_restoreFailed;
 
-    /// <summary>The shop entered from the main menu of a returning player (billing is set up there).</summary>
+    /// <summary>The shop (behind the main menu's licence check), its first tap setting up billing.</summary>
     private void OpenShop()
     {
-        Boot();
-        GAME_SETTINGS.ShowTutorial = 1;
-        Run("frames 2", "tap UIGetCashBtn", "frames 3");
-        Assert.Equal("shop", Application.loadedLevelName);
+        Boot("shop");
+        Run("frames 2", "tap " + PACKAGES[0]);
         IAPController.restorationDoneEvent += () => m_restored++;
         IAPController.restorationFaildEvent += () => m_restoreFailed++;
     }
@@ -191,7 +189,10 @@ public class ShopTests : PlayerTest
     [Fact]
     public void BackClosesThePopupFirstThenReturnsToThePreviousSceneAndKeysMoveOverThePackages()
     {
-        OpenShop();
+        Boot("game_options");
+        Run("frames 2", "tap UIOkBtn"); // the options screen's tips
+        LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("shop"));
+        Run("frames 3", "tap " + PACKAGES[0]);
         Run("key UpArrow"); // the first key focuses the first button: back
         UIButton back = GameObject.Find("UILeftArrowBtn").GetComponent<UIButton>();
         Assert.Equal(UIButton.CONTROL_STATE.OVER, back.controlState);
@@ -211,6 +212,6 @@ public class ShopTests : PlayerTest
         Assert.False(PopUpController.INSTANCE.IsPopupActive());
         Assert.Equal("shop", Application.loadedLevelName);
         Run("key Escape", "frames 3");
-        Assert.Equal("main_menu", Application.loadedLevelName);
+        Assert.Equal("game_options", Application.loadedLevelName);
     }
 }
