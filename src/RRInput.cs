@@ -103,7 +103,6 @@ public class RRInput : MonoBehaviour
         INSTANCE = this;
         m_arControllers.Add(new RRControllerMogaAndroid());
         m_arControllers.Add(new RRControllerXperia());
-        m_arControllers.Add(new RRControllerKeyboard());
 	}
 
 	void Update()

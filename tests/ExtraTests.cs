@@ -169,7 +169,7 @@ public class ExtraTests : PlayerTest
     [Fact]
     public void BackLeavesForTheMainMenuByKeyPadOrArrowButClosesAnOpenPopupFirst()
     {
-        foreach (string[] back in new[] { new[] { "key Escape" }, new[] { "key Backspace" }, new[] { "pad connect", "frames 1", "pad press B" }, new[] { "tap UILeftArrowBtn" } })
+        foreach (string[] back in new[] { new[] { "key Escape" }, new[] { "xperia open", "frames 1", "key JoystickButton3" }, new[] { "pad connect", "frames 1", "pad press B" }, new[] { "tap UILeftArrowBtn" } })
         {
             Open();
             Run(back);
@@ -183,18 +183,18 @@ public class ExtraTests : PlayerTest
         Run("tap UISoundBtn", "tap BAND1", "key Escape");
         Assert.False(PopUpController.INSTANCE.IsPopupActive());
         Assert.DoesNotContain("Application.OpenURL", Output);
-        Run("tap UIPartnerBtn", "tap LOGO2", "key Backspace", "frames 3");
+        Run("tap UIPartnerBtn", "tap LOGO2", "xperia open", "frames 1", "key JoystickButton3", "frames 3");
         Assert.False(PopUpController.INSTANCE.IsPopupActive());
         Assert.Equal("extra", Application.loadedLevelName);
     }
 
     [Fact]
-    public void PadAndKeyboardMoveAcrossLogosTabsAndBandsAndSelectWithOk()
+    public void PadAndKeypadMoveAcrossLogosTabsAndBandsAndSelectWithOk()
     {
         Open();
-        Run("key UpArrow");
+        Run("xperia open", "frames 1", "hold UpArrow", "frames 1");
         Assert.Equal(UIButton.CONTROL_STATE.OVER, State("UILeftArrowBtn"));
-        Run("key UpArrow", "key RightArrow", "key UpArrow", "key LeftArrow");
+        Run("release UpArrow", "frames 1", "key RightArrow", "key UpArrow", "key LeftArrow");
         Assert.Equal(UIButton.CONTROL_STATE.OVER, State("LOGO4"));
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, State("LOGO2"));
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, State("UILeftArrowBtn"));
@@ -203,9 +203,9 @@ public class ExtraTests : PlayerTest
         AssertTab(1, "soundtrack_title");
         Run("key DownArrow", "key LeftArrow", "key DownArrow");
         Assert.Equal(UIButton.CONTROL_STATE.OVER, State("BAND3"));
-        Run("key Return");
+        Run("key JoystickButton0");
         Assert.Contains("Localytics: SoundTrack BandName=Band Three", Output);
-        Run("key Return", "frames 1");
+        Run("key JoystickButton0", "frames 1");
         Assert.Contains("Application.OpenURL: " + KEYS.BANDURL_3, Output);
         Assert.Equal(UIButton.CONTROL_STATE.OVER, State("BAND3"));
 

@@ -23,31 +23,32 @@ public class InputTests : PlayerTest
     }
 
     [Fact]
-    public void KeyboardNavigatesConfirmsCancelsAndStartsAndWakesOnFirstKey()
+    public void KeyboardNavigatesConfirmsCancelsAndStartsAndReadsItsKeyMap()
     {
-        RRInput input = BootAndListen("Android Device");
-        RRControllerKeyboard keyboard = (RRControllerKeyboard)input.GetController(eControllerType.Keyboard);
-        Assert.Null(input.CurrentController);
+        // The Windows build's adapter: this build registers none, so the test polls one each frame.
+        RRInput input = BootAndListen();
+        Assert.Null(input.GetController(eControllerType.Keyboard));
+        RRControllerKeyboard keyboard = new RRControllerKeyboard();
+        keyboard.onNavigation += nav => m_events.Add(nav.ToString());
+        keyboard.onOk += () => m_events.Add("ok");
+        keyboard.onCancel += () => m_events.Add("cancel");
+        keyboard.onStart += () => m_events.Add("start");
+        input.BindUpdateEvent(keyboard.Update);
 
         // Escape is also the device back key, which the keypad adapter reports on every device.
         Run("key DownArrow", "key W", "key RightArrow", "key Return", "key Backspace", "key Escape");
+        Assert.Equal(new[] { "Down", "Up", "Right", "ok", "cancel", "start", "back" }, m_events);
 
-        Assert.Equal(new[] { "Down", "activity False", "Up", "Right", "ok", "cancel", "back", "start" }, m_events);
-        Assert.Same(keyboard, input.CurrentController);
+        Run("hold Space", "frames 1");
+        Assert.True(keyboard.GetKey(RRInput.eKey.Action1));
+        Assert.False(keyboard.HasKeyActivity());
+        keyboard.BindAction(RRInput.eKey.Action1, KeyCode.None);
+        Assert.False(keyboard.GetKey(RRInput.eKey.Action1));
 
         m_events.Clear();
         keyboard.OnlyNavWithArrows = true;
         Run("key A", "key LeftArrow");
         Assert.Equal(new[] { "Left" }, m_events);
-
-        // A click clears the activity, so the next key wakes the keyboard again.
-        m_events.Clear();
-        Input.SetMouseButton(0, true);
-        Run("frames 1");
-        Input.SetMouseButton(0, false);
-        Assert.False(keyboard.HadActivity());
-        Run("key UpArrow");
-        Assert.Equal(new[] { "touch", "Up", "activity False" }, m_events);
     }
 
     [Fact]
@@ -77,7 +78,7 @@ public class InputTests : PlayerTest
         Assert.Equal("Right", m_events[m_events.Count - 1]);
         Assert.Equal(0.1f, input.GetAxis(RRInput.eAxis.Axis1));
 
-        // With the keypad open, the pad hands over to it rather than to the keyboard.
+        // With the keypad open, the pad hands over to it.
         Run("pad disconnect", "xperia open", "frames 1", "pad connect", "frames 1", "pad disconnect", "frames 1");
         Assert.Contains("DeActivating MogaAndroid", Output);
         Assert.Equal(eControllerType.Xperia, input.CurrentController.Type());
@@ -106,7 +107,7 @@ public class InputTests : PlayerTest
 
         Run("xperia close", "frames 1");
         Assert.Contains("DeActivating Xperia", Output);
-        Assert.Equal(eControllerType.Keyboard, input.CurrentController.Type());
+        Assert.False(RRInput.IsActive(eControllerType.Xperia));
 
         // Another device: the keypad never opens.
         BootAndListen("Samsung GT-I9000");
@@ -125,8 +126,8 @@ public class InputTests : PlayerTest
         Assert.Equal(eControllerType.MogaAndroid, input.CurrentController.Type());
         Assert.False(RRInput.IsActive(eControllerType.MogaAndroid));
 
-        Run("key DownArrow");
+        Run("xperia open", "key DownArrow");
         Assert.True(RRInput.AnyActiveController());
-        Assert.True(RRInput.IsActive(eControllerType.Keyboard));
+        Assert.True(RRInput.IsActive(eControllerType.Xperia));
     }
 }

@@ -86,10 +86,11 @@ public class OptionsTests : PlayerTest
         Assert.Equal(0.3f, GAME_SETTINGS.EngineFxValue);
         Assert.Contains("Sound: SLIDER_CHANGE volume 0.5", Output);
 
-        // Keys: back first, then up to the engine slider, left; up twice to the music slider, right.
-        Run("key DownArrow", "key UpArrow", "key LeftArrow");
+        // The keypad's keys, one step each: back first, then up to the engine slider, left; up
+        // twice to the music slider (a repeat within 0.15 s is dropped), right.
+        Run("xperia open", "frames 1", "key DownArrow", "key UpArrow", "key LeftArrow");
         Assert.Equal(0.2f, GAME_SETTINGS.EngineFxValue, 3);
-        Run("key UpArrow", "key UpArrow", "key RightArrow");
+        Run("key UpArrow", "wait 0.2", "key UpArrow", "key RightArrow");
         Assert.Equal(0.15f, GAME_SETTINGS.MusicVolume, 3);
         Assert.Equal(0.15f, Music().volume, 3);
     }

@@ -203,8 +203,9 @@ public class RaceHudTests : PlayerTest
         Run("pad axis X 0", "pad hold RIGHT", "frames 2");
         Assert.Equal(1f, car.SteerInput);
 
-        // The Xperia keypad: the arrows while the touch pad's left stick is in its dead zone, else the stick.
-        Run("pad release RIGHT", "pad disconnect", "hold LeftArrow", "frames 1", "xperia open", "touchpad 185 180", "frames 2");
+        // The Xperia keypad, current after any of its keys: the arrows while the touch pad's left
+        // stick is in its dead zone, else the stick.
+        Run("pad release RIGHT", "pad disconnect", "xperia open", "frames 1", "key UpArrow", "hold LeftArrow", "touchpad 185 180", "frames 2");
         Assert.Equal(-1f, car.SteerInput);
         Run("release LeftArrow", "touchpad 270 180", "frames 2");
         Assert.Equal(0.5f, car.SteerInput, 3);

@@ -352,9 +352,9 @@ public class RaceResultTests : PlayerTest
         Start();
         GAME_SETTINGS.LBAutoMode = eActiveState.disabled;
         Run("race " + NO_MEDAL + " gain=800", "frames 10");
-        Run("key DownArrow");
+        Run("xperia open", "frames 1", "key DownArrow");
         Assert.Equal("UIRightArrowBtn", Focused());
-        Run("key Return");
+        Run("key JoystickButton0");
         Assert.False(SESSION.VALID);
         Assert.Equal(800, Money);
         Assert.Equal(PopupType.QueryPopUp, PopUpController.INSTANCE.currentPopUp);
@@ -366,11 +366,11 @@ public class RaceResultTests : PlayerTest
         Assert.Equal("UIRightArrowBtn", Focused());
         Run("key UpArrow");
         Assert.Equal("UIEmailBtn", Focused());
-        Run("key LeftArrow", "key LeftArrow");
+        Run("key LeftArrow", "wait 0.2", "key LeftArrow");
         Assert.Equal("UITwitterBtn", Focused());
-        Run("key UpArrow", "key RightArrow", "key RightArrow");
+        Run("key UpArrow", "key RightArrow", "wait 0.2", "key RightArrow");
         Assert.Equal("UILBBtn", Focused());
-        Run("key Return", "frames 3");
+        Run("key JoystickButton0", "frames 3");
         Assert.Equal("leaderboards", Application.loadedLevelName);
     }
 }

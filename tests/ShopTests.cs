@@ -92,7 +92,7 @@ public class ShopTests : PlayerTest
             Assert.Equal((70000 * (bought - 1)).ToString("N0"), Cash());
             Run("wait 1.1");
             Assert.Equal((70000 * bought).ToString("N0"), Cash());
-            Run("key Backspace");
+            Run("key Escape");
             Assert.False(PopUpController.INSTANCE.IsPopupActive());
         }
         Assert.Equal(0, Count("IAPFailed"));
@@ -103,7 +103,7 @@ public class ShopTests : PlayerTest
     {
         OpenShop();
         GoogleIAB.AllowNextPurchase();
-        Run("tap " + PACKAGES[7], "wait 1.1", "key Backspace");
+        Run("tap " + PACKAGES[7], "wait 1.1", "key Escape");
         Assert.Equal(1, PlayerPrefsExt.GetInt(KEYS.BUNDLE8, 0));
         Assert.Equal(0, Count("consumePurchaseSucceededEvent"));
         Assert.Equal("9,000,000", Cash());
@@ -150,7 +150,7 @@ public class ShopTests : PlayerTest
     {
         OpenShop();
         GoogleIAB.AllowNextPurchase();
-        Run("tap " + PACKAGES[7], "key Backspace");
+        Run("tap " + PACKAGES[7], "key Escape");
         SoldUnnoticed(KEYS.BUNDLE2);
         PlayerPrefs.DeleteKey(KEYS.BUNDLE8); // as after a reinstall
         Assert.Equal(9000000, GameManager.Instance.Player.Money);
@@ -176,7 +176,7 @@ public class ShopTests : PlayerTest
     {
         OpenShop();
         GoogleIAB.AllowNextPurchase();
-        Run("tap " + PACKAGES[7], "key Backspace");
+        Run("tap " + PACKAGES[7], "key Escape");
         PlayerPrefs.DeleteKey(KEYS.BUNDLE8); // as after a reinstall: the store still owns it
 
         Run("tap " + PACKAGES[7]);
@@ -193,10 +193,10 @@ public class ShopTests : PlayerTest
         Run("frames 2", "tap UIOkBtn"); // the options screen's tips
         LevelLoading.INSTANCE.StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("shop"));
         Run("frames 3", "tap " + PACKAGES[0]);
-        Run("key UpArrow"); // the first key focuses the first button: back
+        Run("xperia open", "frames 1", "hold UpArrow", "frames 1"); // the first key down focuses the first button: back
         UIButton back = GameObject.Find("UILeftArrowBtn").GetComponent<UIButton>();
         Assert.Equal(UIButton.CONTROL_STATE.OVER, back.controlState);
-        Run("key UpArrow", "key UpArrow", "key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow", "key DownArrow");
+        Run("release UpArrow", "frames 1", "key RightArrow", "key UpArrow", "key RightArrow", "key DownArrow", "key RightArrow");
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, back.controlState);
         Assert.Equal(new[] { PACKAGES[7] }, Focused());
         Run("pad connect", "frames 1", "pad press LEFT");

@@ -35,7 +35,7 @@ public class UITests : PlayerTest
         UIButton cancel = GameObject.Find("UICancelBtn").GetComponent<UIButton>();
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, confirm.controlState);
 
-        Run("key DownArrow");
+        Run("xperia open", "frames 1", "key DownArrow");
         Assert.Equal(UIButton.CONTROL_STATE.OVER, confirm.controlState);
         Run("key LeftArrow");
         Assert.Equal(UIButton.CONTROL_STATE.OVER, cancel.controlState);
@@ -46,7 +46,7 @@ public class UITests : PlayerTest
         Input.SetTouches();
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, confirm.controlState);
 
-        Run("key RightArrow", "key LeftArrow", "key Return");
+        Run("key RightArrow", "key LeftArrow", "key JoystickButton0");
         Assert.Equal(new[] { "no" }, m_screen.calls);
         Assert.False(dialog.IsActive());
     }
