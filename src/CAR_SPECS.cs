@@ -42,6 +42,17 @@ public static class CAR_SPECS
 		return carIndex > 0 && PlayerPrefsExt.GetInt(KEY_CAR_UNLOCKED + carIndex, 0) == 0;
 	}
 
+	/// <summary>
+	/// Every car but the first locked again, as on a fresh install.
+	/// </summary>
+	public static void SetFreshProfile()
+	{
+		for (int carIndex = 1; carIndex < GetProgressTotal(); carIndex++)
+		{
+			PlayerPrefsExt.SetInt(KEY_CAR_UNLOCKED + carIndex, 0);
+		}
+	}
+
 	public static void UnlockCar(int carIndex)
 	{
 		PlayerPrefsExt.SetInt(KEY_CAR_UNLOCKED + carIndex, 1);

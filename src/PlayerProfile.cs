@@ -194,18 +194,24 @@ public class PlayerProfile
 	}
 
 	/// <summary>
-	/// Back to a new account, with every upgrade, costume, track record and event won as on a fresh
-	/// install.
+	/// Back to a new account, with every upgrade, costume, unlocked track and car, track record,
+	/// upgrade granted for a medal and event won as on a fresh install. Bought items stay.
 	/// </summary>
 	public void Reset()
 	{
 		UNLOCKING.SetFreshProfile();
 		CAR_CUSTOMIZATION.SetFreshProfile();
+		TRACKS.SetFreshProfile();
+		CAR_SPECS.SetFreshProfile();
 		for (eTrack track = 0; track < eTrack.qty; track++)
 		{
 			PlayerPrefsExt.SetInt(eScoreKey.medal + "_" + track, (int)eMedal.none);
 			PlayerPrefsExt.SetString(eScoreKey.highscore + "_" + track, "0");
 			PlayerPrefsExt.SetInt(ACHIEVEMENT.KEY_ACHIEVEMENT + track, 0);
+			for (eMedal medal = eMedal.bronze; medal < eMedal.qty; medal++)
+			{
+				PlayerPrefsExt.SetInt(eScoreKey.upgrade_unlock + "_" + track + "_" + medal, 0);
+			}
 		}
 		SCORE.EventWon = 0;
 		SetFreshAccount();

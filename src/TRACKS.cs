@@ -109,6 +109,18 @@ public static class TRACKS
 		return index < GetNbTracks();
 	}
 
+	/// <summary>
+	/// Every track but the first locked again, as on a fresh install.
+	/// </summary>
+	public static void SetFreshProfile()
+	{
+		for (int index = 1; index < m_unlockOrder.Length; index++)
+		{
+			PlayerPrefsExt.SetInt(KEY_TRACK_UNLOCKED + index, 0);
+		}
+		SetUnlockedTrackIndex(0);
+	}
+
 	public static void UnlockTrack(int index)
 	{
 		PlayerPrefsExt.SetInt(KEY_TRACK_UNLOCKED + index, 1);

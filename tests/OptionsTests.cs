@@ -146,23 +146,38 @@ public class OptionsTests : PlayerTest
         Assert.Contains("UIFBStatusText " + notConnected, player.Show());
         Assert.Contains("UITWStatusText " + notConnected, player.Show());
 
-        GameManager.Instance.Player.Name = "Rocky";
-        GameManager.Instance.Player.Money = 5000;
-        SCORE.SetBestScoreByTrack(eTrack.canyon1, 205000);
-        SCORE.EventWon = 1;
-        ACHIEVEMENT.UpdateAchievement(eTrack.canyon1, 5);
-        Run("tap UIResetBtn");
-        Assert.Equal(5000, GameManager.Instance.Player.Money);
-        Run("tap UIYesBtn");
-        Assert.Equal(string.Empty, GameManager.Instance.Player.Name);
-        string screen = player.Show();
-        foreach (string row in new[] { "UITextCashValue \"0\"", "\"0 pts\"", "\"$0\"", "VALUE \"0\"", "\"0/60\"", "\"0%\"" })
-        {
-            Assert.Contains(row, screen);
-        }
-
         Run("tap UIRestoreBtn");
         Assert.Contains("queryInventorySucceededEvent", Output);
+
+        WithSavedPrefs(() =>
+        {
+            // A career race, its popup closed, unlocks the next track and grants an upgrade.
+            const string CAREER_RACE = "race mode=career track=canyon1 race_result=180000 time_bonus=30000 dmg_penalty=5000 gain=4000";
+            Open();
+            Run(CAREER_RACE, "wait 6", "tap UICloseBtn", "wait 2");
+            player.End();
+            Open("UIGameProfilesBtn");
+            Assert.Contains("VALUE \"1/11\"", player.Show());
+            Assert.Contains("VALUE \"3/36\"", player.Show());
+            GameManager.Instance.Player.Name = "Rocky";
+            GameManager.Instance.Player.Money = 5000;
+            SCORE.SetBestScoreByTrack(eTrack.canyon1, 205000);
+            SCORE.EventWon = 1;
+            ACHIEVEMENT.UpdateAchievement(eTrack.canyon1, 5);
+            Run("tap UIResetBtn");
+            Assert.Equal(5000, GameManager.Instance.Player.Money);
+            Run("tap UIYesBtn");
+            Assert.Equal(string.Empty, GameManager.Instance.Player.Name);
+            string screen = player.Show();
+            foreach (string row in new[] { "UITextCashValue \"0\"", "\"0 pts\"", "\"$0\"", "VALUE \"0\"", "\"0/60\"", "\"0/11\"", "\"0/36\"", "\"0%\"" })
+            {
+                Assert.Contains(row, screen);
+            }
+
+            // The same race grants the upgrade again.
+            Run(CAREER_RACE, "wait 6", "tap UICloseBtn");
+            Assert.Equal(3, GameManager.Instance.Player.GetTotalUpgradeCount());
+        });
     }
 
     [Fact]
