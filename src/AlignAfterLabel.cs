@@ -89,13 +89,15 @@ public class AlignAfterLabel : MonoBehaviour
     
     protected void OnDestroy()
     {
+        if (m_refLabel == null)
+            return;
         m_refLabel.delOnTextEdit -= Reposition;
         m_myLabel.delOnTextEdit -= Reposition;
     }
 
     public void Reposition()
     {
-        if (!m_isActive)
+        if (!m_isActive || m_refLabel == null)
             return;
         
         float rightSideLabelWidth = 0.0f;

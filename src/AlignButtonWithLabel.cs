@@ -24,7 +24,7 @@ public class AlignButtonWithLabel : MonoBehaviour
     
     protected void Awake()
     {
-        // On this early return m_refLabel stays null, so OnDestroy will throw later.
+        // On this early return m_refLabel stays null, and the button is not moved.
         if (m_refLabelGO == null)
         {
             Debug.LogError("m_refLabelGO or m_myLabel is null. GameObject name: " + gameObject.name + " Parent name: " + transform.parent.name);
@@ -44,12 +44,13 @@ public class AlignButtonWithLabel : MonoBehaviour
 
     protected void OnDestroy()
     {
-        m_refLabel.delOnTextEdit -= Reposition;
+        if (m_refLabel != null)
+            m_refLabel.delOnTextEdit -= Reposition;
     }
 
     private void Reposition()
     {
-        if (!m_isActive)
+        if (!m_isActive || m_refLabel == null)
             return;
         
         float rightSideLabelWidth = 0.0f;
@@ -60,9 +61,10 @@ public class AlignButtonWithLabel : MonoBehaviour
             rightSideLabelWidth = m_refLabel.TotalWidth;
         }
         
-        // The shift is button width + offset, plus a share of the label width: half for centre
-        // anchors, full for right anchors and minus the full width for left anchors. Example:
-        // label x 0, width 4, button 1, Middle_Center and After gives 3.
+        // The shift is button width + offset past the label's near edge: half the label width for
+        // centre anchors, the full width after a left-anchored or before a right-anchored label,
+        // none on the anchored side. Example: label x 0, width 4, button 1, Middle_Center and
+        // After gives 3.
         switch(m_align)
         {
             case eDM2Align.After:
@@ -82,9 +84,8 @@ public class AlignButtonWithLabel : MonoBehaviour
                          (m_labelAnchor == SpriteText.Anchor_Pos.Lower_Left) ||
                          (m_labelAnchor == SpriteText.Anchor_Pos.Middle_Left))
                 {
-                    // The label width is subtracted for left anchors.
                     gameObject.transform.position = new Vector3(m_refLabel.transform.position.x + 
-                                                                m_myBtn.width - 
+                                                                m_myBtn.width + 
                                                                 rightSideLabelWidth +
                                                                 m_forcedOffset, 
                                                                 transform.position.y, 
@@ -94,8 +95,7 @@ public class AlignButtonWithLabel : MonoBehaviour
                 else
                 {
                     gameObject.transform.position = new Vector3(m_refLabel.transform.position.x + 
-                                                                m_myBtn.width + 
-                                                                rightSideLabelWidth +
+                                                                m_myBtn.width +
                                                                 m_forcedOffset, 
                                                                 transform.position.y, 
                                                                 transform.position.z);     
@@ -120,8 +120,7 @@ public class AlignButtonWithLabel : MonoBehaviour
                          (m_labelAnchor == SpriteText.Anchor_Pos.Middle_Left))
                 {
                     gameObject.transform.position = new Vector3(m_refLabel.transform.position.x - 
-                                                                m_myBtn.width + 
-                                                                rightSideLabelWidth - 
+                                                                m_myBtn.width - 
                                                                 m_forcedOffset, 
                                                                 transform.position.y, 
                                                                 transform.position.z);     

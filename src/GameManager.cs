@@ -49,7 +49,7 @@ public class GameManager{
 
     public bool IsPlayingLevel
     {
-        get{return (int)GameState >= 15 && (int)GameState <= 26;}
+        get{return (int)GameState >= 15 && (int)GameState <= 27;}
     }
 
 	public bool IsInMenu {

@@ -48,9 +48,8 @@ public class KeyboardController : MonoBehaviour
 		get {  return hasDone; } 
 		set 
 		{  
-			// Setting done copies the displayed text back, which is upper-cased and may still hold
-			// the cursor character.
-			inputText = spInputText.Text;
+			// Setting done drops the cursor character; the text keeps the case as typed.
+			inputText = inputText.Replace("|", string.Empty);
 			hasDone = value; 
 		}
 	}
@@ -72,7 +71,7 @@ public class KeyboardController : MonoBehaviour
                 if (inputText.Length > 0)
                 {
                     blinkCount = BLINK_OFF;
-                    inputText = inputText.Substring(0, spInputText.Text.Length - 1);
+                    inputText = inputText.Substring(0, inputText.Length - 1);
                 }
             }
             else if (txt.Contains("\n") || txt.Contains("\r"))
@@ -84,7 +83,7 @@ public class KeyboardController : MonoBehaviour
                 // last.
                 if (inputText.Contains("|"))
                 {
-                    inputText = inputText.Substring(0, spInputText.Text.Length - 1);
+                    inputText = inputText.Substring(0, inputText.Length - 1);
                     inputText += txt;
                     inputText += "|";
                 }
@@ -105,7 +104,7 @@ public class KeyboardController : MonoBehaviour
         {
             if (inputText.Contains("|"))
             {
-                inputText = inputText.Substring(0, spInputText.Text.Length - 1);
+                inputText = inputText.Substring(0, inputText.Length - 1);
             }
             blinkCount = 0;
         }

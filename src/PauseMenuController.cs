@@ -294,13 +294,13 @@ public class PauseMenuController : UIBase
 	
 	private void SetAdjustControlsVisible()
 	{
-		m_state = eGameOptionState.adjustControls;
-
 		if( RRInput.AnyActiveController() ) //disable for XPERIA
 		{
 			PlaySoundById(UISound.LOCKED_UPGRADE) ;
 			return ;
 		}
+
+		m_state = eGameOptionState.adjustControls;
 
 		// Set only by OnConfirmChangePosition, so returning from the position editor plays the
 		// selection sound once; the flag is cleared so later openings play the toggle sound.
@@ -526,7 +526,7 @@ public class PauseMenuController : UIBase
 		// in CanBeActiveNav, so neither can act while the level is torn down.
 		GameController.GetInstance().GameCurrentState = GameState.GameEnding;
 		GameController.GetInstance().CleanUpLevel();
-		Time.timeScale = 2.0f;
+		Time.timeScale = 1.0f;
 		
 		//Prepare loading to main menu
 		PlayerPrefsExt.SetInt("_stop_music", 1);
@@ -598,7 +598,7 @@ public class PauseMenuController : UIBase
 		
 		GameController.GetInstance().GameCurrentState = GameState.GameEnding;
 		GameController.GetInstance().CleanUpLevel();
-		Time.timeScale = 2.0f;
+		Time.timeScale = 1.0f;
 		
 		eGameState nextScreen = eGameState.gamestate_none;
 		

@@ -482,17 +482,15 @@ public class PluginsController : MonoBehaviour
             // GameController is left untouched.
             if (GameController.GetInstance() != null && GameController.GetInstance().GameCurrentState != GameState.GamePaused) {
                 if (focus) {
-                    // Resuming uses 2, not 1. Focus true gives timeScale 2 and focus false gives
-                    // 0, so play resumes at twice real time.
-                    AdjustTimeScale(2f);
+                    AdjustTimeScale(1f);
                 } else {
                     AdjustTimeScale(0f);
                 }
             }
         } else { // non-gameplay scenes affected when out-of-focus
             if (focus) {
-                // Same values as gameplay: refocus sets 2 and losing focus sets 0.
-                AdjustTimeScale(2f);
+                // Same values as gameplay: refocus sets 1 and losing focus sets 0.
+                AdjustTimeScale(1f);
             } else {
                 AdjustTimeScale(0f);
             }

@@ -596,11 +596,11 @@ public class RRExtraController : UIBase
                 // 40-pixel drag upward gives a diff of -40 and raises the offset by 2 units. The
                 // result is clamped to 0..m_creditMaxMoveDistance, so a drag can never push the
                 // list past either end.
-                float diff = m_lastCreditsCursorPos.y - Input.mousePosition.y;
+                float diff = m_lastCreditsCursorPos.y - cursorScreenPos.y;
                 m_curCreditsOffset -= (diff/20f);
                 m_curCreditsOffset = Mathf.Clamp(m_curCreditsOffset, 0, m_creditMaxMoveDistance);
             }
-            m_lastCreditsCursorPos = Input.mousePosition;
+            m_lastCreditsCursorPos = cursorScreenPos;
         }
         else
         {

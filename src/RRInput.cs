@@ -132,13 +132,14 @@ public class RRInput : MonoBehaviour
                     // The most recently woken controller becomes current; with several waking in
                     // one frame, the later one in the list wins.
                     m_curController = rrController;
+                    m_nInputMode = eInputMode.Devices;
                 }
             }
         }
 
         if (HasAnyTouch())
         {
-            // Touch switches the mode to Touchscreen, but nothing in this class ever switches it
+            // Touch switches the mode to Touchscreen; a controller's first activity switches it
             // back to Devices.
             m_nInputMode = eInputMode.Touchscreen;
         }

@@ -48,7 +48,7 @@ public class RRTextGlow : MonoBehaviour {
 		m_textMesh.font 			= m_parentTextMesh.font;
 		
 		m_textMesh.fontSize 		= Mathf.RoundToInt(m_parentTextMesh.fontSize / m_sizeRatio);
-		m_textMesh.characterSize 	= m_parentTextMesh.characterSize * ((float)m_parentTextMesh.fontSize / (float)m_textMesh.fontSize);
+		m_textMesh.characterSize 	= m_parentTextMesh.characterSize * (m_textMesh.fontSize == 0 ? 1f : (float)m_parentTextMesh.fontSize / (float)m_textMesh.fontSize);
 		m_textMesh.anchor 			= m_parentTextMesh.anchor;
 		m_textMesh.alignment 		= m_parentTextMesh.alignment;
 		m_textMesh.lineSpacing 		= m_parentTextMesh.lineSpacing;

@@ -150,7 +150,7 @@ public abstract class UIBase : MonoBehaviour
             {
                 if (loaderGO.gameObject.name.Contains("UIBackground") || loaderGO.gameObject.name.Contains("UILoadingIcon"))
                 {
-                    foreach (Material loaderMat in loaderGO.materials)
+                    foreach (Material loaderMat in loaderGO.sharedMaterials)
                     {
                         Debug.Log("Unloading: " + loaderMat.name);
                         Resources.UnloadAsset(loaderMat.mainTexture);

@@ -139,6 +139,9 @@ public class maskMapController : MonoBehaviour {
 			m_positionMarker.SetActive(true);
 		}
 
+		if (!m_carTransform) {
+			return;
+		}
 		UpdateMap();
 		// Task 12:To show the marker on mini map
 		if(GameManager.Instance.IsPlaymodeWithOpponent()) {
@@ -149,10 +152,12 @@ public class maskMapController : MonoBehaviour {
 				else if (GameController.GetInstance().GetRemoteCar()) {
 					m_opponentTransform = GameController.GetInstance().GetRemoteCar().transform;
 				}
-				m_opponentMarker.SetActive(true);
+				m_opponentMarker.SetActive(m_opponentTransform);
 			}
 
-			UpdateOpponent();
+			if (m_opponentTransform) {
+				UpdateOpponent();
+			}
 		}
 		else if (m_opponentMarker.activeInHierarchy){
 			m_opponentMarker.SetActive(false);

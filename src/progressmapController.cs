@@ -42,10 +42,10 @@ public class progressmapController : MonoBehaviour {
 			if (m_opponentCar) {
 				UpdateMarker(ref m_opponentMarker, ref m_opponentCar);
 			}
-			else if(GameController.GetInstance().GetAI()) {
+			else if(GameController.GetInstance() && GameController.GetInstance().GetAI()) {
 				m_opponentCar = GameController.GetInstance().GetAI();
 			}
-			else if(GameController.GetInstance().GetRemoteCar()) {
+			else if(GameController.GetInstance() && GameController.GetInstance().GetRemoteCar()) {
 				m_opponentCar = GameController.GetInstance().GetRemoteCar();
 			}
 		}

@@ -50,7 +50,7 @@ public class BootTests : PlayerTest
         Assert.Equal(eGameState.gamestate_track_3, GameManager.GetLevelState("track_3"));
         Assert.Equal(eGameState.gamestate_none, GameManager.GetLevelState("track_3_lowres"));
 
-        game.GameState = eGameState.gamestate_track_12;
+        game.GameState = eGameState.gamestate_track_13;
         Assert.True(game.IsPlayingLevel);
         Assert.False(game.IsInMenu);
         game.GameState = eGameState.gamestate_tutorial;

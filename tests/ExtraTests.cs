@@ -64,6 +64,8 @@ public class ExtraTests : PlayerTest
         Open();
         Assert.Equal("extra", Application.loadedLevelName);
         AssertTab(0, "text_partners");
+        // The title's glow copies a font size of 0 (the font's own) and keeps the character size.
+        Assert.Equal(20f, GameObject.Find("TextGlow").GetComponent<TextMesh>().characterSize);
         Run("tap UICreditsBtn");
         AssertTab(2, "text_credit");
         Run("tap UISoundBtn");

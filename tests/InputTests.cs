@@ -68,6 +68,7 @@ public class InputTests : PlayerTest
         Run("pad release A", "frames 1");
         Assert.True(pad.GetKeyUp(RRInput.eKey.Action0));
         Assert.Equal(new[] { "activity False", "ok" }, m_events);
+        Assert.Equal(RRInput.eInputMode.Devices, input.InputMode);
 
         // The d-pad says left, the stick pushed right past 0.2 wins.
         Run("pad hold LEFT", "pad axis X 0.5", "frames 2");

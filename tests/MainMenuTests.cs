@@ -216,7 +216,7 @@ public class MainMenuTests : PlayerTest
         Run("focus off");
         Assert.Equal(0f, Time.timeScale);
         Run("focus on");
-        Assert.Equal(2f, Time.timeScale);
+        Assert.Equal(1f, Time.timeScale);
 
         Boot("game_options");
         Run("focus off");

@@ -80,6 +80,7 @@ public class RaceHudTests : PlayerTest
         CONST.APP_TYPE = eAppType.full;
         Run("race car=player total_score=4200 best_combo=1500", "wait 2", "key Escape", "tap UI2ExitRaceBtn", "tap UIYesBtn", "frames 5");
         Assert.Equal("race_results", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(4200, SESSION.RECORD.TOTAL_SCORE);
         Assert.Equal(1500, SESSION.STAT.BEST_COMBO);
         Assert.True(SESSION.STAT.RACE_TIME >= 2f);

@@ -125,6 +125,23 @@ public class UITests : PlayerTest
         Assert.Contains("VALUE [AlignAfterLabel] \"0%\" at (175.6, -63)", player.Show());
         Run("race mode=career track=canyon1 race_result=180000", "wait 6");
         Assert.Contains("UICloseBtn [AlignButtonWithLabel] at (146, 120)", player.Show());
+        // After a left-anchored label the button clears its full width; before it, none; after a
+        // right-anchored one, none either.
+        AlignButtonWithLabel close = GameObject.Find("UICloseBtn").GetComponent<AlignButtonWithLabel>();
+        SpriteText title = GameObject.Find("UITextTitle").GetComponent<SpriteText>();
+        close.m_labelAnchor = SpriteText.Anchor_Pos.Middle_Left;
+        close.gameObject.SetActive(false);
+        close.gameObject.SetActive(true);
+        Assert.Equal(title.transform.position.x + 50f + title.TotalWidth, close.transform.position.x, 3);
+        close.m_align = AlignButtonWithLabel.eDM2Align.Before;
+        close.gameObject.SetActive(false);
+        close.gameObject.SetActive(true);
+        Assert.Equal(title.transform.position.x - 50f, close.transform.position.x, 3);
+        close.m_labelAnchor = SpriteText.Anchor_Pos.Middle_Right;
+        close.m_align = AlignButtonWithLabel.eDM2Align.After;
+        close.gameObject.SetActive(false);
+        close.gameObject.SetActive(true);
+        Assert.Equal(title.transform.position.x + 50f, close.transform.position.x, 3);
 
         Boot("shop");
         Run("frames 2");
@@ -171,5 +188,7 @@ public class UITests : PlayerTest
         Assert.Equal("ACD", label.Text);
         Run("frames 80");
         Assert.Equal("ACD|", label.Text);
+        keyboard.done = true;
+        Assert.Equal("acd", keyboard.text);
     }
 }

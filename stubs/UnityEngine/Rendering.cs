@@ -178,6 +178,11 @@ namespace UnityEngine
             set { sharedMaterial = value; m_material = null; }
         }
 
+        public Material[] sharedMaterials
+        {
+            get { return sharedMaterial == null ? new Material[0] : new Material[] { sharedMaterial }; }
+        }
+
         public Material[] materials
         {
             get { return sharedMaterial == null && m_material == null ? new Material[0] : new Material[] { material }; }
