@@ -68,6 +68,8 @@ public class KeyboardController : MonoBehaviour
 
             if (txt.Contains("\b"))
             {
+                // A shown cursor goes first, so the erase takes a typed character.
+                inputText = inputText.Replace("|", string.Empty);
                 if (inputText.Length > 0)
                 {
                     blinkCount = BLINK_OFF;

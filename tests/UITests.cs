@@ -188,7 +188,9 @@ public class UITests : PlayerTest
         Assert.Equal("ACD", label.Text);
         Run("frames 80");
         Assert.Equal("ACD|", label.Text);
+        Run("type \\b", "frames 1");
+        Assert.Equal("AC", label.Text);
         keyboard.done = true;
-        Assert.Equal("acd", keyboard.text);
+        Assert.Equal("ac", keyboard.text);
     }
 }
