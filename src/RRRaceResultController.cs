@@ -672,7 +672,7 @@ public class RRRaceResultController : UIBase
 
 		// Only the part of the track name before the first comma is used.
 		string[] trackName = TRACKS.GetTrackName(m_currentTrack, true).Split(new char[]{','});
-		string emailMsg = string.Format(Language.Get("social_em_post_msg"), GameManager.Instance.Player.Name, SESSION.RECORD.RACE_RESULT, trackName[0], CONST.EmailAppURL);
+		string emailMsg = string.Format(Language.Get("social_em_post_msg"), GameManager.Instance.Player.Name, SESSION.RECORD.TOTAL_SCORE, trackName[0], CONST.EmailAppURL);
 		if (GameManager.Instance.PlayMode==ePlayMode.playmode_multiplayer){
 			if (SESSION.STAT.PLAYER_WON) {
 				emailMsg = string.Format(Language.Get("social_em_post_msgwon_mm"), GameManager.Instance.Player.Name, ConnectionManager.INSTANCE.RemotePlayerName, CONST.EmailAppURL);
@@ -1324,11 +1324,13 @@ public class RRRaceResultController : UIBase
 
 		// Input stays locked through the three-second pause; UpdateProfile is what unlocks it, so
 		// the Invoke below must not be dropped.
-		UIManager.instance.LockInput ();
-		
 		// The continue and navigation handlers cancel this Invoke and call UpdateProfile directly,
-		// so cash is credited once whether the player waits or skips.
-		Invoke ("UpdateProfile", 3f);
+		// so cash is credited once whether the player waits or skips; a skip during the roll has
+		// already cleared VALID, so nothing is scheduled.
+		if (SESSION.VALID) {
+			UIManager.instance.LockInput ();
+			Invoke ("UpdateProfile", 3f);
+		}
 	}
 
 	void UpdateProfile ()

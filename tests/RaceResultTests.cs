@@ -303,10 +303,10 @@ public class RaceResultTests : PlayerTest
     [Fact]
     public void SharingMailsTheScoreAndALoggedInPostEarnsTheRewardOncePerScreenUpToTheCap()
     {
-        string message = "Ace scored 20000 points on CANYON 1! ";
+        string message = "Ace scored 20500 points on CANYON 1! ";
         Start();
         GameManager.Instance.Player.Money = 1000;
-        Race(NO_MEDAL);
+        Race(NO_MEDAL + " time_bonus=500");
         Assert.Equal("Share your score and earn a reward", Text("UIRecordsPanel/UITextShareInfo"));
         Run("tap UIEmailBtn");
         Assert.Contains("E-mail to \"\", subject \"My drift score\": " + message + "Get the game: " + KEYS.STORE_GOOGLEPLAY_URL, Output);
@@ -351,7 +351,7 @@ public class RaceResultTests : PlayerTest
     {
         Start();
         GAME_SETTINGS.LBAutoMode = eActiveState.disabled;
-        Run("race " + NO_MEDAL + " gain=800", "frames 10");
+        Run("race " + NO_MEDAL + " gain=800 time_bonus=3000 dmg_penalty=-3000", "frames 10");
         Run("xperia open", "frames 1", "key DownArrow");
         Assert.Equal("UIRightArrowBtn", Focused());
         Run("key JoystickButton0");
@@ -361,6 +361,9 @@ public class RaceResultTests : PlayerTest
         Assert.Equal("UIYesBtn", Focused());
         Run("key Escape", "frames 1");
         Assert.Null(Popup());
+        // OK pressed while the bonus still rolled: the roll's end credits nothing more.
+        Run("wait 4");
+        Assert.Equal(800, Money);
         Assert.Equal(eActiveState.disabled, GAME_SETTINGS.LBAutoMode);
         Assert.Equal(0, Count("Server leaderboard:"));
         Assert.Equal("UIRightArrowBtn", Focused());
