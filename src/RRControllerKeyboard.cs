@@ -12,7 +12,7 @@ public class RRControllerKeyboard : RRControllerBase
 	/// Indexed by (int)RRInput.eKey, 14 slots. A slot left as KeyCode.None makes GetKey and
 	/// GetKeyUp return false for that key.
 	/// </summary>
-	private KeyCode[] m_arKeyCodeMap = new KeyCode[14];
+	private KeyCode[] m_arKeyCodeMap = new KeyCode[(int)RRInput.eKey.Qty];
 
 	public RRControllerKeyboard()
 	{

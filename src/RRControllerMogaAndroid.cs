@@ -85,12 +85,12 @@ public class RRControllerMogaAndroid : RRControllerBase
 	/// Indexed by (int)RRInput.eKey. Slots 12 and 13 keep the zero value KEYCODE_BUTTON_A, so those
 	/// actions read button A.
 	/// </summary>
-	private eMogaKeyCode[] mKeyCodeMap = new eMogaKeyCode[14];
+	private eMogaKeyCode[] mKeyCodeMap = new eMogaKeyCode[(int)RRInput.eKey.Qty];
 
 	/// <summary>
 	/// Only slots 0..5 are set. Axis indices 6..9 map to AXIS_Y, the enum's zero value.
 	/// </summary>
-	private eMogaAxisCode[] mAxisCodeMap = new eMogaAxisCode[10];
+	private eMogaAxisCode[] mAxisCodeMap = new eMogaAxisCode[(int)RRInput.eAxis.Qty];
 
 	private float[] mAxisValue = new float[10];
 
@@ -128,11 +128,9 @@ public class RRControllerMogaAndroid : RRControllerBase
 		mAxisCodeMap[3] = eMogaAxisCode.AXIS_RZ;
 		mAxisCodeMap[4] = eMogaAxisCode.AXIS_LT;
 		mAxisCodeMap[5] = eMogaAxisCode.AXIS_RT;
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		mActivity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-		mWindowFocusState = mActivity.Call<bool>("hasWindowFocus", new object[0]);
-		AndroidJavaObject androidJavaObject = MOGAController.getInstance(mActivity);
-		mController = new MOGAController(androidJavaObject);
+		mActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		mWindowFocusState = mActivity.Call<bool>("hasWindowFocus");
+		mController = new MOGAController(MOGAController.getInstance(mActivity));
 		mController.init();
 		// mFocused is still false here, so the constructor itself never resumes the controller.
 		// Resume only happens through OnApplicationFocus.
@@ -165,14 +163,12 @@ public class RRControllerMogaAndroid : RRControllerBase
 
 	public override float GetAxis(RRInput.eAxis nAxis)
 	{
-		eMogaAxisCode eMogaAxisCode2 = mAxisCodeMap[(int)nAxis];
-		return mAxisValue[(int)eMogaAxisCode2];
+		return mAxisValue[(int)mAxisCodeMap[(int)nAxis]];
 	}
 
 	public override bool GetKey(RRInput.eKey nKey)
 	{
-		eMogaKeyCode eMogaKeyCode2 = mKeyCodeMap[(int)nKey];
-		if (mInputList[(int)eMogaKeyCode2] == eMogaKeyState.MOGA_KEY_HOLD)
+		if (mInputList[(int)mKeyCodeMap[(int)nKey]] == eMogaKeyState.MOGA_KEY_HOLD)
 		{
 			return true;
 		}
@@ -181,8 +177,7 @@ public class RRControllerMogaAndroid : RRControllerBase
 
 	public override bool GetKeyDown(RRInput.eKey nKey)
 	{
-		eMogaKeyCode eMogaKeyCode2 = mKeyCodeMap[(int)nKey];
-		if (mInputList[(int)eMogaKeyCode2] == eMogaKeyState.MOGA_KEY_DOWN)
+		if (mInputList[(int)mKeyCodeMap[(int)nKey]] == eMogaKeyState.MOGA_KEY_DOWN)
 		{
 			return true;
 		}
@@ -191,8 +186,7 @@ public class RRControllerMogaAndroid : RRControllerBase
 
 	public override bool GetKeyUp(RRInput.eKey nKey)
 	{
-		eMogaKeyCode eMogaKeyCode2 = mKeyCodeMap[(int)nKey];
-		if (mInputList[(int)eMogaKeyCode2] == eMogaKeyState.MOGA_KEY_UP)
+		if (mInputList[(int)mKeyCodeMap[(int)nKey]] == eMogaKeyState.MOGA_KEY_UP)
 		{
 			return true;
 		}
@@ -218,10 +212,10 @@ public class RRControllerMogaAndroid : RRControllerBase
 	{
 		if (mActivity != null)
 		{
-			bool flag = mActivity.Call<bool>("hasWindowFocus", new object[0]);
-			if (mWindowFocusState != flag)
+			bool hasWindowFocus = mActivity.Call<bool>("hasWindowFocus");
+			if (mWindowFocusState != hasWindowFocus)
 			{
-				mWindowFocusState = flag;
+				mWindowFocusState = hasWindowFocus;
 				// Audio is paused whenever the activity window loses focus, checked every frame.
 				AudioListener.pause = !mWindowFocusState;
 				Debug.Log("Focus State has Changed -> " + mWindowFocusState);
@@ -317,11 +311,10 @@ public class RRControllerMogaAndroid : RRControllerBase
 	{
 		if (mController != null)
 		{
-			// A state of 1 is treated as connected. state2 decides below whether the analog axes
-			// are read.
-			int state = mController.getState(1);
-			int state2 = mController.getState(4);
-			if (state == 1)
+			// productVersion decides below whether the analog axes are read: 1 is the pad with sticks.
+			int connectionState = mController.getState(1);
+			int productVersion = mController.getState(4);
+			if (connectionState == Controller.ACTION_CONNECTED)
 			{
 				// Switching the active controller happens only on the disconnected-to-connected
 				// edge, not on every frame.
@@ -347,79 +340,77 @@ public class RRControllerMogaAndroid : RRControllerBase
 			{
 				return false;
 			}
-			// In this code, a raw value of 0 means pressed and 1 means released. This matches
-			// Controller.ACTION_DOWN = 0 and ACTION_UP = 1.
-			int keyCode = mController.getKeyCode(96);
-			int keyCode2 = mController.getKeyCode(97);
-			int keyCode3 = mController.getKeyCode(99);
-			int keyCode4 = mController.getKeyCode(100);
-			int keyCode5 = mController.getKeyCode(108);
-			int keyCode6 = mController.getKeyCode(109);
-			int keyCode7 = mController.getKeyCode(102);
-			int keyCode8 = mController.getKeyCode(103);
-			int keyCode9 = mController.getKeyCode(19);
-			int keyCode10 = mController.getKeyCode(20);
-			int keyCode11 = mController.getKeyCode(21);
-			int keyCode12 = mController.getKeyCode(22);
-			// Axes are cleared every frame, so they read 0 when state2 is not 1.
+			int keyA = mController.getKeyCode(96);
+			int keyB = mController.getKeyCode(97);
+			int keyX = mController.getKeyCode(99);
+			int keyY = mController.getKeyCode(100);
+			int keyStart = mController.getKeyCode(108);
+			int keySelect = mController.getKeyCode(109);
+			int keyL1 = mController.getKeyCode(102);
+			int keyR1 = mController.getKeyCode(103);
+			int keyUp = mController.getKeyCode(19);
+			int keyDown = mController.getKeyCode(20);
+			int keyLeft = mController.getKeyCode(21);
+			int keyRight = mController.getKeyCode(22);
+			// Axes are cleared every frame, so they read 0 when productVersion is not 1.
 			mAxisValue[1] = 0f;
 			mAxisValue[0] = 0f;
 			mAxisValue[2] = 0f;
 			mAxisValue[3] = 0f;
 			mAxisValue[4] = 0f;
 			mAxisValue[5] = 0f;
-			if (state2 == 1)
+			if (productVersion == 1)
 			{
 				mAxisValue[1] = mController.getAxisValue(0);
 				mAxisValue[0] = mController.getAxisValue(1);
 				mAxisValue[4] = mController.getAxisValue(17);
 				mAxisValue[5] = mController.getAxisValue(18);
-				float num = mAxisValue[1];
-				float num2 = mAxisValue[0];
+				float stickX = mAxisValue[1];
+				float stickY = mAxisValue[0];
 				// A stick deflection of at least 0.2 overrides the d-pad for that axis. For
-				// example, X = 0.5 makes LEFT pressed (0) and RIGHT released (1). X = -0.3 does
+				// example, X = 0.5 makes RIGHT pressed and LEFT released. X = -0.3 does
 				// the reverse. Between -0.2 and 0.2 the raw d-pad values are kept.
-				if (Mathf.Abs(num) >= CLAMP_VALUE)
+				if (Mathf.Abs(stickX) >= CLAMP_VALUE)
 				{
-					keyCode11 = 0;
-					keyCode12 = 0;
-					if (num >= CLAMP_VALUE)
+					keyLeft = Controller.ACTION_DOWN;
+					keyRight = Controller.ACTION_DOWN;
+					if (stickX >= CLAMP_VALUE)
 					{
-						keyCode11 = 1;
+						keyLeft = Controller.ACTION_UP;
 					}
-					if (num <= 0f - CLAMP_VALUE)
+					if (stickX <= -CLAMP_VALUE)
 					{
-						keyCode12 = 1;
+						keyRight = Controller.ACTION_UP;
 					}
 				}
-				if (Mathf.Abs(num2) >= CLAMP_VALUE)
+				if (Mathf.Abs(stickY) >= CLAMP_VALUE)
 				{
-					keyCode9 = 0;
-					keyCode10 = 0;
-					if (num2 >= CLAMP_VALUE)
+					keyUp = Controller.ACTION_DOWN;
+					keyDown = Controller.ACTION_DOWN;
+					if (stickY >= CLAMP_VALUE)
 					{
-						keyCode9 = 1;
+						keyUp = Controller.ACTION_UP;
 					}
-					if (num2 <= 0f - CLAMP_VALUE)
+					if (stickY <= -CLAMP_VALUE)
 					{
-						keyCode10 = 1;
+						keyDown = Controller.ACTION_UP;
 					}
 				}
 			}
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_A, keyCode);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_B, keyCode2);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_X, keyCode3);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_Y, keyCode4);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_START, keyCode5);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_SELECT, keyCode6);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_L1, keyCode7);
-			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_R1, keyCode8);
-			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_UP, keyCode9);
-			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_DOWN, keyCode10);
-			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_LEFT, keyCode11);
-			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_RIGHT, keyCode12);
-			// mAnyKey is true when at least one button reads 0, meaning pressed.
-			if (keyCode == 0 || keyCode2 == 0 || keyCode3 == 0 || keyCode4 == 0 || keyCode5 == 0 || keyCode6 == 0 || keyCode7 == 0 || keyCode8 == 0 || keyCode9 == 0 || keyCode10 == 0 || keyCode11 == 0 || keyCode12 == 0)
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_A, keyA);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_B, keyB);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_X, keyX);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_Y, keyY);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_START, keyStart);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_SELECT, keySelect);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_L1, keyL1);
+			ProcessInput(eMogaKeyCode.KEYCODE_BUTTON_R1, keyR1);
+			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_UP, keyUp);
+			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_DOWN, keyDown);
+			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_LEFT, keyLeft);
+			ProcessInput(eMogaKeyCode.KEYCODE_DPAD_RIGHT, keyRight);
+			// mAnyKey is true when at least one button is pressed.
+			if (keyA == Controller.ACTION_DOWN || keyB == Controller.ACTION_DOWN || keyX == Controller.ACTION_DOWN || keyY == Controller.ACTION_DOWN || keyStart == Controller.ACTION_DOWN || keySelect == Controller.ACTION_DOWN || keyL1 == Controller.ACTION_DOWN || keyR1 == Controller.ACTION_DOWN || keyUp == Controller.ACTION_DOWN || keyDown == Controller.ACTION_DOWN || keyLeft == Controller.ACTION_DOWN || keyRight == Controller.ACTION_DOWN)
 			{
 				mAnyKey = true;
 			}
@@ -439,19 +430,19 @@ public class RRControllerMogaAndroid : RRControllerBase
 	/// </summary>
 	private void ProcessInput(eMogaKeyCode key, int value)
 	{
-		if (value == 0 && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_DOWN)
+		if (value == Controller.ACTION_DOWN && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_DOWN)
 		{
 			mInputList[(int)key] = eMogaKeyState.MOGA_KEY_HOLD;
 		}
-		else if (value == 0 && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_UNDEFINE)
+		else if (value == Controller.ACTION_DOWN && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_UNDEFINE)
 		{
 			mInputList[(int)key] = eMogaKeyState.MOGA_KEY_DOWN;
 		}
-		else if (value == 1 && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_HOLD)
+		else if (value == Controller.ACTION_UP && mInputList[(int)key] == eMogaKeyState.MOGA_KEY_HOLD)
 		{
 			mInputList[(int)key] = eMogaKeyState.MOGA_KEY_UP;
 		}
-		else if (mInputList[(int)key] == eMogaKeyState.MOGA_KEY_HOLD && value == 0)
+		else if (mInputList[(int)key] == eMogaKeyState.MOGA_KEY_HOLD && value == Controller.ACTION_DOWN)
 		{
 			mInputList[(int)key] = eMogaKeyState.MOGA_KEY_HOLD;
 		}

@@ -17,7 +17,7 @@ public class RRControllerXperia : RRControllerBase
 
 	private AndroidJavaObject mActivity;
 
-	private KeyCode[] mKeyCodeMap = new KeyCode[14];
+	private KeyCode[] mKeyCodeMap = new KeyCode[(int)RRInput.eKey.Qty];
 
 	public RRControllerXperia()
 	{
@@ -38,14 +38,14 @@ public class RRControllerXperia : RRControllerBase
 			PlayerPrefsExt.SetInt("SonyEricssonDevice", 0);
 			mSonyEricssonDevice = 0;
 		}
-		using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			mActivity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+			mActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			// The Configuration object is read once here. Update then reads navigationHidden from
 			// this same object every frame.
 			mCurrentConfig = mActivity.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
 		}
-		mFocusState = mActivity.Call<bool>("hasWindowFocus", new object[0]);
+		mFocusState = mActivity.Call<bool>("hasWindowFocus");
 		Debug.Log("Secondary touch: " + AndroidInput.secondaryTouchEnabled + " Width: " + AndroidInput.secondaryTouchWidth + " Height: " + AndroidInput.secondaryTouchHeight);
 		mKeyCodeMap[0] = KeyCode.JoystickButton0;
 		mKeyCodeMap[1] = KeyCode.JoystickButton3;
@@ -132,20 +132,16 @@ public class RRControllerXperia : RRControllerBase
 		{
 			return;
 		}
-		if (!(mActivity != null))
+		if (mActivity == null)
 		{
 			return;
 		}
-		int num = 0;
+		int navigationHidden = 0;
 		if (mSonyEricssonDevice == 1)
 		{
 			// 1 is treated as keypad open and 2 as closed. Any other value hides it without
 			// raising OnInactive or switching controllers.
-			num = mCurrentConfig.Get<int>("navigationHidden");
-			if (num == 1)
-			{
-				num = 1;
-			}
+			navigationHidden = mCurrentConfig.Get<int>("navigationHidden");
 		}
 		else
 		{
@@ -153,7 +149,7 @@ public class RRControllerXperia : RRControllerBase
 		}
 		// Switching the active controller happens only on an edge: when shown after being hidden,
 		// or hidden after being shown.
-		if (num == 1)
+		if (navigationHidden == 1)
 		{
 			if (!mKeypadVisible)
 			{
@@ -163,7 +159,7 @@ public class RRControllerXperia : RRControllerBase
 			}
 			mKeypadVisible = true;
 		}
-		else if (num == 2)
+		else if (navigationHidden == 2)
 		{
 			if (mKeypadVisible)
 			{
@@ -173,7 +169,7 @@ public class RRControllerXperia : RRControllerBase
 			}
 			mKeypadVisible = false;
 		}
-		else if (num == 0)
+		else if (navigationHidden == 0)
 		{
 			mKeypadVisible = false;
 		}
