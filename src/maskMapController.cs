@@ -16,7 +16,7 @@ public class maskMapController : MonoBehaviour {
 
 	private UIButton			m_opponentBtn;	// Opponent marker on the map
 	private GameObject			m_opponentMarker;// Mask config for the opponent marker
-	private GameObject			m_opponentRoot;	// Opponent marker
+	private GameObject			m_opponentRoot;	// Parent for the opponent marker
 	private Vector3				m_opponentInitPos = Vector3.zero; // To relocate the opponent on map
 	private float				m_opponentMaxOffset = 2f; // When to hide the opponent on map
 
@@ -51,7 +51,6 @@ public class maskMapController : MonoBehaviour {
 		m_miniMap.useNormalizedUVs2 = true;
 		m_miniMap.UpdateUVs();
 
-		// Task: 400
 		string texturePath = string.Empty;
 		if (QUALITY_SPECS.HasMaskMapFullSize()) {
 			texturePath = string.Format("_SHARED/Textures/MiniMaps/HUD_MINIMAP_TRACK{0:00}", TRACKS.GetCurrentNumberInTrackName());
@@ -108,14 +107,14 @@ public class maskMapController : MonoBehaviour {
 		m_positionMarker.SetActive(false);
 		m_opponentMarker.SetActive(false);
 
-		// Task 200, locator drops, implement locator objects
-		GameObject _obj = GameObject.Find("locator_nw");
-		if (_obj) {
-			m_locatorNW = _obj.transform;
+		// Locator drops, implement locator objects
+		GameObject _locator = GameObject.Find("locator_nw");
+		if (_locator) {
+			m_locatorNW = _locator.transform;
 		}
-		_obj = GameObject.Find("locator_se");
-		if (_obj) {
-			m_locatorSE = _obj.transform;
+		_locator = GameObject.Find("locator_se");
+		if (_locator) {
+			m_locatorSE = _locator.transform;
 		}
 		if (m_locatorNW && m_locatorSE) {
 			m_mapWidth = Mathf.Abs(m_locatorSE.position.x - m_locatorNW.position.x);
@@ -143,7 +142,7 @@ public class maskMapController : MonoBehaviour {
 			return;
 		}
 		UpdateMap();
-		// Task 12:To show the marker on mini map
+		// To show the marker on mini map
 		if(GameManager.Instance.IsPlaymodeWithOpponent()) {
 			if (!m_opponentTransform && GameController.GetInstance()) {
 				if (GameController.GetInstance().GetAI()) {
@@ -176,7 +175,7 @@ public class maskMapController : MonoBehaviour {
 		m_miniMap.transform.localScale = new Vector3(Mathf.Sin(CONST.WIDTH_RATIO), 1, 1);
 		m_miniMap.transform.parent.localScale = new Vector3(1f/Mathf.Sin(CONST.WIDTH_RATIO), 1, 1);
 
-		// Task 200, texture position offset
+		// Texture position offset
 		if (m_locatorNW && m_locatorSE) {
 			float _deltaX = Mathf.Abs(m_carTransform.position.x - m_locatorNW.position.x);
 			float _deltaZ = Mathf.Abs(m_carTransform.position.z - m_locatorNW.position.z);

@@ -32,14 +32,13 @@ public class minimapController : MonoBehaviour {
 		positionMarker.SetActive(false);
 		opponentMarker.SetActive(false);
 
-		// Task 200
-		GameObject _obj = GameObject.Find("locator_nw");
-		if (_obj) {
-			locatorNW = _obj.transform;
+		GameObject _locator = GameObject.Find("locator_nw");
+		if (_locator) {
+			locatorNW = _locator.transform;
 		}
-		_obj = GameObject.Find("locator_se");
-		if (_obj) {
-			locatorSE = _obj.transform;
+		_locator = GameObject.Find("locator_se");
+		if (_locator) {
+			locatorSE = _locator.transform;
 		}
 		if (locatorNW && locatorSE) {
 			mapWidth = Mathf.Abs(locatorSE.position.x - locatorNW.position.x);
@@ -57,7 +56,6 @@ public class minimapController : MonoBehaviour {
 			carTransform = GameController.GetInstance().GetPlayer().transform;
 		}
 			
-		// Task 12
 		if(GameManager.Instance.IsPlaymodeWithOpponent())
 		{
 			if (opponentTransform) {
@@ -78,7 +76,6 @@ public class minimapController : MonoBehaviour {
 	}
 
 	void UpdateMarker(ref GameObject marker, ref Transform car, float depth = 0f) {
-		// Task 100
 		if (GameController.GetInstance().GameCurrentState == GameState.GameReplay ||
 			GameController.GetInstance().GameCurrentState == GameState.GameEnding) {
 			marker.SetActive(false);
@@ -96,7 +93,7 @@ public class minimapController : MonoBehaviour {
 			marker.transform.localEulerAngles = new Vector3(0f, 0f, -_angle);
 		}
 		
-		// Position, Task 200
+		// Position
 		if (locatorNW && locatorSE) {
 			float _deltaX = car.position.x - locatorNW.position.x;
 			float _deltaZ = car.position.z - locatorNW.position.z;

@@ -19,7 +19,7 @@ public class progressmapController : MonoBehaviour {
 		m_courseStart = m_course.GetCenterPoint() - new Vector3(m_course.width/2, 0, -1);
 		m_courseEnd = m_course.GetCenterPoint() + new Vector3(m_course.width/7, 0, -1);
 
-		// Task 400, no progress map in parking mission
+		// No progress map in parking mission
 		if (CONST.TRACK_TYPE == eTrack.parking) {
 			m_playerMarker.gameObject.SetActive(false);
 			m_opponentMarker.gameObject.SetActive(false);
@@ -36,7 +36,6 @@ public class progressmapController : MonoBehaviour {
 			m_playerCar = GameController.GetInstance().GetPlayer();
 		}
 			
-		// Task 12
 		if(GameManager.Instance.IsPlaymodeWithOpponent())
 		{
 			if (m_opponentCar) {
