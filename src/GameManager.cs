@@ -49,11 +49,11 @@ public class GameManager{
 
     public bool IsPlayingLevel
     {
-        get{return (int)GameState >= 15 && (int)GameState <= 27;}
+        get{return (int)GameState >= (int)eGameState.gamestate_track_1 && (int)GameState <= (int)eGameState.gamestate_track_13;}
     }
 
 	public bool IsInMenu {
-		get { return (int)GameState < 15 && GameState != eGameState.gamestate_tutorial; }
+		get { return (int)GameState < (int)eGameState.gamestate_track_1 && GameState != eGameState.gamestate_tutorial; }
 	}
 
     public bool IsPracticeMode
@@ -74,7 +74,7 @@ public class GameManager{
             m_PlayMode = ePlayMode.playmode_career;
         }
 
-        return ((int)CONST.DEVICE_CLASS * 5) + (int)m_PlayMode;
+        return ((int)CONST.DEVICE_CLASS * (int)ePlayMode.playmode_qty) + (int)m_PlayMode;
     }
 
     public static string GetLevelName(eGameState state)
@@ -123,7 +123,7 @@ public class GameManager{
         string levelName = Application.loadedLevelName;
         levelName = levelName.Replace("_lowres", "");
         levelName = levelName.Replace("_large", "");
-        for (eGameState i = eGameState.gamestate_main_menu; (int)i < 28; i++)
+        for (eGameState i = eGameState.gamestate_main_menu; (int)i < (int)eGameState.gamestate_qty; i++)
         {
             if (GetLevelName(i) == levelName)
             { GameState = i; break; }

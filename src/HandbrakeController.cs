@@ -24,7 +24,7 @@ public class HandbrakeController : MonoBehaviour
         INSTANCE = this;
         this.m_button = GameUtil.FindChildByName(gameObject, "EBRAKE").GetComponent<UIStateToggleBtn>();
         this.m_button.controlIsEnabled = false;
-        this.m_buttonRect = GameUtil.CreateRectAroundUIShape(this.m_button.transform.parent.position, (float)this.m_button.width, (float)this.m_button.height);
+        this.m_buttonRect = GameUtil.CreateRectAroundUIShape(this.m_button.transform.parent.position, this.m_button.width, this.m_button.height);
         // Hit testing uses m_buttonRect instead of the button's own collider.
         Destroy(this.m_button.collider);
     }
@@ -154,7 +154,7 @@ public class HandbrakeController : MonoBehaviour
     /// </summary>
     public void updateRect()
     {
-        m_buttonRect = GameUtil.CreateRectAroundUIShape(this.m_button.transform.parent.position, (float)this.m_button.width, (float)this.m_button.height);
+        m_buttonRect = GameUtil.CreateRectAroundUIShape(this.m_button.transform.parent.position, this.m_button.width, this.m_button.height);
     }
 
     public bool HandbrakeEverPressed

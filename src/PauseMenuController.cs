@@ -136,7 +136,7 @@ public class PauseMenuController : UIBase
 		// States are added in enum order, so a state's index equals its enum value;
 		// SetCurrentIndex and the callback's cast depend on this. The count of 4 must match
 		// maxIndex in ChangeCameraMode.
-		for(int i = 0 ; i < 4; i ++)
+		for(int i = 0 ; i < (int)eCameraMode.qty; i ++)
 		{
 			eCameraMode state = (eCameraMode)i;
 			buttonExt.AddState(state.ToString().ToUpper());
@@ -160,7 +160,7 @@ public class PauseMenuController : UIBase
 		buttonExt = sensitivityBtn.GetComponent<UIButtonExtPauseMenu>();
 		
 		// The count of 5 must match maxIndex in the parameterless OnSensitivityChange.
-		for(int i = 0 ; i < 5; i ++)
+		for(int i = 0 ; i < (int)eSensitivitySettings.qty; i ++)
 		{
 			eSensitivitySettings state = (eSensitivitySettings)i;
 			buttonExt.AddState(state.ToString().ToUpper());
@@ -210,7 +210,7 @@ public class PauseMenuController : UIBase
 		//Throttle & steer opacity button
 		GameObject opacityBtn = m_adjustControlsPanel.transform.FindChild("UIButtonLayer/UI3SetOpacityBtn").gameObject;
 		buttonExt = opacityBtn.GetComponent<UIButtonExtPauseMenu>();
-		for(int i = 0 ; i < 5; i ++)
+		for(int i = 0 ; i < (int)eOpacitySettings.qty; i ++)
 		{
 			eOpacitySettings state = (eOpacitySettings)i;
 			buttonExt.AddState(state.ToString().ToUpper());
@@ -391,7 +391,7 @@ public class PauseMenuController : UIBase
     {
         int curIndex = (int)GAME_SETTINGS.CameraMode;
 
-        int maxIndex = 4;
+        int maxIndex = (int)eCameraMode.qty;
         // Wraps past the last mode, e.g. index 3 gives (3 + 1) % 4 = 0.
         int nextIndex = (curIndex + 1) % maxIndex;
         this.OnCameraModeChange(nextIndex);
@@ -428,7 +428,7 @@ public class PauseMenuController : UIBase
 	{
 		int curIndex = (int)GAME_SETTINGS.SensitivitySettings ;
 
-		int maxIndex = 5 ;
+		int maxIndex = (int)eSensitivitySettings.qty ;
 		// Wraps past the last level, e.g. index 4 gives (4 + 1) % 5 = 0.
 		int nextIndex = (curIndex+1)%maxIndex ;
 		this.OnSensitivityChange(nextIndex) ;

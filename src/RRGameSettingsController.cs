@@ -323,18 +323,18 @@ public class RRGameSettingsController : UIBase
 
 			if(navObj!= null)
 			{
-				UIStateToggleBtn isStateBtn = currentNav.owner.GetComponent<UIStateToggleBtn>();
-				UISlider isSlider = currentNav.owner.GetComponent<UISlider>();
+				UIStateToggleBtn prevStateBtn = currentNav.owner.GetComponent<UIStateToggleBtn>();
+				UISlider prevSlider = currentNav.owner.GetComponent<UISlider>();
 #if UNITY_ANDROID	|| UNITY_IOS		
-				if(isStateBtn)
+				if(prevStateBtn)
 				{	
 					print(currentNav.callBack);
-					if(currentNav.callBack.ToLower().Contains("switchto") && isStateBtn.name != Language.CurrentLanguage().ToString())
+					if(currentNav.callBack.ToLower().Contains("switchto") && prevStateBtn.name != Language.CurrentLanguage().ToString())
 					{
-						isStateBtn.SetToggleState("OFF");
+						prevStateBtn.SetToggleState("OFF");
 					}
 				}
-				else if(isSlider)
+				else if(prevSlider)
 				{
 					GameObject knob = currentNav.owner.transform.Find(currentNav.owner.name + " - Knob").gameObject;	
 					knob.SendMessage("SetControlState", 0, SendMessageOptions.DontRequireReceiver);
@@ -345,26 +345,26 @@ public class RRGameSettingsController : UIBase
 				}
 #endif
 				currentNav = navObj;
-				UIStateToggleBtn isStateBtn2 = currentNav.owner.GetComponent<UIStateToggleBtn>();
-				UISlider isSlider2 = currentNav.owner.GetComponent<UISlider>();
+				UIStateToggleBtn nextStateBtn = currentNav.owner.GetComponent<UIStateToggleBtn>();
+				UISlider nextSlider = currentNav.owner.GetComponent<UISlider>();
 #if UNITY_ANDROID	|| UNITY_IOS					
-				if(isStateBtn2)
+				if(nextStateBtn)
 				{
 					print(currentNav.callBack);
 					if(currentNav.callBack.ToLower().Contains("switchto"))
 					{
-						isStateBtn2.SetToggleState("ON");
-						if(isStateBtn != null && isStateBtn.name == Language.CurrentLanguage().ToString())
+						nextStateBtn.SetToggleState("ON");
+						if(prevStateBtn != null && prevStateBtn.name == Language.CurrentLanguage().ToString())
 						{
-							isStateBtn.SetToggleState("ON");
+							prevStateBtn.SetToggleState("ON");
 						}
 					}
-					else if(isStateBtn)
+					else if(prevStateBtn)
 					{
 						OnItemSelect();
 					}
 				}
-				else if(isSlider2)
+				else if(nextSlider)
 				{
 					GameObject knob = currentNav.owner.transform.Find(currentNav.owner.name + " - Knob").gameObject;	
 					knob.SendMessage("SetControlState", 1, SendMessageOptions.DontRequireReceiver);
@@ -490,7 +490,7 @@ public class RRGameSettingsController : UIBase
 		GameObject go =  m_gameSettings.transform.FindChild("UIOptionsLayer/UICameraMid").gameObject;
 		m_cameraBtn = go.GetComponent<UIButtonGesture>();
 		
-		for(int i=0; i<4; ++i)
+		for(int i=0; i<(int)eCameraMode.qty; ++i)
 		{
 			eCameraMode mode = (eCameraMode)i;
 			m_cameraBtn.AddState(mode.ToString().ToUpper());
@@ -506,7 +506,7 @@ public class RRGameSettingsController : UIBase
 		go =  m_gameSettings.transform.FindChild("UIOptionsLayer/UIDifficultyMid").gameObject;
 		m_difficultyBtn = go.GetComponent<UIButtonGesture>();
 
-		for(int i=0; i<3; ++i)
+		for(int i=0; i<(int)eGameDifficulty.qty; ++i)
 		{
 			eGameDifficulty state = (eGameDifficulty)i;
 			m_difficultyBtn.AddState(state.ToString().ToUpper());
@@ -522,7 +522,7 @@ public class RRGameSettingsController : UIBase
 		go =  m_gameSettings.transform.FindChild("UIOptionsLayer/UISensitivityMid").gameObject;
 		m_sensitivityBtn = go.GetComponent<UIButtonGesture>();
 		
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<(int)eSensitivitySettings.qty; ++i)
 		{
 			eSensitivitySettings state = (eSensitivitySettings)i;
 			m_sensitivityBtn.AddState(state.ToString().ToUpper());
@@ -994,7 +994,7 @@ public class RRGameSettingsController : UIBase
 	void OnCameraModeChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.CameraMode;
-		int toState = (curIndex + 1) % 4;
+		int toState = (curIndex + 1) % (int)eCameraMode.qty;
 		
 		OnCameraModeChange(toState);
 	}
@@ -1010,7 +1010,7 @@ public class RRGameSettingsController : UIBase
 	void OnDifficultyChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.GameDifficulty;
-		int toState = (curIndex + 1) % 3;
+		int toState = (curIndex + 1) % (int)eGameDifficulty.qty;
 
 		OnDifficultyChange(toState);
 	}
@@ -1025,7 +1025,7 @@ public class RRGameSettingsController : UIBase
 	void OnSensitivityChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.SensitivitySettings;
-		int toState = (curIndex + 1) % 5;
+		int toState = (curIndex + 1) % (int)eSensitivitySettings.qty;
 		
 		OnSensitivityChange(toState);
 	}
@@ -1040,7 +1040,7 @@ public class RRGameSettingsController : UIBase
 	void OnStabilizationChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.StabilityState;
-		int toState = (curIndex + 1) % 2;
+		int toState = (curIndex + 1) % (int)eActiveState.qty;
 		
 		OnStabilizationChange(toState);
 	}
@@ -1055,7 +1055,7 @@ public class RRGameSettingsController : UIBase
 	void OnSteeringChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.SteeringType;
-		int toState = (curIndex + 1) % 2;
+		int toState = (curIndex + 1) % (int)eSteeringType.qty;
 		
 		OnSteeringChange(toState);
 	}
@@ -1071,7 +1071,7 @@ public class RRGameSettingsController : UIBase
 	void OnUnitChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.UnitType;
-		int toState = (curIndex + 1) % 2;
+		int toState = (curIndex + 1) % (int)eSpeedUnit.qty;
 		
 		OnUnitChange(toState);		
 	}
@@ -1086,7 +1086,7 @@ public class RRGameSettingsController : UIBase
 	void OnLBAutoModeChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.LBAutoMode;
-		int toState = (curIndex + 1) % 2;
+		int toState = (curIndex + 1) % (int)eActiveState.qty;
 		
 		OnLBAutoModeChange(toState);
 	}
@@ -1101,7 +1101,7 @@ public class RRGameSettingsController : UIBase
 	void OnLBTypeChange()
 	{
 		int curIndex = (int)GAME_SETTINGS.LBDefaultMode;
-		int toState = (curIndex + 1) % 2;
+		int toState = (curIndex + 1) % (int)eLBType.qty;
 		
 		OnLBTypeChange(toState);
 	}
@@ -1340,11 +1340,11 @@ public class RRGameSettingsController : UIBase
 		fbUserId = GameManager.Instance.Player.FBemail;
 		if(fbUserId == string.Empty)
 		{
-			Facebook.instance.graphRequest( "me", HTTPVerb.GET, ( string error, object obj ) =>
+			Facebook.instance.graphRequest( "me", HTTPVerb.GET, ( string error, object result ) =>
 			                               {
 				if( error == null )
 				{
-					var fbResult = obj as Hashtable;
+					var fbResult = result as Hashtable;
 					if( fbResult != null && fbResult.ContainsKey("email"))
 					{
 						fbUserId = fbResult["email"].ToString();
@@ -1359,15 +1359,15 @@ public class RRGameSettingsController : UIBase
 	void UpdateFBCallback(sServerResponse serverResp)
 	{
 		Debug.Log(serverResp.m_responseTime);
-		WWW obj =(WWW)serverResp.m_resuestedWWW;
-		if(obj.error == null || obj.error == string.Empty)
+		WWW www =serverResp.m_resuestedWWW;
+		if(www.error == null || www.error == string.Empty)
 		{	
 			//valid email
 			GameManager.Instance.Player.FBemail = fbUserId;
 		}
 		else
 		{
-			Debug.Log("ERROR:\n-------------------------\n" + obj.error);
+			Debug.Log("ERROR:\n-------------------------\n" + www.error);
 		}
 	}
 	
@@ -1892,15 +1892,15 @@ public class RRGameSettingsController : UIBase
 	void Callback(sServerResponse serverResp)
 	{
 		Debug.Log (serverResp.m_responseTime);		
-		WWW obj =(WWW)serverResp.m_resuestedWWW;
-		if(obj.error == null || obj.error == string.Empty)
+		WWW www =serverResp.m_resuestedWWW;
+		if(www.error == null || www.error == string.Empty)
 		{			
-			string txt = obj.text;
+			string txt = www.text;
 			Debug.Log (txt);
 		}
 		else
 		{
-			Debug.Log ("ERROR:\n---------------\n" + obj.error);
+			Debug.Log ("ERROR:\n---------------\n" + www.error);
 		}
 	}
 	#endregion RestKit

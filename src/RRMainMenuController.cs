@@ -20,7 +20,7 @@ public class RRMainMenuController : UIBase
     private float m_rpmOffset = 110f;
     private float m_loadOffset = 6.9f;
 
-    private AutoRotate[] m_autoRotates = new AutoRotate[4];
+    private AutoRotate[] m_autoRotates = new AutoRotate[(int)eCarWheel.wheel_qty];
     private ParticleSystem m_tireSmoke;
 
     private bool m_3dCarEnabled = true;
@@ -178,7 +178,7 @@ public class RRMainMenuController : UIBase
         uiButtom.scriptWithMethodToInvoke = this;
         uiButtom.methodToInvoke = "OnMultiplayer";
         if(CONST.APP_TYPE == eAppType.lite){
-        	UIButtonExtention uiExt = (UIButtonExtention)go.GetComponent<UIButtonExtention>();
+        	UIButtonExtention uiExt = go.GetComponent<UIButtonExtention>();
         	uiExt.localizedText = "mode_btn_upgrade";
         }
         GameObject mutiButton = go;
@@ -266,19 +266,19 @@ public class RRMainMenuController : UIBase
         /* Road + Car Lite-Version*/
 
         
-        		Transform roadHighRes = prefabGO.transform.FindChild("UILowresback");
+        		Transform lowResBack = prefabGO.transform.FindChild("UILowresback");
 		// Low-end device classes fall back to the flat background, but only when the prefab
 		// actually has one. Otherwise they keep the 3D scene.
 		if (CONST.DEVICE_CLASS == eDeviceClass.SlowDevice || CONST.DEVICE_CLASS == eDeviceClass.AndroidSlowDevice ||
 		    CONST.DEVICE_CLASS == eDeviceClass.WP8LowDevice) {
-			if (roadHighRes != null) {
+			if (lowResBack != null) {
 				m_3dCarEnabled = false;
 			}
 		}
 		
 		if (m_3dCarEnabled) {
-			if (roadHighRes) {
-				roadHighRes.gameObject.SetActive(false);
+			if (lowResBack) {
+				lowResBack.gameObject.SetActive(false);
 			}
 			// If the road prefab cannot be loaded, the 3D car is turned off. Update and the
 			// selection animation then take their non-3D paths.
@@ -409,7 +409,7 @@ public class RRMainMenuController : UIBase
         carCol.AddComponent<MeshCollider>();
 
         // Setup Auto-Rotation on wheels
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < (int)eCarWheel.wheel_qty; ++i)
         {
             GameObject wheel = GameUtil.FindChildByName(m_mainMenuCar, CAR_SPECS.GetWheelName((eCarWheel)i));
             m_autoRotates[i] = wheel.AddComponent<AutoRotate>();

@@ -306,7 +306,7 @@ public class RRRaceResultController : UIBase
 			btn.Hide (true);		
 		}
 
-		GameObject m_orderUpgrade = go;
+		GameObject m_carSelect = go;
 
 		go = prefabGO.transform.FindChild ("UIRecordsPanel/UIEmailBtn").gameObject;
 		btn = go.GetComponent<UIButton> ();
@@ -319,7 +319,7 @@ public class RRRaceResultController : UIBase
 		
 		m_emailButton = btn;
 
-		GameObject m_retry = go;
+		GameObject m_email = go;
 
 		go = prefabGO.transform.FindChild ("UIRecordsPanel/UIFacebookBtn").gameObject;
 		btn = go.GetComponent<UIButton> ();
@@ -342,7 +342,7 @@ public class RRRaceResultController : UIBase
 			btn.Hide (true);		
 		}
 
-		GameObject m_career = go;
+		GameObject m_mainMenu = go;
 
 		go = prefabGO.transform.FindChild ("UIButtonLayer/UILBBtn").gameObject;
 		btn = go.GetComponent<UIButton> ();
@@ -352,7 +352,7 @@ public class RRRaceResultController : UIBase
 			btn.Hide (true);		
 		}
 
-		GameObject m_scorecard = go;
+		GameObject m_leaderboard = go;
 
 		go = prefabGO.transform.FindChild ("UIRecordsPanel/UITwitterBtn").gameObject;
 		btn = go.GetComponent<UIButton> ();
@@ -389,15 +389,15 @@ public class RRRaceResultController : UIBase
 		
 		// Add imeplementation for navigation
 		AddNavButton(m_popup_close, null, null, null, null, "OnPopupClose", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(m_right, 		null, null, new GameObject[]{ m_retry, m_share, m_career }, null, "OnContinue", NavigationAction.HighLightItem, NavigationAction.HighLightItem);		
+		AddNavButton(m_right, 		null, null, new GameObject[]{ m_email, m_share, m_mainMenu }, null, "OnContinue", NavigationAction.HighLightItem, NavigationAction.HighLightItem);		
 		
-		AddNavButton(m_retry, 		new GameObject[]{ m_share }, null, new GameObject[]{ m_career }, new GameObject[]{ m_right }, "OnEmail", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(m_share, 		new GameObject[]{ m_tweet }, new GameObject[]{ m_retry }, new GameObject[]{ m_career }, new GameObject[]{m_right}, "OnFacebook", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(m_tweet, 		null, new GameObject[]{ m_share }, new GameObject[]{ m_career }, new GameObject[]{m_right}, "OnTwitter", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_email, 		new GameObject[]{ m_share }, null, new GameObject[]{ m_mainMenu }, new GameObject[]{ m_right }, "OnEmail", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_share, 		new GameObject[]{ m_tweet }, new GameObject[]{ m_email }, new GameObject[]{ m_mainMenu }, new GameObject[]{m_right}, "OnFacebook", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_tweet, 		null, new GameObject[]{ m_share }, new GameObject[]{ m_mainMenu }, new GameObject[]{m_right}, "OnTwitter", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 
-		AddNavButton(m_career, 		null, new GameObject[]{ m_orderUpgrade }, null, new GameObject[]{ m_retry, m_share, m_right }, "OnMainMenu", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(m_orderUpgrade, new GameObject[]{ m_career }, new GameObject[]{ m_scorecard }, null, new GameObject[]{ m_retry, m_share, m_right }, "OnCarSelection", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(m_scorecard, 	new GameObject[]{ m_orderUpgrade }, null, null, new GameObject[]{ m_retry, m_share, m_right }, "OnLBSelection", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_mainMenu, 		null, new GameObject[]{ m_carSelect }, null, new GameObject[]{ m_email, m_share, m_right }, "OnMainMenu", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_carSelect, new GameObject[]{ m_mainMenu }, new GameObject[]{ m_leaderboard }, null, new GameObject[]{ m_email, m_share, m_right }, "OnCarSelection", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(m_leaderboard, 	new GameObject[]{ m_carSelect }, null, null, new GameObject[]{ m_email, m_share, m_right }, "OnLBSelection", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 	}
 	
 	void ConfigPanels ()
@@ -448,7 +448,7 @@ public class RRRaceResultController : UIBase
 		string m_vhDmgValue = SESSION.STAT.VEHCLE_DMG + "%";
 		string m_bestComboValue = SESSION.STAT.BEST_COMBO.ToString("N0");
 		
-		// Which converter runs depends on the unit setting; the result is shown without decimal
+		// Only the mph setting converts the speed; the result is shown without decimal
 		// formatting.
 		string m_topSpeedValue = (GAME_SETTINGS.UnitType == eSpeedUnit.kph ? SESSION.STAT.TOP_SPEED : GameUtil.MileToKm( SESSION.STAT.TOP_SPEED ) ).ToString();
 		
@@ -546,7 +546,7 @@ public class RRRaceResultController : UIBase
 			
 			statsGO.transform.FindChild ("NORMAL_ROOT/3_BEST_COMBO").gameObject.SetActive (false);
 		} else {
-			statsGO.transform.FindChild ("OPPT_ROOT").gameObject.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			statsGO.transform.FindChild ("OPPT_ROOT").gameObject.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 		}
 		
 		txt = recordGO.transform.FindChild ("UITextRecordTitle").gameObject.GetComponent<SpriteText> ();
@@ -712,8 +712,8 @@ public class RRRaceResultController : UIBase
 
 	void OnFacebook ()
 	{
-        // The static lock is shared by every instance and is never cleared here, whereas the
-        // per-screen flag resets with each result screen.
+        // The static lock is never set, so only the per-screen flag, set by a rewarded share and
+        // reset with each result screen, blocks sharing again.
         if (m_userSharedFacebook || s_globalFacebookLock)
         {
             PlaySoundById(UISound.LOCKED_UPGRADE);
@@ -1204,7 +1204,7 @@ public class RRRaceResultController : UIBase
 
         // The medal and result popup layer starts hidden; UpdateUserRecord or UserCareerCongrats
         // reveal it later.
-        m_popupLayer.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+        m_popupLayer.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 
         if ( GameManager.Instance.PlayMode != ePlayMode.playmode_practice )
 		{
@@ -1228,16 +1228,16 @@ public class RRRaceResultController : UIBase
 				UpdateRecord ();
 
 				GameObject recordGO = prefabGO.transform.FindChild ("UIRecordsPanel").gameObject;
-				SpriteText value_2 = recordGO.transform.FindChild ("2_TIME_BONUS/VALUE").gameObject.GetComponent<SpriteText> ();
-				SpriteText value_3 = recordGO.transform.FindChild ("3_DMG_PENALTY/VALUE").gameObject.GetComponent<SpriteText> ();
+				SpriteText timeText = recordGO.transform.FindChild ("2_TIME_BONUS/VALUE").gameObject.GetComponent<SpriteText> ();
+				SpriteText dmgText = recordGO.transform.FindChild ("3_DMG_PENALTY/VALUE").gameObject.GetComponent<SpriteText> ();
 
-				value_2.Text = SESSION.RECORD.TIME_BONUS.ToString ("N0");
-				value_3.Text = Mathf.Abs (SESSION.RECORD.DMG_PENALTY).ToString ("N0");
+				timeText.Text = SESSION.RECORD.TIME_BONUS.ToString ("N0");
+				dmgText.Text = Mathf.Abs (SESSION.RECORD.DMG_PENALTY).ToString ("N0");
 			
 				// Zero is shown without a sign; any non-zero penalty is shown with a leading
 				// minus.
 				if (Mathf.Abs (SESSION.RECORD.DMG_PENALTY) != 0) {	
-					value_3.Text = "-" + Mathf.Abs (SESSION.RECORD.DMG_PENALTY).ToString ("N0");			
+					dmgText.Text = "-" + Mathf.Abs (SESSION.RECORD.DMG_PENALTY).ToString ("N0");			
 				}
 
                 if (RRInput.AnyActiveController())
@@ -1409,9 +1409,9 @@ public class RRRaceResultController : UIBase
 		txt = go.transform.FindChild ("VALUE").gameObject.GetComponent<SpriteText> ();
 		txt.Text = valueText;
 		
-		Transform obj = go.transform.FindChild ("VALUE_TEXT");
-		if (obj != null) {
-			txt = obj.gameObject.GetComponent<SpriteText> ();
+		Transform valueTextTransform = go.transform.FindChild ("VALUE_TEXT");
+		if (valueTextTransform != null) {
+			txt = valueTextTransform.gameObject.GetComponent<SpriteText> ();
 			txt.Text = text;
 		}
 	}
@@ -1475,9 +1475,9 @@ public class RRRaceResultController : UIBase
 		{
             PlaySoundById(UISound.POPUP_APPEAR);
 
-            m_popupLayer.BroadcastMessage("Hide", (bool)false, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
-            goldText.SendMessage("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
-            medalsGO.BroadcastMessage("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+            m_popupLayer.BroadcastMessage("Hide", false, SendMessageOptions.DontRequireReceiver);
+            goldText.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
+            medalsGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
 			if (SESSION.STAT.PLAYER_WON) {
 				lostText.Text = Language.Get ("text_you_won");
 				title.Text = Language.Get ("popup_congratulation_title");
@@ -1531,11 +1531,11 @@ public class RRRaceResultController : UIBase
 				}
 				else
 				{
-					m_popupLayer.BroadcastMessage ("Hide", (bool)false, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+					m_popupLayer.BroadcastMessage ("Hide", false, SendMessageOptions.DontRequireReceiver);
 
-					goldText.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+					goldText.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 					
-					medalsGO.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+					medalsGO.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 					
 					title.Text = Language.Get ("popup_congratulation_title");
 					lostText.Text = Language.Get ("text_you_won");
@@ -1627,7 +1627,7 @@ public class RRRaceResultController : UIBase
 		}
 		else 
 		{
-			m_popupLayer.BroadcastMessage ("Hide", (bool)false, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			m_popupLayer.BroadcastMessage ("Hide", false, SendMessageOptions.DontRequireReceiver);
 			
 			UIButton medals = null;
 			
@@ -1642,11 +1642,11 @@ public class RRRaceResultController : UIBase
 			UIButton popupBtn = m_popupLayer.transform.FindChild ("UIPopupPanel").gameObject.GetComponent<UIButton> ();
 			popupBtn.scriptWithMethodToInvoke = this;
 			
-			lostText.SendMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			lostText.SendMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 			title.Text = Language.Get ("text_congrats");
 			
 			GameObject medalsGO = m_popupLayer.transform.FindChild ("UIMedals").gameObject;
-			medalsGO.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			medalsGO.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 
 			switch (m_currentMedal) 
 			{
@@ -1747,7 +1747,7 @@ public class RRRaceResultController : UIBase
 	
 		PlaySoundById (UISound.OVERLAY_CLOSE);
 
-		m_popupLayer.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+		m_popupLayer.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 		
 		// Cases fall through in effect: gold claims the gold, silver and bronze slots, silver
 		// claims silver and bronze; each slot is flagged so it is granted once per track.
@@ -1828,9 +1828,9 @@ public class RRRaceResultController : UIBase
 			}
         }
 
-		if (allTrackGold && CAR_SPECS.IsCarLocked(20))
+		if (allTrackGold && CAR_SPECS.IsCarLocked((int)eCarType.car_namazu_gts))
 		{
-			CAR_SPECS.UnlockCar(20);
+			CAR_SPECS.UnlockCar((int)eCarType.car_namazu_gts);
 			
 			PopUpController.INSTANCE.AddQueuedInfoPopup(Language.Get("unlocked_title_text"), Language.Get("unlock_secret_car_text"));
 		}
@@ -1856,13 +1856,13 @@ public class RRRaceResultController : UIBase
 			PlaySoundById (UISound.OVERLAY_CLOSE);
 			m_lastSelectedNav = null;
 			OnPopupDone ();
-			m_popupLayer.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			m_popupLayer.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 		}
 		
 		if (GameManager.Instance.PlayMode == ePlayMode.playmode_multiplayer) 
 		{
 			PlaySoundById (UISound.OVERLAY_CLOSE);
-			m_popupLayer.BroadcastMessage ("Hide", (bool)true, (SendMessageOptions)SendMessageOptions.DontRequireReceiver);
+			m_popupLayer.BroadcastMessage ("Hide", true, SendMessageOptions.DontRequireReceiver);
 										
 			OnPopupDone ();
 			

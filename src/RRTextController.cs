@@ -301,7 +301,7 @@ public class RRTextController : MonoBehaviour {
 		if(!m_didOffset && GAME_SETTINGS.GetLanguageOffset() != 0 && !GameUtil.ContainsOnlyASCIICharacter(m_textMesh.text)) {
 			
 			m_textMesh.characterSize *= GAME_SETTINGS.GetLanguageCharacterSizeRatio();
-			if(m_textGlow as RRTextGlow)
+			if(m_textGlow)
 				m_textGlow.textMesh.characterSize = m_textMesh.characterSize;
 			// Shift uses the first character's height measured after the size change.
 			transform.position += Vector3.down*GAME_SETTINGS.GetLanguageOffset()*GetFirstCharacterHeight();

@@ -67,8 +67,8 @@ public abstract class UIBase : MonoBehaviour
             }
         }
         
-        // Nothing here turns multitouch back on, so it stays off for as long as any screen has
-        // started.
+        // Nothing here turns multitouch back on; PauseMenuController, which does not run this
+        // Start, turns it on again.
         UIManager.instance.isMultitouchEnabled = false;
     }
     
@@ -146,11 +146,11 @@ public abstract class UIBase : MonoBehaviour
         {
             Renderer[] renderers = controllers[i].GetComponentsInChildren<Renderer>();
         
-            foreach (Renderer loaderGO in renderers)
+            foreach (Renderer loaderRenderer in renderers)
             {
-                if (loaderGO.gameObject.name.Contains("UIBackground") || loaderGO.gameObject.name.Contains("UILoadingIcon"))
+                if (loaderRenderer.gameObject.name.Contains("UIBackground") || loaderRenderer.gameObject.name.Contains("UILoadingIcon"))
                 {
-                    foreach (Material loaderMat in loaderGO.sharedMaterials)
+                    foreach (Material loaderMat in loaderRenderer.sharedMaterials)
                     {
                         Debug.Log("Unloading: " + loaderMat.name);
                         Resources.UnloadAsset(loaderMat.mainTexture);

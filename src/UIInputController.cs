@@ -96,14 +96,14 @@ public class UIInputController : UIBase
         // the buttons.
         m_cancelBtn.scriptWithMethodToInvoke = this;
         m_cancelBtn.methodToInvoke = "OnCancel";
-        GameObject m_cancelBtnGO = controlGO;
+        GameObject cancelBtnGO = controlGO;
 
         controlGO = prefabGO.transform.FindChild("UIButtonLayer/UIConfirmBtn").gameObject;
         m_confirmBtn = controlGO.GetComponent<UIButton>();
         m_confirmBtnExt = controlGO.GetComponent<UIButtonExtention>();
         m_confirmBtn.scriptWithMethodToInvoke = this;
         m_confirmBtn.methodToInvoke = "OnConfirm";
-        GameObject m_confirmBtnGO = controlGO;
+        GameObject confirmBtnGO = controlGO;
 
         controlGO = prefabGO.transform.FindChild("UICommonLayer/UIInputBar").gameObject;
         UIButton inputButton = controlGO.GetComponent<UIButton>();
@@ -130,8 +130,8 @@ public class UIInputController : UIBase
 
         // Confirm and cancel are each other's navigation neighbours. The callback name is what
         // OnItemSelect sends on OK.
-        AddNavButton(m_confirmBtnGO, new GameObject[]{m_cancelBtnGO}, null, null, null, "OnConfirm",NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-        AddNavButton(m_cancelBtnGO, null, new GameObject[]{m_confirmBtnGO}, null, null, "OnCancel", NavigationAction.HighLightItem,NavigationAction.HighLightItem);
+        AddNavButton(confirmBtnGO, new GameObject[]{cancelBtnGO}, null, null, null, "OnConfirm",NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+        AddNavButton(cancelBtnGO, null, new GameObject[]{confirmBtnGO}, null, null, "OnCancel", NavigationAction.HighLightItem,NavigationAction.HighLightItem);
         if (RRInput.AnyActiveController())
         {
             FindNextNav();
@@ -252,7 +252,7 @@ public class UIInputController : UIBase
         // argument, while confirm passes the string value.
         if (scriptToInvoke != null && cancelMethod != string.Empty)
         {
-            (scriptToInvoke as MonoBehaviour).SendMessage(cancelMethod, SendMessageOptions.DontRequireReceiver);
+            scriptToInvoke.SendMessage(cancelMethod, SendMessageOptions.DontRequireReceiver);
         }
         
 		// Hidden before onInputDone fires, so a listener that reopens the dialog is not hidden
@@ -279,7 +279,7 @@ public class UIInputController : UIBase
         UISoundController.GetInstance().PlaySoundById(UISound.SELECTION_SOUND);
         if (scriptToInvoke != null && confirmMethod != string.Empty)
         {
-            (scriptToInvoke as MonoBehaviour).SendMessage(confirmMethod, m_givenValue, SendMessageOptions.DontRequireReceiver);
+            scriptToInvoke.SendMessage(confirmMethod, m_givenValue, SendMessageOptions.DontRequireReceiver);
         }
 		
 		isInit = false;
